@@ -113,7 +113,7 @@ namespace MINONO.Shared
                 for (int i = 0, j = commandParameters.Length - 1; i <= j; i++)
                 {
                     // Set the sqlparameter objects with the new values
-                    commandParameters[i].Value = parameterValues[i];
+                    commandParameters[i].Value = parameterValues[i].Value;
                 }
             }
         }
@@ -772,7 +772,7 @@ namespace MINONO.Shared
                     // The three LOCKS members differ from Current only in the server address;
                     // catalog, credentials and pool settings are the same global values.
                     strConnectionString = "application name = " + Minono.g_SystemCode + "; connection lifetime = 900;"
-                   + "data source = " + Minono.g_strWSID + "; server = 10.0.0.16; initial catalog = " + Minono.g_strInitialCatalog
+                   + "data source = " + Minono.g_strWSID + "; server = " + System.Configuration.ConfigurationManager.AppSettings.Get("serverMX1") + "; initial catalog = " + Minono.g_strInitialCatalog
                    + "; persist security info = False; user id = " + Minono.g_strUID + "; pwd = " + Minono.g_strPwd + ";"
                    + "workstation id = " + Minono.g_strUserName + "; max pool size = 200; min pool size = 10; pooling = yes; packet size = 4096; Enlist = false;";
 
@@ -780,7 +780,7 @@ namespace MINONO.Shared
                 else if (DBName == DataBaseName.LOCKSCN1)
                 {
                     strConnectionString = "application name = " + Minono.g_SystemCode + "; connection lifetime = 900;"
-                   + "data source = " + Minono.g_strWSID + "; server = 10.1.0.17; initial catalog = " + Minono.g_strInitialCatalog
+                   + "data source = " + Minono.g_strWSID + "; server = " + System.Configuration.ConfigurationManager.AppSettings.Get("serverCN1") + "; initial catalog = " + Minono.g_strInitialCatalog
                    + "; persist security info = False; user id = " + Minono.g_strUID + "; pwd = " + Minono.g_strPwd + ";"
                    + "workstation id = " + Minono.g_strUserName + "; max pool size = 200; min pool size = 10; pooling = yes; packet size = 4096; Enlist = false;";
 
@@ -788,7 +788,7 @@ namespace MINONO.Shared
                 else if (DBName == DataBaseName.LOCKSIN1)
                 {
                     strConnectionString = "application name = " + Minono.g_SystemCode + "; connection lifetime = 900;"
-                  + "data source = " + Minono.g_strWSID + "; server = 10.2.0.17; initial catalog = " + Minono.g_strInitialCatalog
+                  + "data source = " + Minono.g_strWSID + "; server = " + System.Configuration.ConfigurationManager.AppSettings.Get("serverIN1") + "; initial catalog = " + Minono.g_strInitialCatalog
                   + "; persist security info = False; user id = " + Minono.g_strUID + "; pwd = " + Minono.g_strPwd + ";"
                   + "workstation id = " + Minono.g_strUserName + "; max pool size = 200; min pool size = 10; pooling = yes; packet size = 4096; Enlist = false;";
 
@@ -909,12 +909,12 @@ namespace MINONO.Shared
                 // This string is built from the app.config keys initialCatalog, uid and pwd rather
                 // than the global settings used by ReadDatabaseConfigSetting. Here the workstation
                 // id is the Windows user name taken from wsid.
-                strConnectionStringMX1 = "application name=FALCOERPMIG;connection lifetime=900;data source=10.0.0.16;server=10.0.0.16;initial catalog="
+                strConnectionStringMX1 = "application name=FALCOERPMIG;connection lifetime=900;data source=" + System.Configuration.ConfigurationManager.AppSettings.Get("serverMX1") + ";server=" + System.Configuration.ConfigurationManager.AppSettings.Get("serverMX1") + ";initial catalog="
                     + System.Configuration.ConfigurationManager.AppSettings.Get("initialCatalog") + ";persist security info=False;user id="
                     + System.Configuration.ConfigurationManager.AppSettings.Get("uid") + ";pwd=" + System.Configuration.ConfigurationManager.AppSettings.Get("pwd")
                     + ";workstation id=" + wsid + ";max pool size=200;min pool size=10;pooling=yes;packet size=4096;Enlist=false;";
 
-                strServerName = "10.1.0.17";
+                strServerName = System.Configuration.ConfigurationManager.AppSettings.Get("serverCN1");
                 strDatabaseName = "FALCOERPMIG";
                 // This assignment only overwrites the local idString. strUserName is not set here.
                 idString = System.Configuration.ConfigurationManager.AppSettings.Get("uid");
@@ -932,7 +932,7 @@ namespace MINONO.Shared
                 string idString = System.Security.Principal.WindowsIdentity.GetCurrent().Name.ToString();
                 string wsid = idString.Substring(idString.IndexOf('\\') + 1);
 
-                strConnectionStringCN1 = "application name=FALCOERPMIG;connection lifetime=900;data source=10.1.0.17;server=10.1.0.17;initial catalog="
+                strConnectionStringCN1 = "application name=FALCOERPMIG;connection lifetime=900;data source=" + System.Configuration.ConfigurationManager.AppSettings.Get("serverCN1") + ";server=" + System.Configuration.ConfigurationManager.AppSettings.Get("serverCN1") + ";initial catalog="
                     + System.Configuration.ConfigurationManager.AppSettings.Get("initialCatalog")
                     + ";persist security info=False;user id=" + System.Configuration.ConfigurationManager.AppSettings.Get("uid")
                     + ";pwd=" + System.Configuration.ConfigurationManager.AppSettings.Get("pwd")
@@ -940,7 +940,7 @@ namespace MINONO.Shared
 
                 // These statics are shared by the MX1, CN1 and IN1 readers, so they reflect
                 // whichever reader ran last.
-                strServerName = "10.1.0.17";
+                strServerName = System.Configuration.ConfigurationManager.AppSettings.Get("serverCN1");
                 strDatabaseName = "FALCOERPMIG";
                 idString = System.Configuration.ConfigurationManager.AppSettings.Get("uid");
                 strPassword = System.Configuration.ConfigurationManager.AppSettings.Get("pwd");
@@ -958,13 +958,13 @@ namespace MINONO.Shared
                 string idString = System.Security.Principal.WindowsIdentity.GetCurrent().Name.ToString();
                 string wsid = idString.Substring(idString.IndexOf('\\') + 1);
 
-                strConnectionStringIN1 = "application name=FALCOERPMIG;connection lifetime=900;data source=10.2.0.17;server=10.2.0.17;initial catalog="
+                strConnectionStringIN1 = "application name=FALCOERPMIG;connection lifetime=900;data source=" + System.Configuration.ConfigurationManager.AppSettings.Get("serverIN1") + ";server=" + System.Configuration.ConfigurationManager.AppSettings.Get("serverIN1") + ";initial catalog="
                     + System.Configuration.ConfigurationManager.AppSettings.Get("initialCatalog")
                     + ";persist security info=False;user id=" + System.Configuration.ConfigurationManager.AppSettings.Get("uid")
                     + ";pwd=" + System.Configuration.ConfigurationManager.AppSettings.Get("pwd")
                     + ";workstation id=" + wsid + ";max pool size=200;min pool size=10;pooling=yes;packet size=4096;Enlist=false;";
 
-                strServerName = "10.2.0.17";
+                strServerName = System.Configuration.ConfigurationManager.AppSettings.Get("serverIN1");
                 strDatabaseName = "FALCOERPMIG";
                 idString = System.Configuration.ConfigurationManager.AppSettings.Get("uid");
                 strPassword = System.Configuration.ConfigurationManager.AppSettings.Get("pwd");

@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Data;
 using System.Data.SqlClient;
-using Minono;
+using static MINONO.Shared.Minono;
 
 namespace MINONO.Shared
 {

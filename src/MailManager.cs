@@ -151,9 +151,9 @@ namespace MINONO.Shared
             sptClient								= new SmtpClient();
             strSystemLocation						= "MX1";
             dctSMTPHosts							= new Dictionary<string,string>();
-            dctSMTPHosts["MX1"]						= "smtp.plant-mx.example";
-            dctSMTPHosts["CN1"]						= "mail.plant-cn.example";
-            dctSMTPHosts["IN1"]						= "mail.plant-in.example";
+            dctSMTPHosts["MX1"]						= System.Configuration.ConfigurationManager.AppSettings.Get("smtpMX1");
+            dctSMTPHosts["CN1"]						= System.Configuration.ConfigurationManager.AppSettings.Get("smtpCN1");
+            dctSMTPHosts["IN1"]						= System.Configuration.ConfigurationManager.AppSettings.Get("smtpIN1");
         }
 
         public MailManager(string strLocation): this()

@@ -7,7 +7,6 @@ using CrystalDecisions.Shared;
 using CrystalDecisions.Windows.Forms;
 
 using MINONO;
-using MINONO.Public;
 
 namespace MINONO.Shared
 {

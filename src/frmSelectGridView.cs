@@ -35,7 +35,7 @@ namespace MINONO.Shared
         private Button btnSelAll;
         private GroupBox grbSelect;
         private Form frmActive;
-       private System.Windows.Forms.IContainer components = null;
+       private System.ComponentModel.IContainer components = null;
 
         private int intColumnMaster;//si no hay 0 se encuentra el titulo de la columna de la tabla
         private string strGroupBoxName = "";

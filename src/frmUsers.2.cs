@@ -112,7 +112,7 @@ namespace MINONO.Shared
 					this.pnlRoles.Visible=true;
 					
 				// Only controls inside the search group are watched for changes.
-				Tools.AttachChangesManagementToControls(this.grbSearch,new Tools.ControlsDataChanged(StatusControlsChanged));
+				ControlsChangesManager.AttachChangesManagementToControls(this.grbSearch,new ControlsChangesManager.ControlsDataChanged(StatusControlsChanged));
 			}
 			catch(Exception err)
 			{
@@ -536,7 +536,7 @@ namespace MINONO.Shared
 				if (this.txtCode.Text.Trim() !="")
 				{
 					strSql= "SELECT * FROM vw_TMS_Emp WHERE USerCodeTMS = @UserCode";
-					dtbTemp = DataManager.ExecuteDataset(DataManager.DataBaseName.MINONO,CommandType.Text,strSql,new SqlParameter("@UserCode",this.txtCode.Text.Trim())).Tables[0];
+					dtbTemp = DataManager.ExecuteDataset(DataManager.DataBaseName.MINONO,CommandType.Text,strSql,new SqlParameter[]{new SqlParameter("@UserCode",this.txtCode.Text.Trim())}).Tables[0];
 					if (dtbTemp.Rows.Count>0 && m_strOperation.Equals("A"))
 					{
 						this.txtEmp.Text=dtbTemp.Rows[0]["Emp"].ToString();
@@ -573,7 +573,7 @@ namespace MINONO.Shared
 								if(dtbAux.Rows[0]["EmailTMS"].ToString().Trim()=="")
 								{
 									strSql="SELECT * FROM EmailConfig WHERE IdType = 'COM' AND Company = @Company";
-									dtbTemp = DataManager.ExecuteDataset(DataManager.DataBaseName.MINONO,CommandType.Text,strSql,new SqlParameter("@Company",dtbAux.Rows[0]["Company"].ToString().Trim())).Tables[0];
+									dtbTemp = DataManager.ExecuteDataset(DataManager.DataBaseName.MINONO,CommandType.Text,strSql,new SqlParameter[]{new SqlParameter("@Company",dtbAux.Rows[0]["Company"].ToString().Trim())}).Tables[0];
 									if (dtbTemp.Rows.Count>0 && this.txtCode.Text.Trim()!="")
 									{
 										this.txtEmail.Text = this.txtCode.Text.ToLower().Trim() + dtbTemp.Rows[0]["Domain"].ToString().Trim();
@@ -700,7 +700,7 @@ namespace MINONO.Shared
 		/// </summary>
 		private bool CheckCode(string strCode)
 		{
-			DataTable dtbTemp = DataManager.ExecuteDataset(DataManager.DataBaseName.MINONO,CommandType.Text,"select UserCode from UserName WHERE SystemCode = @SystemCode AND UserCode = @UserCode",new SqlParameter("@SystemCode",Minono.g_SystemCode.ToString()),new SqlParameter("@UserCode",strCode)).Tables[0];
+			DataTable dtbTemp = DataManager.ExecuteDataset(DataManager.DataBaseName.MINONO,CommandType.Text,"select UserCode from UserName WHERE SystemCode = @SystemCode AND UserCode = @UserCode",new SqlParameter[]{new SqlParameter("@SystemCode",Minono.g_SystemCode.ToString()),new SqlParameter("@UserCode",strCode)}).Tables[0];
 			return (dtbTemp.Rows.Count>0);
 		}
 

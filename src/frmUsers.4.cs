@@ -5,13 +5,8 @@ using System.Windows.Forms;
 using Microsoft.Win32;
 using CrystalDecisions.Shared;
 using CrystalDecisions.CrystalReports.Engine;
-using Excel = Microsoft.Office.Interop.Excel;
-using Word = Microsoft.Office.Interop.Word;
-using Acrobat;
 using System.Data.SqlClient;
-using MINONO.Shared.Toolbar;
 using MINONO.Shared.COMMON;
-using MINONO.Shared.Module.GenLed;
 using MINONO.Shared.Forms.Reports.ReportFiles;
 
 namespace MINONO.Shared

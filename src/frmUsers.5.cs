@@ -12,47 +12,6 @@ namespace MINONO.Shared
 {
 	public partial class frmUsers:System.Windows.Forms.Form
 	{
-		private System.Windows.Forms.Button btnConfirm;
-		private System.Windows.Forms.Button btnCancel;
-		private System.Windows.Forms.GroupBox grbSearchDetails;
-		private System.Windows.Forms.DataGridView grdRoles;
-		private System.Windows.Forms.TextBox txtSUser;
-		private System.Windows.Forms.ComboBox cboOption;
-		private System.Windows.Forms.ComboBox cboModule;
-		private System.Windows.Forms.Button btnGo;
-		private System.Windows.Forms.ComboBox cboMenu;
-		private System.Windows.Forms.DataGridView grdSearch;
-		private System.Windows.Forms.ComboBox cboAccess;
-		private System.Windows.Forms.TextBox txtSWhs;
-		private System.Windows.Forms.Button btnSaveAccess;
-		private System.Windows.Forms.Button btnCancelAccess;
-		private System.Windows.Forms.Button btnEditAccess;
-		private System.Windows.Forms.GroupBox grbAccess;
-		private System.Windows.Forms.Label lblUserNameAccess;
-		private System.Windows.Forms.TextBox txtUserAccess;
-		private System.Windows.Forms.TextBox txtCompanyAccess;
-		private System.Windows.Forms.Label lblCompanyAccess;
-		private System.Windows.Forms.Label lblCompany;
-		private System.Windows.Forms.Label lblPlant;
-		private System.Windows.Forms.TextBox txtPlantAccess;
-		private System.Windows.Forms.Label lblPlantAccess;
-		private System.Windows.Forms.Label lblAccessByS;
-		private System.Windows.Forms.Label lblDeptNameE;
-		private System.Windows.Forms.Label lblDeptE;
-		private System.Windows.Forms.Label lblUserTypeE;
-		private System.Windows.Forms.Label lblWCO;
-		private System.Windows.Forms.RadioButton rdbRoleOnlyReq;
-		private System.Windows.Forms.RadioButton rdbRoleOnlySel;
-		private System.Windows.Forms.Label lblApprovalTypeSearch;
-		private System.Windows.Forms.Label lblNotApprovedS;
-		private System.Windows.Forms.RadioButton rdbOnlyReqSearch;
-		private System.Windows.Forms.DateTimePicker dtExpire;
-		private System.Windows.Forms.Label lblExpire;
-        private System.Windows.Forms.Label lblAccessBy;
-        private SqlTransaction sqtTransRec;
-        private SqlConnection cnnSQL;
-		private ArrayList aOption;
-		private ArrayList aAccess;
 		private void txtSUser_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
 			string sSQLCmd = string.Empty;

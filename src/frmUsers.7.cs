@@ -4,7 +4,6 @@ using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
-using CrystalDecisions.CrystalReports.ViewerObjectModel;
 namespace MINONO.Shared
 {
     #region frmUsers

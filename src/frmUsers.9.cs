@@ -4,7 +4,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Drawing;
 
-using MINONO.Public;
 
 namespace MINONO.Shared
 {

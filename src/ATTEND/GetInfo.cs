@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.SqlClient;
 using MINONO.Shared;
 using MINONO.Shared.ATTEND;
-using SysConf = MINONO.Shared.SystemConfigurations;
 
 namespace MINONO.Shared.ATTEND
 {

@@ -5,7 +5,6 @@ using MINONO.Shared;
 using MINONO.Shared.FALCOERP;
 using System.Data.SqlClient;
 
-using SysConf = MINONO.Shared.SystemConfigurations;
 
 namespace MINONO.Shared.FALCOERP
 {
