@@ -1,0 +1,126 @@
+-- Seed rows so that every job can run. psql variable sysmgr: the OS user (upper case) who loads the
+-- database, made system manager of FALCOERP and FSM.
+
+SET search_path = minono, public;
+
+INSERT INTO System VALUES ('FALCOERP', 'Y', 'FALCO ERP'), ('FSM', 'N', 'FSM');
+
+INSERT INTO CONFIG VALUES ('SYSCODE', 'SYS'), ('CVEPLA', 'P01'), ('LOCATION', 'MX1');
+
+INSERT INTO AutPlantsLocation VALUES ('P01', 'MX1', 'PLA'), ('P02', 'MX1', 'PLA'), ('P03', 'MX1', 'PLA');
+
+INSERT INTO SystemCompany VALUES ('FALCOERP', 'C01', 'Y'), ('FALCOERP', 'C02', 'Y'), ('FALCOERP', 'C03', 'Y'), ('FSM', 'C01', 'Y'), ('FSM', 'C02', 'Y');
+
+INSERT INTO EmailConfig VALUES ('COM', 'C01', '@falco.example', 'erp@falco.example', 'erp', 'erp'),
+                               ('COM', 'C02', '@two.example', 'erp@two.example', 'erp', 'erp');
+
+INSERT INTO Module VALUES
+    ('FALCOERP', 'ADM', 1, 'Administration', '&Administration'),
+    ('FALCOERP', 'INV', 2, 'Inventory', '&Inventory'),
+    ('FSM', 'SRC', 1, 'Sourcing', '&Sourcing');
+
+-- Options: Code, Module, Menu, SeqMenu, Seq, Tab, Descr, Hide, AccessBy, FormName
+INSERT INTO MenuOptions VALUES
+    ('FALCOERP', 'SEC01', 'ADM', '&Security', 1, 1, 0, '&Users', 'N', 'P', 'frmUsers'),
+    ('FALCOERP', 'SEC02', 'ADM', '&Security', 1, 2, 0, '&Roles', 'N', 'P', 'frmRoles'),
+    ('FALCOERP', 'CAT01', 'ADM', '&Catalogs', 2, 1, 0, 'Document &Types', 'N', 'P', 'frmDocumentTypes'),
+    ('FALCOERP', 'CAT02', 'ADM', '&Catalogs', 2, 2, 0, 'Customer &Details', 'N', 'P', 'frmCustomerDetails'),
+    ('FALCOERP', 'INV01', 'INV', '&Stock', 1, 1, 0, 'Stock &Count', 'Y', 'P', 'frmStockCount'),
+    ('FALCOERP', 'INV02', 'INV', '&Stock', 1, 2, 0, 'Stock &Report', 'N', 'P', 'frmStockReport'),
+    ('FSM', 'FSM01', 'SRC', '&Security', 1, 1, 0, '&Users', 'N', 'C', 'frmUsers'),
+    ('FSM', 'FSM02', 'SRC', '&Security', 1, 2, 0, '&Roles', 'N', 'C', 'frmRoles'),
+    ('FSM', 'FSM03', 'SRC', '&Catalogs', 2, 1, 0, 'Document &Types', 'N', 'C', 'frmDocumentTypes');
+
+-- Screen options: the toolbar buttons (by their tool tip) and the rights the screens check.
+INSERT INTO MenuOptionsScreen (SystemCode, Code, Opt, Descr, Seq)
+    SELECT S.SystemCode, S.Code, O.Opt, O.Descr, O.Opt::integer
+      FROM (VALUES ('FALCOERP', 'SEC01'), ('FSM', 'FSM01')) S (SystemCode, Code),
+           (VALUES ('1', 'Add'), ('2', 'Approve'), ('3', 'Delete'), ('4', 'Request'), ('5', 'View'), ('6', 'Simulate'), ('7', 'Simulate PIN')) O (Opt, Descr)
+    UNION ALL
+    SELECT S.SystemCode, S.Code, O.Opt, O.Descr, O.Opt::integer
+      FROM (VALUES ('FALCOERP', 'SEC02'), ('FSM', 'FSM02')) S (SystemCode, Code),
+           (VALUES ('1', 'Add'), ('2', 'Modify'), ('3', 'Delete'), ('4', 'View')) O (Opt, Descr)
+    UNION ALL
+    SELECT S.SystemCode, S.Code, O.Opt, O.Descr, O.Opt::integer
+      FROM (VALUES ('FALCOERP', 'CAT01'), ('FSM', 'FSM03')) S (SystemCode, Code),
+           (VALUES ('1', 'Add'), ('2', 'Modify'), ('3', 'View')) O (Opt, Descr);
+
+INSERT INTO Roles VALUES
+    ('FALCOERP', 'NOACC-C', 'No access (company)', 'S', 'C', 'Y'),
+    ('FALCOERP', 'NOACC-P', 'No access (plant)', 'S', 'P', 'Y'),
+    ('FALCOERP', 'VIEWER', 'Security viewer', 'U', 'P', 'N'),
+    ('FSM', 'FNOACC-C', 'No access (company)', 'S', 'C', 'Y'),
+    ('FSM', 'FNOACC-P', 'No access (plant)', 'S', 'P', 'Y');
+
+INSERT INTO RoleAccess VALUES ('FALCOERP', 'VIEWER', 'SEC01'), ('FALCOERP', 'VIEWER', 'SEC015');
+
+INSERT INTO UserName (SystemCode, UserCode, UserName, Company, Location, LastModifiedDate, LastModifiedUser, DeptCode, UserType, Emp, SubType, EmailDomain, ReplicationStatus, IsReportTo, Email)
+VALUES ('FALCOERP', :'sysmgr', 'System Manager', 'C01', 'MX', localtimestamp, :'sysmgr', 10, 'S', 1001, '', 'falco.example', 'N', 'Y', ''),
+       ('FALCOERP', 'JPEREZ', 'Juan Perez', 'C01', 'MX', localtimestamp, :'sysmgr', 20, 'N', 1002, '', 'falco.example', 'N', 'N', ''),
+       ('FALCOERP', 'PISO1', 'Shop Floor 1', 'C01', 'MX', localtimestamp, :'sysmgr', 20, 'G', NULL, '', '', 'N', 'N', ''),
+       ('FSM', :'sysmgr', 'System Manager', 'C01', 'MX', localtimestamp, :'sysmgr', 10, 'S', 1001, '', 'falco.example', 'N', 'Y', '');
+
+-- The system manager holds every option (and screen option) in every plant or company.
+INSERT INTO UserAccess (SystemCode, UserCode, Company, PlantCode, Code, Apprv, Req)
+    SELECT O.SystemCode, :'sysmgr', W.CompanyCode, W.WarehouseCode, C.Code, 'Y', ''
+      FROM MenuOptions O
+      JOIN (SELECT SystemCode, Code, Code AS Base FROM MenuOptions UNION SELECT SystemCode, Code || Opt, Code FROM MenuOptionsScreen) C
+        ON C.SystemCode = O.SystemCode AND C.Base = O.Code
+      JOIN (VALUES ('C01', 'P01'), ('C01', 'P02'), ('C02', 'P03')) W (CompanyCode, WarehouseCode) ON O.AccessBy = 'P'
+    UNION ALL
+    SELECT O.SystemCode, :'sysmgr', W.CompanyCode, W.CompanyCode, C.Code, 'Y', ''
+      FROM MenuOptions O
+      JOIN (SELECT SystemCode, Code, Code AS Base FROM MenuOptions UNION SELECT SystemCode, Code || Opt, Code FROM MenuOptionsScreen) C
+        ON C.SystemCode = O.SystemCode AND C.Base = O.Code
+      JOIN (VALUES ('C01'), ('C02')) W (CompanyCode) ON O.AccessBy = 'C';
+
+-- An ordinary user: Users (view only) and Document Types in plant P01; a generic user: Document Types.
+INSERT INTO UserAccess (SystemCode, UserCode, Company, PlantCode, Code, Apprv, Req) VALUES
+    ('FALCOERP', 'JPEREZ', 'C01', 'P01', 'SEC01', 'Y', ''),
+    ('FALCOERP', 'JPEREZ', 'C01', 'P01', 'SEC015', 'Y', ''),
+    ('FALCOERP', 'JPEREZ', 'C01', 'P01', 'CAT01', 'Y', ''),
+    ('FALCOERP', 'PISO1', 'C01', 'P01', 'CAT01', 'Y', '');
+
+SET search_path = tms, public;
+
+INSERT INTO Empleado VALUES
+    ('C01', 1001, 'ADMINISTRADOR DEL SISTEMA', '10', 'SISTEMAS', :'sysmgr', ''),
+    ('C01', 1002, 'JUAN PEREZ', '20', 'PRODUCCION', 'JPEREZ', 'jperez@falco.example'),
+    ('C01', 1003, 'MARIA LOPEZ', '20', 'PRODUCCION', '', 'mlopez@falco.example'),
+    ('C01', 1004, 'PEDRO RUIZ', '20', 'PRODUCCION', '', '');
+
+INSERT INTO EmpLocks (CveCia, Emp, Pwd, BlkPwd) VALUES
+    ('C01', 1001, '1234', 'N'), ('C01', 1002, '9999', 'N'), ('C01', 1003, '4321', 'N'), ('C01', 1004, '5555', 'Y');
+
+SET search_path = falcoerp, public;
+
+INSERT INTO Config VALUES ('FALCODB', 'MINONO'), ('FALCOERPDB', 'FALCOERP'), ('FSMDB', 'FSM'), ('HRMDB', 'TMS'), ('ATTENDDB', 'ATTEND');
+
+INSERT INTO Country VALUES ('MX', 'MEXICO'), ('US', 'UNITED STATES'), ('CN', 'CHINA');
+
+INSERT INTO Company VALUES
+    ('C01', 'Compania Uno', 'MX', 'Y', 'Y', 'MXN'),
+    ('C02', 'Company Two', 'US', 'Y', 'N', 'USD'),
+    ('C03', 'Old Company', 'MX', 'N', 'N', 'MXN');
+
+INSERT INTO Warehouse VALUES
+    ('P01', 'Planta Norte', 'Y', 'C01', 'N', 'N', 'Y'),
+    ('P02', 'Planta Sur', 'Y', 'C01', 'N', 'N', 'Y'),
+    ('P03', 'Plant East', 'Y', 'C02', 'N', 'N', 'Y'),
+    ('P09', 'Planta Cerrada', 'Y', 'C01', 'N', 'N', 'N'),
+    ('W01', 'Almacen Central', 'N', 'C01', 'Y', 'N', 'Y');
+
+INSERT INTO Department VALUES ('C01', 10, 'SISTEMAS'), ('C01', 20, 'PRODUCCION'), ('C02', 10, 'IT');
+
+INSERT INTO MenuOptions VALUES
+    ('FALCOERP', 'SEC01', 'MINONO.Shared', 'frmUsers', '', ''),
+    ('FALCOERP', 'SEC02', 'MINONO.Shared', 'frmRoles', '', ''),
+    ('FALCOERP', 'CAT01', 'MINONO.Shared', 'frmDocumentTypes', '', ''),
+    ('FALCOERP', 'CAT02', 'MINONO.Shared.Forms', 'frmCustomerDetails', 'CUS001', 'LOCAL'),
+    ('FALCOERP', 'INV01', 'MINONO.Shared', 'frmStockCount', '', ''),
+    ('FALCOERP', 'INV02', 'MINONO.Shared', 'frmStockReport', '', ''),
+    ('FSM', 'FSM01', 'MINONO.Shared', 'frmUsers', '', ''),
+    ('FSM', 'FSM02', 'MINONO.Shared', 'frmRoles', '', ''),
+    ('FSM', 'FSM03', 'MINONO.Shared', 'frmDocumentTypes', '', '');
+
+INSERT INTO Supervisor VALUES ('C01', 'P01', 1003, 'PISO1'), ('C01', 'P01', 1004, 'PISO1');

@@ -1,0 +1,17 @@
+using System;
+using System.Configuration;
+using MINONO.Shared;
+
+namespace Tests
+{
+	/// <summary>Signs in as the start does, with the settings of App.config.</summary>
+	static class Session
+	{
+		public static bool SignIn(Minono.SystemCode system)
+		{
+			return Minono.Initialize(system, Environment.MachineName, ConfigurationManager.AppSettings["server"],
+				ConfigurationManager.AppSettings["initialCatalog"], ConfigurationManager.AppSettings["uid"],
+				ConfigurationManager.AppSettings["pwd"], Program.OpenForm);
+		}
+	}
+}
