@@ -48,3 +48,5 @@ CREATE VIEW username AS
 
 CREATE FUNCTION GETUSERPLANTS(p_system citext, p_user citext) RETURNS TABLE (Plant citext)
 LANGUAGE sql STABLE AS 'SELECT G.Plant FROM minono.GetUserPlants(p_system, p_user) G';
+
+CREATE TABLE POVendor (VendorCode citext PRIMARY KEY, Name citext, Country citext);

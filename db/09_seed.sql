@@ -21,8 +21,8 @@ INSERT INTO Module VALUES
 
 -- Options: Code, Module, Menu, SeqMenu, Seq, Tab, Descr, Hide, AccessBy, FormName
 INSERT INTO MenuOptions VALUES
-    ('FALCOERP', 'SEC01', 'ADM', '&Security', 1, 1, 0, '&Users', 'N', 'P', 'frmUsers'),
-    ('FALCOERP', 'SEC02', 'ADM', '&Security', 1, 2, 0, '&Roles', 'N', 'P', 'frmRoles'),
+    ('FALCOERP', 'SEC01', 'ADM', '&Security', 1, 1, 0, '&Users', 'N', 'C', 'frmUsers'),
+    ('FALCOERP', 'SEC02', 'ADM', '&Security', 1, 2, 0, '&Roles', 'N', 'C', 'frmRoles'),
     ('FALCOERP', 'CAT01', 'ADM', '&Catalogs', 2, 1, 0, 'Document &Types', 'N', 'P', 'frmDocumentTypes'),
     ('FALCOERP', 'CAT02', 'ADM', '&Catalogs', 2, 2, 0, 'Customer &Details', 'N', 'P', 'frmCustomerDetails'),
     ('FALCOERP', 'INV01', 'INV', '&Stock', 1, 1, 0, 'Stock &Count', 'Y', 'P', 'frmStockCount'),
@@ -48,7 +48,7 @@ INSERT INTO MenuOptionsScreen (SystemCode, Code, Opt, Descr, Seq)
 INSERT INTO Roles VALUES
     ('FALCOERP', 'NOACC-C', 'No access (company)', 'S', 'C', 'Y'),
     ('FALCOERP', 'NOACC-P', 'No access (plant)', 'S', 'P', 'Y'),
-    ('FALCOERP', 'VIEWER', 'Security viewer', 'U', 'P', 'N'),
+    ('FALCOERP', 'VIEWER', 'Security viewer', 'U', 'C', 'N'),
     ('FSM', 'FNOACC-C', 'No access (company)', 'S', 'C', 'Y'),
     ('FSM', 'FNOACC-P', 'No access (plant)', 'S', 'P', 'Y');
 
@@ -74,10 +74,10 @@ INSERT INTO UserAccess (SystemCode, UserCode, Company, PlantCode, Code, Apprv, R
         ON C.SystemCode = O.SystemCode AND C.Base = O.Code
       JOIN (VALUES ('C01'), ('C02')) W (CompanyCode) ON O.AccessBy = 'C';
 
--- An ordinary user: Users (view only) and Document Types in plant P01; a generic user: Document Types.
+-- An ordinary user: Users (view only) in company C01 and Document Types in plant P01; a generic user: Document Types.
 INSERT INTO UserAccess (SystemCode, UserCode, Company, PlantCode, Code, Apprv, Req) VALUES
-    ('FALCOERP', 'JPEREZ', 'C01', 'P01', 'SEC01', 'Y', ''),
-    ('FALCOERP', 'JPEREZ', 'C01', 'P01', 'SEC015', 'Y', ''),
+    ('FALCOERP', 'JPEREZ', 'C01', 'C01', 'SEC01', 'Y', ''),
+    ('FALCOERP', 'JPEREZ', 'C01', 'C01', 'SEC015', 'Y', ''),
     ('FALCOERP', 'JPEREZ', 'C01', 'P01', 'CAT01', 'Y', ''),
     ('FALCOERP', 'PISO1', 'C01', 'P01', 'CAT01', 'Y', '');
 

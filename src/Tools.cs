@@ -171,27 +171,28 @@ namespace MINONO.Shared
 
 		/// <summary>
 		/// Enables each toolbar button whose ToolTipText names a screen option (MenuOptionsScreen.Descr)
-		/// that the user holds for the selected plant (or company when access is not by plant).
-		/// A screen without options enables its buttons for a user who holds the screen.
+		/// that the user holds where the screen's access is kept: the selected plant, company or the
+		/// system, as the screen's menu option says. A screen without options enables its buttons for a
+		/// user who holds the screen.
 		/// </summary>
 		public static void EnableFrmToolBar(string strFormName, ToolBar tlb)
 		{
-			EnableToolBar(strFormName, tlb, Minono.g_blnAccessByPlant ? Minono.g_strPlantNameSelected : Minono.g_strCompanyCodeSelected);
+			EnableToolBar(strFormName, tlb, false);
 		}
 
 		/// <summary>EnableFrmToolBar for the ERP screens, whose rights are by company.</summary>
 		public static void EnableFrmToolBarERP(string strFormName, ToolBar tlb)
 		{
-			EnableToolBar(strFormName, tlb, Minono.g_strCompanyCodeSelected);
+			EnableToolBar(strFormName, tlb, true);
 		}
 
-		private static void EnableToolBar(string strFormName, ToolBar tlb, string strCompanyOrPlant)
+		private static void EnableToolBar(string strFormName, ToolBar tlb, bool blnByCompany)
 		{
 			SqlParameter[] arrParam = {
 				new SqlParameter("@SystemCode", Minono.g_SystemCode.ToString()),
 				new SqlParameter("@FormName", strFormName) };
 			DataTable dtOptions = DataManager.ExecuteDataset(DataManager.DataBaseName.MINONO, CommandType.Text,
-				"SELECT S.Opt, S.Descr FROM MenuOptionsScreen S INNER JOIN MenuOptions O ON O.SystemCode = S.SystemCode AND O.Code = S.Code " +
+				"SELECT S.Opt, S.Descr, O.AccessBy FROM MenuOptionsScreen S INNER JOIN MenuOptions O ON O.SystemCode = S.SystemCode AND O.Code = S.Code " +
 				"WHERE S.SystemCode = @SystemCode AND O.FormName = @FormName AND ISNULL(S.Hide,'N') <> 'Y'", arrParam).Tables[0];
 			bool blnScreen = dtOptions.Rows.Count == 0 && User.CheckUserAccess(Minono.g_strCompanyCodeSelected, strFormName);
 			foreach (ToolBarButton btn in tlb.Buttons)
@@ -199,8 +200,16 @@ namespace MINONO.Shared
 				if (btn.Style == ToolBarButtonStyle.Separator)
 					continue;
 				DataRow[] drOpt = dtOptions.Select("Descr = '" + (btn.ToolTipText ?? "").Replace("'", "''") + "'");
-				btn.Enabled = blnScreen || (drOpt.Length > 0 && User.CheckUserAccessOpt(strCompanyOrPlant, strFormName, drOpt[0]["Opt"].ToString()));
+				btn.Enabled = blnScreen || (drOpt.Length > 0 && User.CheckUserAccessOpt(AccessPlace(drOpt[0]["AccessBy"].ToString(), blnByCompany), strFormName, drOpt[0]["Opt"].ToString()));
 			}
+		}
+
+		/// <summary>Where access of the given kind (P plant, C company, S system) is kept in this session.</summary>
+		private static string AccessPlace(string strAccessBy, bool blnByCompany)
+		{
+			if (strAccessBy == "S")
+				return Minono.g_SYSCode;
+			return blnByCompany || strAccessBy == "C" ? Minono.g_strCompanyCodeSelected : Minono.g_strPlantNameSelected;
 		}
 
 		/// <summary>Main window caption: application, company, plant, module and user.</summary>
