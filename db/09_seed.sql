@@ -124,3 +124,56 @@ INSERT INTO MenuOptions VALUES
     ('FSM', 'FSM03', 'MINONO.Shared', 'frmDocumentTypes', '', '');
 
 INSERT INTO Supervisor VALUES ('C01', 'P01', 1003, 'PISO1'), ('C01', 'P01', 1004, 'PISO1');
+
+-- Part 2: document types, locks, contacts, catalogs.
+INSERT INTO Modules VALUES ('PUR', 'Purchasing', :'sysmgr', localtimestamp), ('SAL', 'Sales', :'sysmgr', localtimestamp);
+INSERT INTO ModuleDocs VALUES ('PUR', 'PO', 'Purchase Order', 'PURCHASE', 'PDF'), ('PUR', 'INV', 'Vendor Invoice', 'PURCHASE', 'PDF');
+INSERT INTO FileSystemRoutes VALUES
+    ('PUR', 'PO', 'MX1', 'PUR PO', 's:\ERPFiles\pdf\PUR\PO\', '\\files-mx.example\OFDIR\ERPFiles\pdf\PUR\PO\');
+
+INSERT INTO TableRelations VALUES ('TradeOrdDet', 'TradeOrd', 'TradeOrd', 'N', 'Trade Order');
+INSERT INTO TradeOrd VALUES ('TO-0001', 'First trade order', (now() AT TIME ZONE 'utc')::timestamp - interval '1 day');
+INSERT INTO TradeOrdDet VALUES ('TO-0001', 1, 'ITEM-01', (now() AT TIME ZONE 'utc')::timestamp - interval '1 day');
+INSERT INTO UTCDates VALUES ('MX1', 'TradeOrd', 'TO-0001', (now() AT TIME ZONE 'utc')::timestamp - interval '1 day');
+
+INSERT INTO FolioReceiving VALUES ('R00001', 'V001', 'P01', localtimestamp), ('R00002', 'V002', 'P02', localtimestamp);
+
+INSERT INTO CustomerStatus VALUES ('A', 'ACTIVE'), ('S', 'SUSPENDED');
+INSERT INTO Industry VALUES ('AUT', 'AUTOMOTIVE'), ('ELE', 'ELECTRONICS');
+INSERT INTO Customer VALUES ('CUS001', 'Autopartes del Norte', 'AUT', 'A', 'JPEREZ'), ('CUS002', 'Electronica Sur', 'ELE', 'S', '');
+INSERT INTO CustomerBillTo VALUES
+    ('CUS001', 'B1', 'Main office', 'Av. Industrial 100', 'Parque Norte', 'Monterrey', 'Nuevo Leon', '64000', 'MX', '81-5555-0100', '81-5555-0101', 'ANO010101AB1'),
+    ('CUS002', 'B1', 'Main office', '200 South Road', '', 'Austin', 'TX', '73301', 'US', '512-555-0200', '', 'US-200');
+INSERT INTO CustomerContacts VALUES ('CUS001', 'Laura Gomez', 'lgomez@autopartes.example', 'PURCHASING'), ('CUS001', 'Sin Correo', NULL, 'SALES');
+
+INSERT INTO POVendor VALUES ('V001', 'Aceros Unidos', 'MX'), ('V002', 'Global Plastics', 'US');
+INSERT INTO POVendorContacts VALUES ('V001', 'Carlos Diaz', 'cdiaz@aceros.example', 'SALES');
+INSERT INTO VendorImpLoc VALUES ('V001', 'P01', 'RM'), ('V002', 'P03', 'SUB');
+
+INSERT INTO Users VALUES (:'sysmgr', 'System Manager', 'root@falco.example', 'Y', 'Y'), ('JPEREZ', 'Juan Perez', 'jperez@falco.example', 'Y', 'N');
+
+INSERT INTO WeekSetup VALUES ('2026-50', '2026-12-07', '2026-12-13'), ('2026-51', '2026-12-14', '2026-12-20');
+INSERT INTO PeriodCodes VALUES ('C01', '2026-12', '2026-12-01', '2026-12-31'), ('C01', '2027-01', '2027-01-01', '2027-01-31');
+INSERT INTO Commodity VALUES ('  STL ', 'Steel'), ('PLS', 'Plastics');
+INSERT INTO IncoTerms VALUES ('EXW', 'Ex Works'), ('FOB', 'Free On Board');
+INSERT INTO CostCenter VALUES ('CC100', 'Stamping'), ('CC110', 'Stamping line 1');
+INSERT INTO CostCenterDetails VALUES ('P01', 'CC100', 'CC100', 'A', 'M'), ('P01', 'CC110', 'CC100', 'A', 'M');
+INSERT INTO CustomClass VALUES ('P01', 'IMP01', 'Temporary import', 'T'), ('P01', 'LOC01', 'Local', 'L'), ('P01', 'DEF01', 'Definitive import', 'I');
+INSERT INTO SAT_Paises VALUES ('MEX', '', 'Mexico'), ('USA', '', 'Estados Unidos');
+INSERT INTO SAT_Monedas VALUES ('MXN', 'Peso Mexicano'), ('USD', 'Dolar americano');
+INSERT INTO SAT_UnidadesMedida VALUES ('1', 'Kilo'), ('6', 'Pieza');
+
+SET search_path = minono, public;
+INSERT INTO TablePrefix VALUES ('TradeOrd', 'FALCOERP', 'Trade Order');
+INSERT INTO UserFolder VALUES (:'sysmgr', 'V:', '/tmp', '/');
+
+SET search_path = fsm, public;
+INSERT INTO UserVendor VALUES (:'sysmgr', 'V001');
+INSERT INTO SourceLog (SourceLogNo, Item, SLType, SLDate, PlantCode, VendorCode, VendorType, SC, SalesType, CurrencyCode, UnitCost, FixMetal,
+                       MetalCode, MetalPrice, POPrice, TotalToolUP, ToolSource, StatusDisplay, ImpDuty, ExpDuty, QtyLimit, QtyLimitBO, Qty,
+                       Weeks, FLT, TLT, BoxQty, Status, ManualChange, Rev)
+VALUES (1, 'ITEM-01', 'RM SL', '2026-11-01', 'P01', 'V001', 'RM', 'SC1', 'LOC', 'MXN', 12.5, 'Y', 'CU', 8.25, 13.1, 0, 'A', 'I', 5, 0, 1000, 0, 500, 4, 2, 3, 50, 'A', 'N', 1),
+       (2, 'ITEM-01', 'RM SL', '2026-11-15', 'P02', 'V002', 'RM', 'SC2', 'EXP', 'USD', 1.75, 'N', '-', 0, 1.8, 0.1, 'B', '', 0, 0, 0, 0, 200, 2, 1, 2, 20, 'P', 'Y', 0);
+
+SET search_path = attend, public;
+INSERT INTO Workhour VALUES ('T1', 'Morning', '06:00', '14:00'), ('T2', 'Evening', '14:00', '22:00');
