@@ -3,7 +3,7 @@
 
 SET search_path = minono, public;
 
-INSERT INTO System VALUES ('FALCOERP', 'Y', 'FALCO ERP'), ('FSM', 'N', 'FSM');
+INSERT INTO System VALUES ('FALCOERP', 'Y', 'FALCO ERP'), ('FSM', 'N', 'FSM'), ('TMS', 'N', 'TMS');
 
 INSERT INTO CONFIG VALUES ('SYSCODE', 'SYS'), ('CVEPLA', 'P01'), ('LOCATION', 'MX1');
 

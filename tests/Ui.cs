@@ -1,0 +1,84 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+
+namespace Tests
+{
+	/// <summary>Drives the screens as a user would: their controls, their handlers and the dialogs they open.</summary>
+	static class Ui
+	{
+		const BindingFlags All = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+
+		public static T Get<T>(object owner, string field) => (T)owner.GetType().GetField(field, All).GetValue(owner);
+
+		public static object Call(object owner, string method, params object[] args)
+		{
+			var m = owner.GetType().GetMethods(All).First(x => x.Name == method && x.GetParameters().Length == args.Length);
+			try { return m.Invoke(m.IsStatic ? null : owner, args); }
+			catch (TargetInvocationException ex) { throw ex.InnerException; }
+		}
+
+		/// <summary>Raises a handler that takes (sender, EventArgs).</summary>
+		public static void Click(object owner, string handler) => Call(owner, handler, owner, EventArgs.Empty);
+
+		public static void Key(object owner, string handler, Keys key) => Call(owner, handler, owner, new KeyEventArgs(key));
+
+		/// <summary>Types into a box and leaves it, as the user does.</summary>
+		public static void Type(Form form, string box, string text, string leaveHandler = null)
+		{
+			var txt = Get<TextBox>(form, box);
+			txt.Text = text;
+			txt.Modified = true;
+			Call(form, leaveHandler ?? box + "_Leave", txt, EventArgs.Empty);
+		}
+
+		/// <summary>
+		/// Runs the action; each modal window that opens meanwhile is handed to answer (a message box
+		/// gets its text and is closed with the answer's result). Returns the message boxes' texts.
+		/// </summary>
+		public static List<string> Run(Action action, Func<Form, string, DialogResult> answer = null)
+		{
+			var texts = new List<string>();
+			var seen = new HashSet<Form>();
+			var timer = new Timer { Interval = 50 };
+			timer.Tick += (s, e) =>
+			{
+				foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+				{
+					if (!f.Modal || seen.Contains(f)) continue;
+					string text = MessageText(f);
+					if (text != null) texts.Add(text);
+					DialogResult result = answer == null ? DialogResult.OK : answer(f, text);
+					if (result == DialogResult.None) continue;
+					seen.Add(f);
+					f.DialogResult = result;
+				}
+			};
+			timer.Start();
+			try { action(); }
+			finally { timer.Stop(); timer.Dispose(); }
+			return texts;
+		}
+
+		/// <summary>The text of a message box, null for other windows.</summary>
+		static string MessageText(Form f)
+		{
+			if (f.GetType().Name != "MessageBoxForm") return null;
+			var field = f.GetType().GetField("msgbox_text", All);
+			return field == null ? f.Text : (string)field.GetValue(f);
+		}
+
+		public static MenuItem FindMenu(Menu menu, string text)
+		{
+			foreach (MenuItem mi in menu.MenuItems)
+			{
+				if (mi.Text.Replace("&&", "\0").Replace("&", "").Replace("\0", "&") == text) return mi;
+				var sub = FindMenu(mi, text);
+				if (sub != null) return sub;
+			}
+			return null;
+		}
+	}
+}
