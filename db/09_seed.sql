@@ -87,10 +87,11 @@ INSERT INTO Empleado VALUES
     ('C01', 1001, 'ADMINISTRADOR DEL SISTEMA', '10', 'SISTEMAS', :'sysmgr', ''),
     ('C01', 1002, 'JUAN PEREZ', '20', 'PRODUCCION', 'JPEREZ', 'jperez@falco.example'),
     ('C01', 1003, 'MARIA LOPEZ', '20', 'PRODUCCION', '', 'mlopez@falco.example'),
-    ('C01', 1004, 'PEDRO RUIZ', '20', 'PRODUCCION', '', '');
+    ('C01', 1004, 'PEDRO RUIZ', '20', 'PRODUCCION', '', ''),
+    ('C01', 1005, 'LUIS NUEVO', '20', 'PRODUCCION', '', '');
 
 INSERT INTO EmpLocks (CveCia, Emp, Pwd, BlkPwd) VALUES
-    ('C01', 1001, '1234', 'N'), ('C01', 1002, '9999', 'N'), ('C01', 1003, '4321', 'N'), ('C01', 1004, '5555', 'Y');
+    ('C01', 1001, '1234', 'N'), ('C01', 1002, '2468', 'N'), ('C01', 1003, '4321', 'N'), ('C01', 1004, '5555', 'Y'), ('C01', 1005, '9999', 'N');
 
 SET search_path = falcoerp, public;
 
@@ -123,7 +124,7 @@ INSERT INTO MenuOptions VALUES
     ('FSM', 'FSM02', 'MINONO.Shared', 'frmRoles', '', ''),
     ('FSM', 'FSM03', 'MINONO.Shared', 'frmDocumentTypes', '', '');
 
-INSERT INTO Supervisor VALUES ('C01', 'P01', 1003, 'PISO1'), ('C01', 'P01', 1004, 'PISO1');
+INSERT INTO Supervisor VALUES ('C01', 'P01', 1003, 'PISO1'), ('C01', 'P01', 1004, 'PISO1'), ('C01', 'P01', 1005, 'PISO1');
 
 -- Part 2: document types, locks, contacts, catalogs.
 INSERT INTO Modules VALUES ('PUR', 'Purchasing', :'sysmgr', localtimestamp), ('SAL', 'Sales', :'sysmgr', localtimestamp);

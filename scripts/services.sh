@@ -30,6 +30,12 @@ start_postgres() {
     cluster=$(pg_lsclusters -h | awk 'NR==1 {print $1" "$2}')
     pg_ctlcluster $cluster start 2>/dev/null || true
     until su postgres -c "pg_isready -q"; do sleep 1; done
+    # SqlClient keeps a pool of at least 10 connections per connection string (user, database).
+    if [ "$(su postgres -c "psql -tAc 'SHOW max_connections'")" -lt 1000 ]; then
+        su postgres -c "psql -qc 'ALTER SYSTEM SET max_connections = 1000'"
+        pg_ctlcluster $cluster restart
+        until su postgres -c "pg_isready -q"; do sleep 1; done
+    fi
 }
 
 load_db() {
@@ -60,10 +66,27 @@ start_standin() {
     return 1
 }
 
+# CUPS with a PDF printer (the default), for the screens that list, pick and print to printers.
+start_cups() {
+    pgrep -x cupsd >/dev/null || cupsd
+    for _ in $(seq 1 20); do lpstat -r 2>/dev/null | grep -q "is running" && break; sleep 0.5; done
+    lpstat -p PDF >/dev/null 2>&1 || lpadmin -p PDF -E -v cups-pdf:/ -P /usr/share/ppd/cups-pdf/CUPS-PDF_opt.ppd 2>/dev/null
+    lpadmin -d PDF >/dev/null
+}
+
+# The SMTP servers of the sites: Debian's aiosmtpd on this machine, keeping each message in $LOGS/mail.
+start_smtp() {
+    pgrep -f "aiosmtpd -n -l 127.0.0.1:25" >/dev/null && return 0
+    mkdir -p "$LOGS/mail"
+    (cd "$LOGS/mail" && /usr/bin/python3 -m aiosmtpd -n -l 127.0.0.1:25 -c aiosmtpd.handlers.Mailbox "$LOGS/mail/box" >"$LOGS/smtp.log" 2>&1 &)
+}
+
 services() {
     install_packages
     build
     start_postgres
     load_db
     start_standin
+    start_cups
+    start_smtp
 }

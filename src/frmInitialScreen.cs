@@ -1373,6 +1373,8 @@ namespace MINONO.Shared
             flook.ShowGridData(DataManager.ExecuteDataset(DataManager.DataBaseName.MINONO, CommandType.Text, strSQL).Tables[0]);
             flook.blnViewFilter = true;
             flook.FieldToFind = "Name";
+            // The list only shows who is logged in: a picked row is not written into the button.
+            flook.AutoPopulate = false;
             flook.ShowDialog();
 		}
 	}	

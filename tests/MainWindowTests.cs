@@ -7,7 +7,6 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>Sign-in and the main window: menus, modules, screens and exit.</summary>
-	[Collection("Screens")]
 	public class MainWindowTests : IDisposable
 	{
 		public MainWindowTests()

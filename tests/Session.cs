@@ -1,6 +1,10 @@
 using System;
 using System.Configuration;
 using MINONO.Shared;
+using Xunit;
+
+// The screens share the program's static state and the database: one test at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Tests
 {
