@@ -166,16 +166,16 @@ CREATE FUNCTION AddModDelUser(vchOperation citext, vchCode citext, vchName citex
                               vchIsDE citext DEFAULT 'N', vchIsPE citext DEFAULT 'N', vchIsME citext DEFAULT 'N', vchEmail citext DEFAULT '')
 RETURNS void LANGUAGE plpgsql AS $$
 DECLARE
-    emp integer := NULLIF(trim(vchEmp), '')::integer;
+    v_emp integer := NULLIF(trim(vchEmp), '')::integer;
 BEGIN
     IF vchOperation = 'A' THEN
         INSERT INTO minono.UserName (SystemCode, UserCode, UserName, Company, Location, LastModifiedDate, LastModifiedUser, DeptCode,
                                      UserType, Emp, SubType, EmailDomain, ReplicationStatus, IsReportTo, IsDE, IsPE, IsME, Email)
         VALUES (AddModDelUser.SystemCode, vchCode, vchName, vchCompany, vchLocation, localtimestamp, vchLastModifiedUser, numDeptCode,
-                vchUserType, emp, vchSubType, '', VCHSHOWREPLICATION, vchIsReportTo, vchIsDE, vchIsPE, vchIsME, vchEmail);
+                vchUserType, v_emp, vchSubType, '', VCHSHOWREPLICATION, vchIsReportTo, vchIsDE, vchIsPE, vchIsME, vchEmail);
     ELSIF vchOperation = 'M' THEN
         UPDATE minono.UserName U SET UserName = vchName, Company = vchCompany, Location = vchLocation, LastModifiedDate = localtimestamp,
-               LastModifiedUser = vchLastModifiedUser, DeptCode = numDeptCode, UserType = vchUserType, Emp = emp, SubType = vchSubType,
+               LastModifiedUser = vchLastModifiedUser, DeptCode = numDeptCode, UserType = vchUserType, Emp = v_emp, SubType = vchSubType,
                ReplicationStatus = VCHSHOWREPLICATION, IsReportTo = vchIsReportTo, IsDE = vchIsDE, IsPE = vchIsPE, IsME = vchIsME, Email = vchEmail
          WHERE U.SystemCode = AddModDelUser.SystemCode AND U.UserCode = vchCode;
     ELSIF vchOperation = 'D' THEN

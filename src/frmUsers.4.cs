@@ -41,7 +41,6 @@ namespace MINONO.Shared
 
                 // The report window is shown modally, with this form's MDI parent as its owner.
                 frm.Owner = this.MdiParent;
-                frm.MdiParent = this.MdiParent;
                 frm.Refresh();
                 frm.ShowDialog();
             }

@@ -312,7 +312,7 @@ namespace MINONO.Shared
 
 		private void btnViewReport_Click(object sender, System.EventArgs e)
 		{
-
+			funPrintRec();
 		}
 
 		private void grdSearch_Click(object sender, System.EventArgs e)

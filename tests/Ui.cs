@@ -70,6 +70,38 @@ namespace Tests
 			return field == null ? f.Text : (string)field.GetValue(f);
 		}
 
+		/// <summary>Clicks a cell: the pointer is put over it, it becomes current and the handler runs.</summary>
+		public static void ClickCell(Form form, string grid, string handler, int row, string column)
+		{
+			var dgv = Get<DataGridView>(form, grid);
+			int col = dgv.Columns[column].Index;
+			dgv.CurrentCell = dgv[col, row];
+			var rect = dgv.GetCellDisplayRectangle(col, row, false);
+			Cursor.Position = dgv.PointToScreen(new System.Drawing.Point(rect.X + rect.Width / 2, rect.Y + rect.Height / 2));
+			Application.DoEvents();
+			Call(form, handler, dgv, new DataGridViewCellEventArgs(col, row));
+		}
+
+		/// <summary>The index of the first grid row whose cells hold the given values.</summary>
+		public static int Row(Form form, string grid, params string[] columnValues)
+		{
+			var dgv = Get<DataGridView>(form, grid);
+			for (int r = 0; r < dgv.Rows.Count; r++)
+			{
+				bool match = true;
+				for (int i = 0; i < columnValues.Length; i += 2)
+					match &= Convert.ToString(dgv[columnValues[i], r].Value) == columnValues[i + 1];
+				if (match) return r;
+			}
+			return -1;
+		}
+
+		public static void Toolbar(Form form, string toolbar, string handler, int button)
+		{
+			var tlb = Get<ToolBar>(form, toolbar);
+			Call(form, handler, tlb, new ToolBarButtonClickEventArgs(tlb.Buttons[button]));
+		}
+
 		public static MenuItem FindMenu(Menu menu, string text)
 		{
 			foreach (MenuItem mi in menu.MenuItems)
