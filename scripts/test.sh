@@ -5,7 +5,7 @@ services
 dotnet build "$ROOT/tests/Tests.csproj" -nologo -v q >"$LOGS/tests-build.log" 2>&1 || { cat "$LOGS/tests-build.log"; exit 1; }
 RUNNER=$(ls -d "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net472)/xunit.console.exe
 set +e
-xvfb-run -a mono "$RUNNER" "$ROOT/tests/bin/Debug/net48/Tests.dll" -noshadow -xml "$LOGS/tests.xml" 2>&1 | tee "$LOGS/tests.out"
+timeout 2400 xvfb-run -a mono "$RUNNER" "$ROOT/tests/bin/Debug/net48/Tests.dll" -noshadow -xml "$LOGS/tests.xml" 2>&1 | tee "$LOGS/tests.out"
 rc=${PIPESTATUS[0]}
 python3 - "$LOGS/tests.xml" <<'PY'
 import sys, xml.etree.ElementTree as ET

@@ -41,19 +41,24 @@ namespace Tests
 		public static List<string> Run(Action action, Func<Form, string, DialogResult> answer = null)
 		{
 			var texts = new List<string>();
-			var seen = new HashSet<Form>();
+			var seen = new Dictionary<Form, DateTime>();
 			var timer = new Timer { Interval = 50 };
 			timer.Tick += (s, e) =>
 			{
 				foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
 				{
-					if (!f.Modal || seen.Contains(f)) continue;
+					if (!f.Modal) continue;
+					if (seen.ContainsKey(f))
+					{
+						// A window its answer left open is closed after a while, so that no test hangs.
+						if (DateTime.Now - seen[f] > TimeSpan.FromSeconds(10)) { texts.Add("LEFT OPEN: " + f.Text); f.DialogResult = DialogResult.Cancel; seen[f] = DateTime.MaxValue; }
+						continue;
+					}
+					seen[f] = DateTime.Now;
 					string text = MessageText(f);
 					if (text != null) texts.Add(text);
 					DialogResult result = answer == null ? DialogResult.OK : answer(f, text);
-					if (result == DialogResult.None) continue;
-					seen.Add(f);
-					f.DialogResult = result;
+					if (result != DialogResult.None) f.DialogResult = result;
 				}
 			};
 			timer.Start();
@@ -69,6 +74,15 @@ namespace Tests
 			var field = f.GetType().GetField("msgbox_text", All);
 			return field == null ? f.Text : (string)field.GetValue(f);
 		}
+
+		/// <summary>Answers a save dialog with the file name; other windows get OK.</summary>
+		public static Func<Form, string, DialogResult> SaveAs(string path) => (f, text) =>
+		{
+			if (f.GetType().Name != "DialogForm") return DialogResult.OK;
+			f.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+			f.Controls.OfType<Button>().First(b => b.Text == "Save").PerformClick();
+			return DialogResult.None;
+		};
 
 		/// <summary>Clicks a cell: the pointer is put over it, it becomes current and the handler runs.</summary>
 		public static void ClickCell(Form form, string grid, string handler, int row, string column)

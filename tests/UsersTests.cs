@@ -25,6 +25,7 @@ namespace Tests
 			frm.Dispose();
 			foreach (string table in new[] { "UserAccess", "UserRoles", "UserName" })
 				Db.Exec(DataManager.DataBaseName.MINONO, "DELETE FROM " + table + " WHERE UserCode = 'NEWUSR'");
+			Db.Exec(DataManager.DataBaseName.MINONO, "DELETE FROM UserAccess WHERE UserCode IN ('PISO1', 'JPEREZ') AND Code IN ('CAT02', 'SEC014')");
 		}
 
 		DataGridView Grid(string name) => Ui.Get<DataGridView>(frm, name);
@@ -111,6 +112,120 @@ namespace Tests
 			var messages = Ui.Run(() => Ui.Click(frm, "btnConfirm_Click"), (f, t) => DialogResult.Yes);
 			Assert.NotEmpty(messages);
 			Assert.Equal(1, Count("SELECT COUNT(*) FROM UserName WHERE UserCode = 'JPEREZ'"));
+		}
+	
+		/// <summary>A search on the Customer Details option (no screen options), ready for the Edit Access panel.</summary>
+		void SearchCustomerDetails(bool onlyRequests = false)
+		{
+			Ui.Get<ComboBox>(frm, "cboModule").SelectedIndex = 1;
+			Ui.Get<ComboBox>(frm, "cboMenu").SelectedIndex = 2;
+			Ui.Get<ComboBox>(frm, "cboOption").SelectedIndex = 2;
+			Ui.Get<RadioButton>(frm, onlyRequests ? "rdbOnlyReqSearch" : "rdbOnlySelSearch").Checked = true;
+			Go();
+		}
+
+		void GrantInPanel(string user, string company, string plant)
+		{
+			Assert.Empty(Ui.Run(() =>
+			{
+				Ui.Click(frm, "btnEditAccess_Click");
+				Ui.Type(frm, "txtUserAccess", user);
+				Ui.Type(frm, "txtCompanyAccess", company, "lblCompanyAccess_Leave");
+				Ui.Type(frm, "txtPlantAccess", plant);
+				Ui.Click(frm, "btnDownAccess_Click");
+				Ui.Click(frm, "btnSaveAccess_Click");
+			}));
+		}
+
+		[Fact]
+		public void EditAccess_GrantsAnOptionToAUserFromTheSearch()
+		{
+			SearchCustomerDetails();
+			GrantInPanel("JPEREZ", "C01", "P02");
+			Assert.Equal(1, Count("SELECT COUNT(*) FROM UserAccess WHERE UserCode = 'JPEREZ' AND PlantCode = 'P02' AND Code = 'CAT02' AND Apprv = 'Y'"));
+		}
+
+		[Fact]
+		public void Requests_AreSavedAsRequestsAndApprovedByAnApprover()
+		{
+			Db.Exec(DataManager.DataBaseName.MINONO, "INSERT INTO UserAccess VALUES ('FALCOERP', 'JPEREZ', 'C01', 'C01', 'SEC014', 'Y', '', NULL)");
+			string approver = Minono.g_strUserName;
+			Minono.g_strUserName = "JPEREZ";
+			SearchCustomerDetails();
+			GrantInPanel("PISO1", "C01", "P01");
+			Assert.Equal(1, Count("SELECT COUNT(*) FROM UserAccess WHERE UserCode = 'PISO1' AND PlantCode = 'P01' AND Code = 'CAT02' AND Req = '+' AND Apprv <> 'Y'"));
+
+			Minono.g_strUserName = approver;
+			SearchCustomerDetails(onlyRequests: true);
+			int row = Ui.Row(frm, "grdSearch", "UserCode", "PISO1");
+			Assert.True(row >= 0);
+			Assert.Empty(Ui.Run(() => Ui.Click(frm, "btnEditAccess_Click")));
+			Ui.ClickCell(frm, "grdSearch", "grdSearch_CellClick", row, "Approve");
+			Assert.Empty(Ui.Run(() => Ui.Click(frm, "btnSaveAccess_Click"), (f, t) => DialogResult.Yes));
+			Assert.Equal(1, Count("SELECT COUNT(*) FROM UserAccess WHERE UserCode = 'PISO1' AND PlantCode = 'P01' AND Code = 'CAT02' AND Req = '' AND Apprv = 'Y'"));
+		}
+
+		[Fact]
+		public void Excel_ExportsTheSearchTheAccessAndAllCompanies()
+		{
+			string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "minono-xls-" + Guid.NewGuid().ToString("N"));
+			System.IO.Directory.CreateDirectory(dir);
+			Go();
+			Ui.Run(() => Ui.Click(frm, "btnExp2Excel_Click"), Ui.SaveAs(dir + "/search.xls"));
+			Assert.Contains("JPEREZ\tJuan Perez\tNORMAL", System.IO.File.ReadAllText(dir + "/search.xls"));
+
+			Ui.Get<TabControl>(frm, "tbcGroups").SelectedIndex = 1;
+			Ui.Type(frm, "txtCode", "JPEREZ");
+			Grid("grdCompany").CurrentCell = Grid("grdCompany")["PlantCode", Ui.Row(frm, "grdCompany", "PlantCode", "C01")];
+			Ui.Get<TabControl>(frm, "tabAccess").SelectedIndex = 1;
+			Ui.Run(() => Ui.Click(frm, "btnExp_Click"), Ui.SaveAs(dir + "/access.xls"));
+			string access = System.IO.File.ReadAllText(dir + "/access.xls");
+			Assert.Contains("USER: JPEREZ", access);
+			Assert.Contains("Users", access);
+
+			Ui.Run(() => Ui.Click(frm, "btnExpAll_Click"), Ui.SaveAs(dir + "/all.xls"));
+			string all = System.IO.File.ReadAllText(dir + "/all.xls");
+			Assert.Contains("C01_C01", all);
+			Assert.DoesNotContain("C01_P02", all);
+		}
+
+		[Fact]
+		public void Report_ShowsTheUsersInTheReportWindow()
+		{
+			Go();
+			int rows = -1;
+			Ui.Run(() => Ui.Click(frm, "btnViewReport_Click"), (f, t) =>
+			{
+				if (!(f is frmReportMASTER report)) return DialogResult.OK;
+				rows = ((CrystalDecisions.CrystalReports.Engine.ReportDocument)report.crvControl.ReportSource).DataSource.Tables["username"].Rows.Count;
+				return DialogResult.Cancel;
+			});
+			Assert.Equal(Count("SELECT COUNT(*) FROM UserName"), rows);
+		}
+	
+		[Fact]
+		public void Fsm_KeepsTheVendorsAndFlagsOfTheUser()
+		{
+			frm.Dispose();
+			Assert.True(Session.SignIn(Minono.SystemCode.FSM));
+			string me = Minono.g_strUserName;
+			using (var fsm = new frmUsers())
+			{
+				fsm.Show();
+				Ui.Toolbar(fsm, "tlbUser", "tlbUser_ButtonClick", Modify);
+				Ui.Type(fsm, "txtCode", me);
+				Ui.Get<CheckBox>(fsm, "chkPE").Checked = true;
+				DGVTools.GetTable(Ui.Get<DataGridView>(fsm, "grdvVendors")).Rows.Add(me, "V002", "");
+				Assert.Empty(Ui.Run(() => Ui.Click(fsm, "btnConfirm_Click"), (f, t) => DialogResult.No));
+				Ui.Toolbar(fsm, "tlbUser", "tlbUser_ButtonClick", View);
+				Ui.Type(fsm, "txtCode", me);
+				Assert.True(Ui.Get<CheckBox>(fsm, "chkPE").Checked);
+				Assert.False(Ui.Get<CheckBox>(fsm, "chkDE").Checked);
+				Assert.Equal(new[] { "V001", "V002" }, DGVTools.GetTable(Ui.Get<DataGridView>(fsm, "grdvVendors")).Rows.Cast<DataRow>().Select(r => r["VendorCode"].ToString()));
+				Assert.Equal("Global Plastics", DGVTools.GetTable(Ui.Get<DataGridView>(fsm, "grdvVendors")).Rows[1]["VendorName"]);
+			}
+			Db.Exec(DataManager.DataBaseName.FSM, "DELETE FROM UserVendor WHERE VendorCode = 'V002'");
+			Db.Exec(DataManager.DataBaseName.MINONO, "UPDATE UserName SET IsPE = 'N' WHERE SystemCode = 'FSM'");
 		}
 	}
 }
