@@ -1,0 +1,84 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using MINONO.Shared;
+using Xunit;
+
+namespace Tests
+{
+	/// <summary>The Document Types screen: search, open, add and modify a module with its documents.</summary>
+	public class DocumentTypesTests : IDisposable
+	{
+		const int Add = 0, Modify = 2;
+		readonly frmDocumentTypes frm;
+
+		public DocumentTypesTests()
+		{
+			Assert.True(Session.SignIn(Minono.SystemCode.FALCOERP));
+			frm = new frmDocumentTypes();
+			frm.MdiParent = null;
+			frm.Show();
+		}
+
+		public void Dispose()
+		{
+			frm.Dispose();
+			foreach (string sql in new[] { "DELETE FROM ModuleDocs WHERE ModuleId = 'QA'", "DELETE FROM FileSystemRoutes WHERE IdModule = 'QA'", "DELETE FROM Modules WHERE IdModule = 'QA'" })
+				Db.Exec(DataManager.DataBaseName.FALCOERP, sql);
+			if (Directory.Exists("s:")) Directory.Delete("s:", true);
+		}
+
+		DataTable Lines => DGVTools.GetTable(Ui.Get<DataGridView>(frm, "grdvDocuments"));
+
+		static int Count(string sql) => Convert.ToInt32(Db.Scalar(DataManager.DataBaseName.FALCOERP, sql));
+
+		void Line(string code, string description)
+		{
+			Ui.Get<TextBox>(frm, "txtDocument").Text = code;
+			Ui.Get<TextBox>(frm, "txtDocDesc").Text = description;
+			Ui.Call(frm, "btnDown_Click", Ui.Get<Button>(frm, "btnDownDoc"), EventArgs.Empty);
+		}
+
+		[Fact]
+		public void Search_FindsModulesAndOpensOneWithItsDocuments()
+		{
+			Ui.Get<TextBox>(frm, "txtSearchCode").Text = "PU";
+			Assert.Empty(Ui.Run(() => Ui.Click(frm, "btnGo_Click")));
+			var found = Ui.Get<DataGridView>(frm, "grdvSearch");
+			Assert.Equal("PUR", found["IdModule", 0].Value);
+			Ui.Get<TabControl>(frm, "tbcMain").SelectedIndex = 1;
+			Assert.Equal("Purchasing", Ui.Get<TextBox>(frm, "txtDescription").Text);
+			Assert.Equal(new[] { "INV", "PO" }, Lines.Rows.Cast<DataRow>().Select(r => r["IdDocType"].ToString()));
+		}
+
+		[Fact]
+		public void AddAndModify_SaveTheModuleItsDocumentsFoldersAndRoutes()
+		{
+			Ui.Toolbar(frm, "tlbActions", "tlbActions_ButtonClick", Add);
+			Ui.Get<TextBox>(frm, "txtCode").Text = "QA";
+			Ui.Get<TextBox>(frm, "txtDescription").Text = "Quality";
+			Line("CERT", "Certificate");
+			Line("INSP", "Inspection");
+			Line("TMP", "Temporary");
+			var grid = Ui.Get<DataGridView>(frm, "grdvDocuments");
+			grid.CurrentCell = grid["Description", Ui.Row(frm, "grdvDocuments", "IdDocType", "TMP")];
+			Ui.Call(grid.ContextMenuStrip, "SetSourceControl", grid);
+			Ui.Call(frm, "mnuDelete_Click", grid.ContextMenuStrip.Items[0], EventArgs.Empty);
+			Assert.Empty(Ui.Run(() => Ui.Click(frm, "btnConfirm_Click"), (f, t) => DialogResult.Yes));
+			Assert.Equal(2, Count("SELECT COUNT(*) FROM ModuleDocs WHERE ModuleId = 'QA'"));
+			Assert.Equal(6, Count("SELECT COUNT(*) FROM FileSystemRoutes WHERE IdModule = 'QA'"));
+			Assert.True(Directory.Exists(@"s:\ERPFiles\pdf\QA\CERT\Src"));
+
+			Ui.Toolbar(frm, "tlbActions", "tlbActions_ButtonClick", Modify);
+			Ui.Type(frm, "txtCode", "QA");
+			grid = Ui.Get<DataGridView>(frm, "grdvDocuments");
+			grid.CurrentCell = grid["Description", Ui.Row(frm, "grdvDocuments", "IdDocType", "INSP")];
+			Ui.Click(frm, "grdvDocuments_Click");
+			Line("INSP", "Final inspection");
+			Assert.Empty(Ui.Run(() => Ui.Click(frm, "btnConfirm_Click"), (f, t) => DialogResult.Yes));
+			Assert.Equal("Final inspection", Db.Scalar(DataManager.DataBaseName.FALCOERP, "SELECT DocDesc FROM ModuleDocs WHERE ModuleId = 'QA' AND DocType = 'INSP'"));
+		}
+	}
+}
