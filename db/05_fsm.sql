@@ -44,3 +44,16 @@ BEGIN
          ORDER BY S.SourceLogNo;
     RETURN NEXT logs;
 END $$;
+
+-- The structure of a finished part number (FPN) in a plant: parts and part sequences under it.
+CREATE TABLE FPNStructure (
+    Plant citext, FPN citext, SC citext, NodeId integer, ParentId integer, Type citext, Code citext, Description citext, Status citext,
+    PRIMARY KEY (Plant, FPN, NodeId));
+
+-- The nodes of an FPN's tree, parents before children (P the FPN, F a part, A a part sequence).
+CREATE FUNCTION FPNTree_Get(vchPlant citext, vchFPN citext, vchSC citext DEFAULT '')
+RETURNS TABLE (NodeId integer, ParentId integer, Type citext, Code citext, Description citext, Status citext) LANGUAGE sql STABLE AS $$
+    SELECT S.NodeId, S.ParentId, S.Type, S.Code, S.Description, S.Status FROM fsm.FPNStructure S
+     WHERE S.Plant = vchPlant AND S.FPN = vchFPN AND (vchSC = '' OR S.SC = vchSC OR S.Type = 'P')
+     ORDER BY S.NodeId
+$$;

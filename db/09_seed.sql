@@ -176,5 +176,11 @@ INSERT INTO SourceLog (SourceLogNo, Item, SLType, SLDate, PlantCode, VendorCode,
 VALUES (1, 'ITEM-01', 'RM SL', '2026-11-01', 'P01', 'V001', 'RM', 'SC1', 'LOC', 'MXN', 12.5, 'Y', 'CU', 8.25, 13.1, 0, 'A', 'I', 5, 0, 1000, 0, 500, 4, 2, 3, 50, 'A', 'N', 1),
        (2, 'ITEM-01', 'RM SL', '2026-11-15', 'P02', 'V002', 'RM', 'SC2', 'EXP', 'USD', 1.75, 'N', '-', 0, 1.8, 0.1, 'B', '', 0, 0, 0, 0, 200, 2, 1, 2, 20, 'P', 'Y', 0);
 
+INSERT INTO FPNStructure VALUES
+    ('P01', 'FPN-100', '', 1, 0, 'P', 'FPN-100', 'Brake assembly', 'A'),
+    ('P01', 'FPN-100', 'SC1', 2, 1, 'F', 'PART-10', 'Brake pad', 'A'),
+    ('P01', 'FPN-100', 'SC1', 3, 2, 'A', 'PART-10/1', 'Pad stamping', 'P'),
+    ('P01', 'FPN-100', 'SC2', 4, 1, 'F', 'PART-20', 'Caliper', 'R');
+
 SET search_path = attend, public;
 INSERT INTO Workhour VALUES ('T1', 'Morning', '06:00', '14:00'), ('T2', 'Evening', '14:00', '22:00');

@@ -3,6 +3,8 @@
 set -euo pipefail
 ROOT=$(cd "$(dirname "${BASH_SOURCE[0]}")/.." && pwd)
 export MONO_IOMAP=all
+# Mono keeps the event log (ErrorLog.WriteToLog) in files here.
+export MONO_EVENTLOG_TYPE=local:${LOGS:-/tmp/minono-logs}/eventlog
 PGUSER_APP=minono
 PGPASS_APP=minono
 PGDB_APP=minono

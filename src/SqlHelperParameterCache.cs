@@ -21,7 +21,12 @@ namespace MINONO.Shared
 			SqlParameter[] arrCached = (SqlParameter[])htParameters[strKey];
 			if (arrCached == null)
 			{
-				using (SqlConnection cnn = new SqlConnection(strConnectionString))
+				// An open connection hands out its connection string without the password; the
+				// program's connections all sign in with the same one.
+				SqlConnectionStringBuilder csb = new SqlConnectionStringBuilder(strConnectionString);
+				if (csb.Password == "")
+					csb.Password = Minono.g_strPwd;
+				using (SqlConnection cnn = new SqlConnection(csb.ConnectionString))
 				using (SqlCommand cmd = new SqlCommand(strSpName, cnn) { CommandType = CommandType.StoredProcedure })
 				{
 					cnn.Open();

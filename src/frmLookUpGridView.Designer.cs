@@ -407,6 +407,7 @@ namespace MINONO.Shared
             this.rdoOther.AutoSize = true;
             this.rdoOther.Location = new System.Drawing.Point(93, 18);
             this.rdoOther.Name = "rdoOther";
+            this.rdoOther.CheckedChanged += new System.EventHandler(this.rdoOther_CheckedChanged);
             this.rdoOther.Size = new System.Drawing.Size(42, 17);
             this.rdoOther.TabIndex = 9;
             this.rdoOther.TabStop = true;
@@ -930,7 +931,7 @@ namespace MINONO.Shared
                 {
                     if ((cboList.SelectedIndex > 0 || cboList.SelectedValue.ToString() != ""))
                     {
-                        strFilter = strFilter + ColumnToFind + "  = '" + cboList.SelectedValue.ToString() + "'";
+                        strFilter = strFilter + (strFilter != "" ? " AND " : "") + ColumnToFind + "  = '" + cboList.SelectedValue.ToString() + "'";
                     }
                 }
                 if (blnViewDateFilter && DatesToFind != "")
@@ -1417,6 +1418,11 @@ namespace MINONO.Shared
         }
 
         private void dtTo_ValueChanged(object sender, EventArgs e)
+        {
+            Filter();
+        }
+
+        private void rdoOther_CheckedChanged(object sender, EventArgs e)
         {
             Filter();
         }

@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
 using System.Windows.Forms;
 
 namespace MINONO.Shared.Forms
@@ -40,8 +43,30 @@ namespace MINONO.Shared.Forms
 
         #region FPN Functions
 
+        /// <summary>
+        /// Builds the tree of the FPN in the plant (and SC, when given): each row of FPNTree_Get is a
+        /// node under its parent, shown with its code, description and status, and the image of its
+        /// type.
+        /// </summary>
         private void LoadFPNTree()
         {
+            SqlParameter[] parameters = {
+                new SqlParameter("@vchPlant", SqlDbType.VarChar, 3) { Value = strPlant },
+                new SqlParameter("@vchFPN", SqlDbType.VarChar, 12) { Value = strFPN },
+                new SqlParameter("@vchSC", SqlDbType.VarChar, 10) { Value = strSC } };
+            DataTable dtTree = DataManager.ExecuteDataset(DataManager.DataBaseName.FSM, CommandType.StoredProcedure, "FPNTree_Get", parameters).Tables[0];
+            Dictionary<string, TreeNode> nodes = new Dictionary<string, TreeNode>();
+            foreach (DataRow row in dtTree.Rows)
+            {
+                int intImage = GetImgIdx(row["Type"].ToString());
+                TreeNode node = new TreeNode(row["Code"] + " - " + row["Description"] + " (" + row["Status"] + ")", intImage, intImage);
+                nodes[row["NodeId"].ToString()] = node;
+                if (nodes.TryGetValue(row["ParentId"].ToString(), out TreeNode parent))
+                    parent.Nodes.Add(node);
+                else
+                    treeView1.Nodes.Add(node);
+            }
+            treeView1.ExpandAll();
         }
 
         #endregion

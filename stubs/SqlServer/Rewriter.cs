@@ -66,6 +66,7 @@ static class Rewriter
         var t = Tokenize(sql).Where(x => x.Kind != TokKind.Comment).ToList();
         QualifiedNames(t);
         Simple(t);
+        LikeClasses(t);
         Convert(t);
         UpdateFrom(t);
         DeleteJoin(t);
@@ -136,6 +137,33 @@ static class Rewriter
             else if (t[i].Is(")") && --depth == 0) return i;
         }
         return t.Count - 1;
+    }
+
+    /// <summary>
+    /// LIKE with a [character class] pattern, which PostgreSQL's LIKE lacks, becomes a case-insensitive
+    /// regular expression match: % is .*, _ is ., a class stays a class.
+    /// </summary>
+    static void LikeClasses(List<Tok> t)
+    {
+        for (int i = 0; i < t.Count; i++)
+        {
+            if (!t[i].Is("LIKE")) continue;
+            int p = Next(t, i);
+            if (p >= t.Count || t[p].Kind != TokKind.Str || !t[p].Text.Contains('[')) continue;
+            string pattern = t[p].Text[1..^1].Replace("''", "'");
+            var re = new StringBuilder("^");
+            bool inClass = false;
+            foreach (char ch in pattern)
+            {
+                if (inClass) { re.Append(ch == '\\' ? "\\\\" : ch.ToString()); inClass = ch != ']'; }
+                else if (ch == '[') { re.Append(ch); inClass = true; }
+                else if (ch == '%') re.Append(".*");
+                else if (ch == '_') re.Append('.');
+                else re.Append(char.IsLetterOrDigit(ch) || ch == ' ' ? ch.ToString() : "\\" + ch);
+            }
+            t[i] = new Tok(TokKind.Sym, "~*");
+            t[p] = new Tok(TokKind.Str, "'" + re.Append('$').ToString().Replace("'", "''") + "'");
+        }
     }
 
     /// <summary>CONVERT(type, x[, style]) to CAST(x AS type).</summary>

@@ -280,7 +280,7 @@ class TdsWriter
     /// <summary>How one result column is sent: its TDS type and value encoding.</summary>
     class ColumnKind
     {
-        enum K { Int4, Int8, Bit, Float, Decimal, DateTime, NVarChar, NVarCharMax, VarBinary, VarBinaryMax }
+        enum K { Int2, Int4, Int8, Bit, Float, Decimal, DateTime, NVarChar, NVarCharMax, VarBinary, VarBinaryMax }
         K kind;
         byte scale;
 
@@ -288,7 +288,8 @@ class TdsWriter
         {
             var k = new ColumnKind();
             var present = values.Where(v => v != null && v != DBNull.Value).ToList();
-            if (t == typeof(short) || t == typeof(int) || t == typeof(byte)) k.kind = K.Int4;
+            if (t == typeof(short)) k.kind = K.Int2;
+            else if (t == typeof(int) || t == typeof(byte)) k.kind = K.Int4;
             else if (t == typeof(long)) k.kind = present.All(v => (long)v >= int.MinValue && (long)v <= int.MaxValue) ? K.Int4 : K.Int8;
             else if (t == typeof(bool)) k.kind = K.Bit;
             else if (t == typeof(float) || t == typeof(double)) k.kind = K.Float;
@@ -305,6 +306,7 @@ class TdsWriter
         {
             switch (kind)
             {
+                case K.Int2: w.B(0x26); w.B(2); break;
                 case K.Int4: w.B(0x26); w.B(4); break;
                 case K.Int8: w.B(0x26); w.B(8); break;
                 case K.Bit: w.B(0x68); w.B(1); break;
@@ -323,6 +325,7 @@ class TdsWriter
             bool isNull = v == null || v == DBNull.Value;
             switch (kind)
             {
+                case K.Int2: if (isNull) w.B(0); else { w.B(2); w.US((ushort)Convert.ToInt16(v)); } break;
                 case K.Int4: if (isNull) w.B(0); else { w.B(4); w.I(Convert.ToInt32(v)); } break;
                 case K.Int8: if (isNull) w.B(0); else { w.B(8); w.UL((ulong)Convert.ToInt64(v)); } break;
                 case K.Bit: if (isNull) w.B(0); else { w.B(1); w.B((byte)((bool)v ? 1 : 0)); } break;
