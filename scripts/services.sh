@@ -2,7 +2,6 @@
 # database and starts the SQL Server stand-in on 127.0.0.1:1433.
 set -euo pipefail
 ROOT=$(cd "$(dirname "${BASH_SOURCE[0]}")/.." && pwd)
-export MONO_IOMAP=all
 # Mono keeps the event log (ErrorLog.WriteToLog) in files here.
 export MONO_EVENTLOG_TYPE=local:${LOGS:-/tmp/minono-logs}/eventlog
 PGUSER_APP=minono
@@ -68,12 +67,16 @@ start_standin() {
     return 1
 }
 
-# CUPS with a PDF printer (the default), for the screens that list, pick and print to printers.
+# CUPS with two PDF printers (PDF the default, LABELS for labels), for the screens that list, pick
+# and print to printers.
 start_cups() {
     pgrep -x cupsd >/dev/null || cupsd
     for _ in $(seq 1 20); do lpstat -r 2>/dev/null | grep -q "is running" && break; sleep 0.5; done
-    lpstat -p PDF >/dev/null 2>&1 || lpadmin -p PDF -E -v cups-pdf:/ -P /usr/share/ppd/cups-pdf/CUPS-PDF_opt.ppd 2>/dev/null
+    for p in PDF LABELS; do
+        lpstat -p $p >/dev/null 2>&1 || lpadmin -p $p -E -v cups-pdf:/ -P /usr/share/ppd/cups-pdf/CUPS-PDF_opt.ppd 2>/dev/null
+    done
     lpadmin -d PDF >/dev/null
+    rm -f "$HOME/.cups/lpoptions"
 }
 
 # The SMTP servers of the sites: Debian's aiosmtpd on this machine, keeping each message in $LOGS/mail.

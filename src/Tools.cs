@@ -419,7 +419,7 @@ namespace MINONO.Shared
 
 		public static string GetDefaultPrinterName()
 		{
-			return new PrinterSettings().PrinterName ?? "";
+			return myPrinters.strDefaultPrinter ?? new PrinterSettings().PrinterName ?? "";
 		}
 
 		/// <summary>The installed printer whose name matches the given one, ignoring case; "" when none.</summary>
@@ -443,6 +443,7 @@ namespace MINONO.Shared
 		/// <summary>Paper size and orientation of a report, by the size names the printer offers.</summary>
 		public static void SetPrinterPaper(ReportClass rpt, AppConstants.PaperSizes size, AppConstants.PageOrientation orientation)
 		{
+			rpt.PrintOptions.PrinterName = GetDefaultPrinterName();
 			rpt.PrintOptions.PaperOrientation = orientation == AppConstants.PageOrientation.Landscape ? PaperOrientation.Landscape : PaperOrientation.Portrait;
 			if (size == AppConstants.PaperSizes.SizeDefault)
 				return;
@@ -459,16 +460,24 @@ namespace MINONO.Shared
 			[DllImport("winspool.drv", CharSet = CharSet.Auto, SetLastError = true)]
 			private static extern bool SetDefaultPrinterW(string Name);
 
+			/// <summary>The default printer this program last set; the printer list read once per process does not show it.</summary>
+			internal static string strDefaultPrinter;
+
 			/// <summary>Makes the printer this user's default (CUPS' lpoptions where there is no spooler API).</summary>
 			public static bool SetDefaultPrinter(string strPrinter)
 			{
+				bool blnSet;
 				if (Environment.OSVersion.Platform != PlatformID.Unix)
-					return SetDefaultPrinterW(strPrinter);
-				using (Process prc = Process.Start(new ProcessStartInfo("lpoptions", "-d \"" + strPrinter + "\"") { UseShellExecute = false, RedirectStandardOutput = true }))
-				{
-					prc.WaitForExit();
-					return prc.ExitCode == 0;
-				}
+					blnSet = SetDefaultPrinterW(strPrinter);
+				else
+					using (Process prc = Process.Start(new ProcessStartInfo("lpoptions", "-d \"" + strPrinter + "\"") { UseShellExecute = false, RedirectStandardOutput = true }))
+					{
+						prc.WaitForExit();
+						blnSet = prc.ExitCode == 0;
+					}
+				if (blnSet)
+					strDefaultPrinter = strPrinter;
+				return blnSet;
 			}
 		}
 

@@ -227,7 +227,7 @@ namespace MINONO.Shared
                 {
                     // The temporary Word file name includes the user name and session ID, so
                     // concurrent sessions use separate files.
-                    strRpt = @"C:\Report" + Minono.g_strUserName + Minono.g_strSessionID + ".DOC";
+                    strRpt = Path.Combine(Path.GetTempPath(), "Report" + Minono.g_strUserName + Minono.g_strSessionID + ".DOC");
 
                     // Removes a file left over from an earlier run before the Word export writes a
                     // new one.

@@ -267,7 +267,7 @@ namespace MINONO.Shared
                     // With the label flag set, PDF export goes through an intermediate
                     // word-processor file whose name combines the user name and session ID, so
                     // concurrent users or sessions do not overwrite each other's file.
-                    strFolderPath = "C:\\Report" + Minono.g_strUserName + Minono.g_strSessionID + ".DOC";
+                    strFolderPath = Path.Combine(Path.GetTempPath(), "Report" + Minono.g_strUserName + Minono.g_strSessionID + ".DOC");
                     // Any leftover file from an earlier run is removed before exporting, so the
                     // conversion never reads a stale document.
                     Tools.DeleteFile(strFolderPath);

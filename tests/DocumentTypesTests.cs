@@ -27,7 +27,8 @@ namespace Tests
 			frm.Dispose();
 			foreach (string sql in new[] { "DELETE FROM ModuleDocs WHERE ModuleId = 'QA'", "DELETE FROM FileSystemRoutes WHERE IdModule = 'QA'", "DELETE FROM Modules WHERE IdModule = 'QA'" })
 				Db.Exec(DataManager.DataBaseName.FALCOERP, sql);
-			if (Directory.Exists("s:")) Directory.Delete("s:", true);
+			foreach (string dir in Directory.GetDirectories(".", @"s:\ERPFiles\pdf\QA*"))
+				Directory.Delete(dir, true);
 		}
 
 		DataTable Lines => DGVTools.GetTable(Ui.Get<DataGridView>(frm, "grdvDocuments"));

@@ -1,0 +1,186 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using MINONO.Shared;
+using MINONO.Shared.Forms;
+using MINONO.Shared.Forms.Reports.ReportFiles;
+using Xunit;
+
+namespace Tests
+{
+	/// <summary>The dialogs that the systems' screens open, with the arguments their callers give.</summary>
+	public class DialogsTests : IDisposable
+	{
+		readonly string dir = Path.Combine(Path.GetTempPath(), "minono-dialogs-" + Guid.NewGuid().ToString("N"));
+
+		public DialogsTests()
+		{
+			Assert.True(Session.SignIn(Minono.SystemCode.FALCOERP));
+			Directory.CreateDirectory(dir);
+		}
+
+		public void Dispose()
+		{
+			Tools.UpdateUserCookies(Minono.g_strComputerName, "DefPrintLbl" + Tools.GetSessionType(), "");
+			Tools.myPrinters.SetDefaultPrinter("PDF");
+		}
+
+		/// <summary>Picks the first row of a lookup, as a double click does.</summary>
+		static DialogResult PickFirst(Form f, string text)
+		{
+			if (!(f is frmLookUpGridView lookup)) return DialogResult.OK;
+			lookup.grdvLookUp.CurrentCell = lookup.grdvLookUp[0, 0];
+			Ui.Call(lookup, "grdvLookUp_DoubleClick", lookup.grdvLookUp, EventArgs.Empty);
+			return DialogResult.None;
+		}
+
+		static rptUser Report()
+		{
+			var rpt = new rptUser();
+			DataSet ds = DataManager.ExecuteDataset(CommandType.Text, "SELECT UserCode, UserName, Company, Location FROM username");
+			ds.Tables[0].TableName = rpt.Database.Tables["username"].Name;
+			rpt.SetDataSource(ds);
+			return rpt;
+		}
+
+		[Fact]
+		public void SendMail_CompletesTheAddressesAndDeliversTheMessageWithItsAttachment()
+		{
+			string pdf = Path.Combine(dir, "PO-0001.pdf");
+			Tools.ExportToPDF(Report(), pdf);
+			string box = Environment.GetEnvironmentVariable("LOGS") ?? "/tmp/minono-logs";
+			int before = Directory.Exists(box + "/mail/box/new") ? Directory.GetFiles(box + "/mail/box/new").Length : 0;
+			var frm = new frmSendMail
+			{
+				ToEmail = "JPEREZ", Subject = "Purchase order PO-0001", Body = "Attached.",
+				AttachedFiles = new[] { new Tools.AttachedFileInfo { FullName = pdf, NameToDisplay = "PO-0001.pdf", AllowToRemove = true, Type = Tools.FileTypesToAttach.PDF } },
+				CustOrVendor = Tools.CustOrVendor.Vendor, CustOrVendorCode = "V001"
+			};
+			Ui.Run(() => frm.Show(), PickFirst);
+			Assert.Equal("erp@falco.example", Ui.Get<Label>(frm, "lblEmailFrom").Text);
+			Assert.Equal(1, Ui.Get<DataTable>(frm, "dtblAttachements").Rows.Count);
+			Ui.Run(() => Ui.Click(frm, "btnCheckNames_Click"), PickFirst);
+			Assert.Equal("jperez@falco.example", Ui.Get<TextBox>(frm, "txtEmailTo").Text);
+			Ui.Run(() => Ui.Click(frm, "btnAddContacts_Click"), PickFirst);
+			Assert.Contains("cdiaz@aceros.example", Ui.Get<TextBox>(frm, "txtEmailTo").Text);
+			Assert.Contains("Message was sent succesfully.", Ui.Run(() => Ui.Click(frm, "btnConfirm_Click"), PickFirst));
+			var mail = Directory.GetFiles(box + "/mail/box/new").OrderBy(File.GetLastWriteTime).Skip(before).Single();
+			string text = File.ReadAllText(mail);
+			Assert.Contains("Subject: Purchase order PO-0001", text);
+			Assert.Contains("filename=PO-0001.pdf", text);
+		}
+
+		[Fact]
+		public void CustomerDetails_ShowsTheCustomerCardReadOnly()
+		{
+			using (var frm = new frmCustomerDetails("CUS001"))
+			{
+				frm.Show();
+				Assert.Equal("Autopartes del Norte", Ui.Get<TextBox>(frm, "txtName").Text);
+				Assert.True(Ui.Get<TextBox>(frm, "txtName").ReadOnly);
+			}
+		}
+
+		[Fact]
+		public void Report_SwitchesToTheLabelPrinterExportsAndGivesThePrinterBack()
+		{
+			Tools.UpdateUserCookies(Minono.g_strComputerName, "DefPrintLbl" + Tools.GetSessionType(), "LABELS");
+			using (var frm = new frmReport(true) { IsLabel = true })
+			{
+				frm.crvControl.ReportSource = Report();
+				frm.Show();
+				Assert.Equal("LABELS", Tools.GetDefaultPrinterName());
+				string pdf = Path.Combine(dir, "labels.pdf");
+				Assert.Contains("Report exported successfully.", Ui.Run(() => Ui.Click(frm, "btnExport2PDF_Click"), Ui.SaveAs(pdf)));
+				Assert.StartsWith("%PDF", File.ReadAllText(pdf));
+				Assert.Contains("JPEREZ", File.ReadAllText(pdf));
+				frm.Close();
+			}
+			Assert.Equal("PDF", Tools.GetDefaultPrinterName());
+		}
+
+		[Fact]
+		public void PrintForm_ReturnsTheChoiceOrCancel()
+		{
+			int choice = -2;
+			Ui.Run(() => choice = PrintForm.ShowInputBox(), (f, t) =>
+			{
+				Ui.Get<RadioButton>(f, "rdOne").Checked = true;
+				Ui.Click(f, "button1_Click");
+				return DialogResult.None;
+			});
+			Assert.Equal(1, choice);
+			Ui.Run(() => choice = PrintForm.ShowInputBox(), (f, t) => { Ui.Click(f, "button2_Click"); return DialogResult.None; });
+			Assert.Equal(-1, choice);
+		}
+
+		[Fact]
+		public void SelectGridView_KeepsTheTickedKeysForTheNextOpening()
+		{
+			Minono.gstrSeletedRows = "";
+			var dt = new DataTable();
+			dt.Columns.Add("IdKey", typeof(int));
+			dt.Columns.Add("Description");
+			dt.Rows.Add(1, "One");
+			dt.Rows.Add(2, "Two");
+			dt.Rows.Add(3, "Three");
+			using (var frm = new frmSelectGridView(new Form()))
+			{
+				frm.ShowGridDataEx(dt.Copy());
+				frm.Show();
+				Ui.ClickCell(frm, "grdvLookUp", "grdvLookUp_CellClick", 1, "SEL");
+				Ui.ClickCell(frm, "grdvLookUp", "grdvLookUp_CellClick", 2, "SEL");
+				Ui.Click(frm, "btnOK_Click");
+			}
+			Assert.Equal("2, 3", Minono.gstrSeletedRows);
+			using (var frm = new frmSelectGridView(new Form()))
+			{
+				frm.ShowGridDataEx(dt.Copy());
+				frm.Show();
+				var ticked = DGVTools.GetTable(Ui.Get<DataGridView>(frm, "grdvLookUp")).Select("SEL = true");
+				Assert.Equal(new[] { 2, 3 }, ticked.Select(r => (int)r["IdKey"]));
+			}
+		}
+
+		[Fact]
+		public void LookUp_FiltersByTextListAndOtherAndReturnsTheRow()
+		{
+			var frm = new frmLookUpGridView(new Form()) { AutoPopulate = false, blnViewFilter = true, FieldToFind = "Name", blnViewComboFilter = true, ColumnToFind = "Status" };
+			frm.dctList = new System.Collections.Generic.Dictionary<string, string> { { "", "ALL" }, { "A", "ACTIVE" }, { "S", "SUSPENDED" } };
+			frm.blnViewOtherFilter = true;
+			frm.strFieldOtherFilter = "IndustryCode";
+			frm.strValueOtherFilter = "ELE";
+			frm.ShowGridData(DataManager.ExecuteDataset(DataManager.DataBaseName.FALCOERP, CommandType.Text, "SELECT CustomerCode, Name, Status, IndustryCode FROM Customer").Tables[0]);
+			frm.Show();
+			var view = DGVTools.GetTable(frm.grdvLookUp).DefaultView;
+			Ui.Get<TextBox>(frm, "txtDesc").Text = "E";
+			frm.cboList.SelectedIndex = 2;
+			Assert.Equal(new[] { "CUS002" }, view.Cast<DataRowView>().Select(r => r["CustomerCode"].ToString()));
+			Ui.Get<RadioButton>(frm, "rdoOther").Checked = true;
+			Assert.Single(view);
+			frm.cboList.SelectedIndex = 1;
+			Assert.Empty(view);
+			frm.cboList.SelectedIndex = 0;
+			frm.grdvLookUp.CurrentCell = frm.grdvLookUp[0, 0];
+			Ui.Call(frm, "grdvLookUp_DoubleClick", frm.grdvLookUp, EventArgs.Empty);
+			Assert.Equal("CUS002", frm.ReturnValue);
+		}
+
+		[Fact]
+		public void ViewTree_ShowsTheFpnWithItsPartsAndStatusImages()
+		{
+			using (var frm = new frmViewTree { strPlant = "P01", strFPN = "FPN-100" })
+			{
+				frm.Show();
+				var tree = Ui.Get<TreeView>(frm, "treeView1");
+				var root = tree.Nodes.Cast<TreeNode>().Single();
+				Assert.Equal("FPN-100 - Brake assembly (A)", root.Text);
+				Assert.Equal(new[] { "PART-10 - Brake pad (A)", "PART-20 - Caliper (R)" }, root.Nodes.Cast<TreeNode>().Select(n => n.Text));
+				Assert.Equal(2, root.Nodes[0].Nodes[0].ImageIndex);
+				Assert.Equal(1, root.Nodes[0].ImageIndex);
+			}
+		}
+	}
+}
