@@ -75,12 +75,12 @@ namespace Tests
 			return field == null ? f.Text : (string)field.GetValue(f);
 		}
 
-		/// <summary>Answers a save dialog with the file name; other windows get OK.</summary>
+		/// <summary>Answers a save or open dialog with the file name; other windows get OK.</summary>
 		public static Func<Form, string, DialogResult> SaveAs(string path) => (f, text) =>
 		{
 			if (f.GetType().Name != "DialogForm") return DialogResult.OK;
 			f.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
-			f.Controls.OfType<Button>().First(b => b.Text == "Save").PerformClick();
+			f.Controls.OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open").PerformClick();
 			return DialogResult.None;
 		};
 
@@ -94,6 +94,14 @@ namespace Tests
 			Cursor.Position = dgv.PointToScreen(new System.Drawing.Point(rect.X + rect.Width / 2, rect.Y + rect.Height / 2));
 			Application.DoEvents();
 			Call(form, handler, dgv, new DataGridViewCellEventArgs(col, row));
+		}
+
+		/// <summary>Makes a cell of a legacy DataGrid current, as a click on it does.</summary>
+		public static void SetCurrentCell(DataGrid grid, int row, int column)
+		{
+			grid.CurrentCell = new DataGridCell(row, column);
+			if (grid.CurrentCell.RowNumber != row || grid.CurrentCell.ColumnNumber != column)
+				typeof(DataGrid).GetField("current_cell", All).SetValue(grid, new DataGridCell(row, column));
 		}
 
 		/// <summary>The index of the first grid row whose cells hold the given values.</summary>

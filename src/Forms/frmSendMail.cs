@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
@@ -678,7 +679,7 @@ namespace MINONO.Shared.Forms
 			
 			if (dlgOpenFile.ShowDialog() == DialogResult.OK)
 			{
-				strNombreAtach = dlgOpenFile.FileName.Substring(dlgOpenFile.FileName.LastIndexOf(@"\") + 1) ;
+				strNombreAtach = Path.GetFileName(dlgOpenFile.FileName);
 
 				try
 				{
@@ -691,8 +692,7 @@ namespace MINONO.Shared.Forms
 				}
 				FormatGrd(grdAttachments);
 
-				strDir = dlgOpenFile.FileName;
-				strDir = strDir.Substring(0,strDir.LastIndexOf(@"\"));
+				strDir = Path.GetDirectoryName(dlgOpenFile.FileName);
 				Tools.UpdUserFolder(strDir);
 			}
 		}
