@@ -176,5 +176,39 @@ namespace Tests
 				Assert.Equal("Avery 5164", Ui.Get<ComboBox>(frm, "cboLabelsSource").Text);
 			}
 		}
+	
+		[Fact]
+		public void Lookups_F2ShowsTheListAndFillsTheBox()
+		{
+			string[] listed = null;
+			DialogResult Pick(Form f, string text)
+			{
+				if (!(f is frmLookUpGridView lookup)) return DialogResult.OK;
+				listed = lookup.grdvLookUp.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value.ToString()).ToArray();
+				lookup.grdvLookUp.CurrentCell = lookup.grdvLookUp[0, lookup.grdvLookUp.Rows.Count - 1];
+				Ui.Call(lookup, "grdvLookUp_DoubleClick", lookup.grdvLookUp, EventArgs.Empty);
+				return DialogResult.None;
+			}
+			using (var frm = new frmInitialScreen())
+			{
+				frm.Show();
+				var plant = Ui.Get<TextBox>(frm, "txtPlantComp");
+				plant.Text = "";
+				frm.ActiveControl = plant;
+				Ui.Run(() => Ui.Key(frm, "txtPlantComp_KeyDown", Keys.F2), Pick);
+				Assert.Equal(new[] { "P01", "P02" }, listed.OrderBy(p => p));
+				Assert.Equal(listed.Last(), plant.Text);
+				Assert.True(Minono.blnLookUpSelected);
+			}
+			using (var frm = new frmDocumentTypes())
+			{
+				frm.Show();
+				var code = Ui.Get<TextBox>(frm, "txtSearchCode");
+				frm.ActiveControl = code;
+				Ui.Run(() => Ui.Key(frm, "txtSearchCode_KeyDown", Keys.F2), Pick);
+				Assert.Equal(new[] { "PUR", "SAL" }, listed);
+				Assert.Equal("SAL", code.Text);
+			}
+		}
 	}
 }
