@@ -53,7 +53,7 @@ namespace MINONO.Shared
 
 		#region Key filters
 
-		/// <summary>Enter moves to the next control; letters are upper-cased.</summary>
+		/// <summary>Enter moves to the next control; letters are typed upper-case.</summary>
 		public static void CheckKeyPress(KeyPressEventArgs e)
 		{
 			if (e.KeyChar == (char)Keys.Return)
@@ -61,11 +61,8 @@ namespace MINONO.Shared
 				SendKeys.Send("{Tab}");
 				e.Handled = true;
 			}
-			else if (char.IsLower(e.KeyChar))
-			{
-				SendKeys.Send(char.ToUpper(e.KeyChar).ToString());
-				e.Handled = true;
-			}
+			else
+				e.KeyChar = char.ToUpper(e.KeyChar);
 		}
 
 		/// <summary>Lets through digits and the editing keys only.</summary>
@@ -630,17 +627,11 @@ namespace MINONO.Shared
 			StringBuilder sb = new StringBuilder();
 			foreach (object objTitle in alTitles)
 				sb.AppendLine(objTitle.ToString());
-			AppendTable(sb, blnView ? dt.DefaultView.ToTable() : dt, null);
+			DataTable dtRows = blnView ? dt.DefaultView.ToTable() : dt;
+			sb.AppendLine(string.Join("\t", dtRows.Columns.Cast<DataColumn>().Select(c => c.ColumnName)));
+			foreach (DataRow dr in dtRows.Rows)
+				sb.AppendLine(string.Join("\t", dr.ItemArray.Select(v => Convert.ToString(v).Replace("\t", " ").Replace("\r", " ").Replace("\n", " "))));
 			File.WriteAllText(strFile, sb.ToString(), Encoding.UTF8);
-		}
-
-		/// <summary>Header and rows of a table as tab-separated lines; only the named columns when given.</summary>
-		internal static void AppendTable(StringBuilder sb, DataTable dt, string[] arrColumns)
-		{
-			string[] arrCols = arrColumns ?? dt.Columns.Cast<DataColumn>().Select(c => c.ColumnName).ToArray();
-			sb.AppendLine(string.Join("\t", arrCols));
-			foreach (DataRow dr in dt.Rows)
-				sb.AppendLine(string.Join("\t", arrCols.Select(c => Convert.ToString(dr[c]).Replace("\t", " ").Replace("\r", " ").Replace("\n", " "))));
 		}
 
 		#endregion
