@@ -159,6 +159,9 @@ namespace Tests
 			SearchCustomerDetails(onlyRequests: true);
 			int row = Ui.Row(frm, "grdSearch", "UserCode", "PISO1");
 			Assert.True(row >= 0);
+			var paint = new DataGridViewCellFormattingEventArgs(Grid("grdSearch").Columns["Req"].Index, row, "+", typeof(string), new DataGridViewCellStyle());
+			Ui.Call(frm, "grdSearch_CellFormatting", Grid("grdSearch"), paint);
+			Assert.Equal(System.Drawing.Color.Gold, paint.CellStyle.BackColor);
 			Assert.Empty(Ui.Run(() => Ui.Click(frm, "btnEditAccess_Click")));
 			Ui.ClickCell(frm, "grdSearch", "grdSearch_CellClick", row, "Approve");
 			Assert.Empty(Ui.Run(() => Ui.Click(frm, "btnSaveAccess_Click"), (f, t) => DialogResult.Yes));
