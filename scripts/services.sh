@@ -12,7 +12,7 @@ mkdir -p "$LOGS"
 
 install_packages() {
     local need=()
-    for p in mono-devel xvfb postgresql postgresql-contrib python3-aiosmtpd cups printer-driver-cups-pdf xauth; do
+    for p in mono-devel xvfb xauth fonts-dejavu-core postgresql postgresql-contrib python3-aiosmtpd cups printer-driver-cups-pdf; do
         dpkg -s "$p" >/dev/null 2>&1 || need+=("$p")
     done
     if [ ${#need[@]} -gt 0 ]; then
