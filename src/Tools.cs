@@ -149,8 +149,9 @@ namespace MINONO.Shared
 		}
 
 		/// <summary>
-		/// Text boxes become read-only, other inputs disabled; containers stay enabled and pass the
-		/// state on, so a child unlocked after its parent was locked takes effect.
+		/// Text boxes become read-only (and usable again when unlocked), other inputs disabled;
+		/// containers stay enabled and pass the state on, so a child unlocked after its parent was
+		/// locked takes effect.
 		/// </summary>
 		private static void SetLocked(Control ctl, bool blnLock)
 		{
@@ -158,6 +159,8 @@ namespace MINONO.Shared
 			{
 				txt.ReadOnly = blnLock;
 				txt.TabStop = !blnLock;
+				if (!blnLock)
+					txt.Enabled = true;
 			}
 			else if (ctl is ButtonBase || ctl is ComboBox || ctl is DateTimePicker || ctl is DataGridView || ctl is ListControl)
 				ctl.Enabled = !blnLock;

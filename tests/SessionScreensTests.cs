@@ -122,6 +122,7 @@ namespace Tests
 			using (var frm = new frmInitialScreen())
 			{
 				frm.Show();
+				Assert.True(Ui.Get<TextBox>(frm, "lblUser").Enabled && !Ui.Get<TextBox>(frm, "lblUser").ReadOnly);
 				Ui.Type(frm, "lblUser", "JPEREZ");
 				Ui.Run(() => Ui.Click(frm, "btnClose_Click"), (f, text) =>
 				{
