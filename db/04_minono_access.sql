@@ -29,7 +29,7 @@ LANGUAGE sql STABLE AS $$
              WHERE O.SystemCode = p_system AND O.AccessBy = p_accessby) T
 $$;
 
--- The places a user's access is kept by: plants (P), companies (C) and the system itself (S).
+-- The places a user's access is kept by: active plants (P) and companies (C), and the system itself (S).
 CREATE FUNCTION AccessPlaces(p_system citext)
 RETURNS TABLE (Company citext, PlantCode citext, Name citext, AccessBy citext, Sequence integer)
 LANGUAGE sql STABLE AS $$
@@ -43,7 +43,7 @@ LANGUAGE sql STABLE AS $$
     UNION ALL
     SELECT C.CompanyCode, C.CompanyCode, COALESCE(F.Name, C.CompanyCode), 'C', (1000 + row_number() OVER (ORDER BY C.CompanyCode))::integer
       FROM minono.SystemCompany C LEFT JOIN falcoerp.Company F ON F.CompanyCode = C.CompanyCode
-     WHERE C.SystemCode = p_system AND EXISTS (SELECT 1 FROM minono.MenuOptions O WHERE O.SystemCode = p_system AND O.AccessBy = 'C')
+     WHERE C.SystemCode = p_system AND COALESCE(F.IsActive, 'Y') <> 'N' AND EXISTS (SELECT 1 FROM minono.MenuOptions O WHERE O.SystemCode = p_system AND O.AccessBy = 'C')
     UNION ALL
     SELECT K.ValueParam, K.ValueParam, 'System Level Access', 'S', 9999
       FROM minono.CONFIG K

@@ -53,16 +53,10 @@ namespace MINONO.Shared
 
 		#region Key filters
 
-		/// <summary>Enter moves to the next control; letters are typed upper-case.</summary>
+		/// <summary>Letters are typed upper-case (the screens' KeyDown handlers move on with Enter).</summary>
 		public static void CheckKeyPress(KeyPressEventArgs e)
 		{
-			if (e.KeyChar == (char)Keys.Return)
-			{
-				SendKeys.Send("{Tab}");
-				e.Handled = true;
-			}
-			else
-				e.KeyChar = char.ToUpper(e.KeyChar);
+			e.KeyChar = char.ToUpper(e.KeyChar);
 		}
 
 		/// <summary>Lets through digits and the editing keys only.</summary>
