@@ -10,6 +10,8 @@ namespace Tests
 		public static object Scalar(DataManager.DataBaseName db, string sql, params SqlParameter[] args) =>
 			DataManager.ExecuteScalar(db, CommandType.Text, sql, args);
 
+		public static int Count(DataManager.DataBaseName db, string sql) => System.Convert.ToInt32(Scalar(db, sql));
+
 		public static void Exec(DataManager.DataBaseName db, string sql, params SqlParameter[] args) =>
 			DataManager.ExecuteNonQuery(db, CommandType.Text, sql, args);
 

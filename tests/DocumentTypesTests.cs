@@ -33,7 +33,7 @@ namespace Tests
 
 		DataTable Lines => DGVTools.GetTable(Ui.Get<DataGridView>(frm, "grdvDocuments"));
 
-		static int Count(string sql) => Convert.ToInt32(Db.Scalar(DataManager.DataBaseName.FALCOERP, sql));
+		static int Count(string sql) => Db.Count(DataManager.DataBaseName.FALCOERP, sql);
 
 		void Line(string code, string description)
 		{

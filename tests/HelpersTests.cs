@@ -28,7 +28,7 @@ namespace Tests
 			Db.Exec(Current, "UPDATE UTCDates SET CVEPLA = 'MX1', UTCDate = (SELECT UTCDate FROM TradeOrd WHERE TradeOrd = 'TO-0001')");
 		}
 
-		static int Locks(string site) => Convert.ToInt32(Db.Scalar(Current, "SELECT COUNT(*) FROM TableLocks" + site + " WHERE tableName = 'TradeOrd'"));
+		static int Locks(string site) => Db.Count(Current, "SELECT COUNT(*) FROM TableLocks" + site + " WHERE tableName = 'TradeOrd'");
 
 		static void LockedElsewhere(string site, string user, string node, int hoursAgo) =>
 			Db.Exec(Current, "INSERT INTO TableLocks" + site + " (tableName, fieldIdName, fieldIdValue, idIsComp, userLock, nodeLock, dateLock, module) " +

@@ -29,7 +29,7 @@ namespace Tests
 
 		DataTable Access => (DataTable)Ui.Get<DataGrid>(frm, "grdAccess").DataSource;
 
-		static int Count(string sql) => Convert.ToInt32(Db.Scalar(DataManager.DataBaseName.MINONO, sql));
+		static int Count(string sql) => Db.Count(DataManager.DataBaseName.MINONO, sql);
 
 		/// <summary>Clicks the Selected cell of the access row with the code.</summary>
 		void Tick(string code)

@@ -30,7 +30,7 @@ namespace Tests
 
 		DataGridView Grid(string name) => Ui.Get<DataGridView>(frm, name);
 
-		static int Count(string sql) => Convert.ToInt32(Db.Scalar(DataManager.DataBaseName.MINONO, sql));
+		static int Count(string sql) => Db.Count(DataManager.DataBaseName.MINONO, sql);
 
 		void Go()
 		{
