@@ -377,6 +377,10 @@ namespace MINONO.Shared
 				mnuOptions.MergeMenu(this.MdiMnuPlant);
 				mnuOptions.MergeMenu(this.MdiUtil);
 				mnuOptions.MergeMenu(mnuModules);
+				// The merged copies, last on the bar, do not carry Tag under Mono; MdiMnu_Click and
+				// MyDrawItem read it from them.
+				for (int i = 0; i < mnuModules.MenuItems.Count; i++)
+					mnuOptions.MenuItems[mnuOptions.MenuItems.Count - mnuModules.MenuItems.Count + i].Tag = mnuModules.MenuItems[i].Tag;
 				// The replication item is appended to mnuModules only after that menu has been
 				// merged into mnuOptions.
 				mnuModules.MenuItems.Add(this.mnuReplication);

@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using MINONO.Shared;
@@ -49,15 +50,33 @@ namespace Tests
 			Assert.False(Session.SignIn(Minono.SystemCode.TMS));
 		}
 
+		/// <summary>Draws a module item of the bar as Mono does when the pointer is on it; true when it comes out highlighted.</summary>
+		static bool DrawnHighlighted(MenuItem item)
+		{
+			using (var bmp = new System.Drawing.Bitmap(40, 20))
+			using (var g = System.Drawing.Graphics.FromImage(bmp))
+			{
+				Ui.Call(item, "OnDrawItem", new DrawItemEventArgs(g, SystemFonts.MenuFont, new System.Drawing.Rectangle(0, 0, 40, 20), 0, DrawItemState.HotLight));
+				return bmp.GetPixel(39, 19).ToArgb() == SystemColors.Highlight.ToArgb();
+			}
+		}
+
 		[Fact]
 		public void SwitchingModule_RebuildsTheMenusAndIsKeptForTheNextStart()
 		{
 			using (var frm = Open())
 			{
-				Ui.Call(frm, "MdiMnu_Click", new MenuItem { Tag = "INV" }, EventArgs.Empty);
+				Ui.FindMenu(frm.Menu, "Inventory").PerformClick();
 				Assert.False(Ui.FindMenu(frm.Menu, "Stock Count").Visible);
 				Assert.NotNull(Ui.FindMenu(frm.Menu, "Stock Report"));
 				Assert.Null(Ui.FindMenu(frm.Menu, "Users"));
+				Assert.True(DrawnHighlighted(Ui.FindMenu(frm.Menu, "Inventory")));
+				Assert.False(DrawnHighlighted(Ui.FindMenu(frm.Menu, "Administration")));
+				Assert.Equal("INV", Db.Scalar(DataManager.DataBaseName.MINONO, "SELECT Module_Def FROM UserDefaults WHERE UserCode = @u", Db.P("@u", Minono.g_strOriginalUserName)));
+
+				Ui.FindMenu(frm.Menu, "Administration").PerformClick();
+				Assert.NotNull(Ui.FindMenu(frm.Menu, "Users"));
+				Ui.FindMenu(frm.Menu, "Inventory").PerformClick();
 			}
 			Assert.True(Session.SignIn(Minono.SystemCode.FALCOERP));
 			Assert.Equal("INV", Minono.g_strModuleSelected);
@@ -68,16 +87,16 @@ namespace Tests
 		{
 			using (var frm = Open())
 			{
-				Ui.Call(frm, "MenuOptions_Click", new MenuItem { Tag = "SEC02" }, EventArgs.Empty);
-				Ui.Call(frm, "MenuOptions_Click", new MenuItem { Tag = "SEC02" }, EventArgs.Empty);
+				Ui.FindMenu(frm.Menu, "Roles").PerformClick();
+				Ui.FindMenu(frm.Menu, "Roles").PerformClick();
 				Assert.Single(frm.MdiChildren.OfType<frmRoles>());
 
-				Ui.Call(frm, "MenuOptions_Click", new MenuItem { Tag = "CAT02" }, EventArgs.Empty);
+				Ui.FindMenu(frm.Menu, "Customer Details").PerformClick();
 				var card = frm.MdiChildren.OfType<MINONO.Shared.Forms.frmCustomerDetails>().Single();
 				Assert.Equal("CUS001", Ui.Get<TextBox>(card, "txtCustomerCode").Text);
 
 				Minono.g_strPlantNameSelected = "P09";
-				var messages = Ui.Run(() => Ui.Call(frm, "MenuOptions_Click", new MenuItem { Tag = "CAT02" }, EventArgs.Empty));
+				var messages = Ui.Run(() => Ui.FindMenu(frm.Menu, "Customer Details").PerformClick());
 				Assert.Contains("The plant you have selected is no authorized for this module.", messages);
 			}
 		}
