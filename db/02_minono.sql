@@ -21,7 +21,7 @@ CREATE TABLE Module (SystemCode citext, Module citext, Seq integer, Descr citext
 
 CREATE TABLE MenuOptions (
     SystemCode citext, Code citext, Module citext, Menu citext, SeqMenu integer, Seq integer, Tab integer,
-    Descr citext, Hide citext, AccessBy citext, FormName citext, PRIMARY KEY (SystemCode, Code));
+    Descr citext, Hide citext, AccessBy citext, FormName citext, ReqEmpID citext DEFAULT 'N', PRIMARY KEY (SystemCode, Code));
 
 CREATE TABLE MenuOptionsScreen (SystemCode citext, Code citext, Opt citext, Descr citext, Hide citext, Seq integer, PRIMARY KEY (SystemCode, Code, Opt));
 

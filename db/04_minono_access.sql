@@ -87,12 +87,13 @@ BEGIN
                (CASE WHEN R.Code IS NOT NULL THEN '*' ELSE '' END)::citext AS IsFromRole, ''::citext AS RoleSel,
                lpad(T.ID::text, 6, '0')::citext AS IDE, P.AllowApprove,
                COALESCE(A.Apprv, '') AS Apprv, COALESCE(A.Req, '') AS Req, A.Expire,
-               U.LastModifiedUser, U.LastModifiedDate, P.AccessBy, 'N'::citext AS ReqEmpID
+               U.LastModifiedUser, U.LastModifiedDate, P.AccessBy, COALESCE(O.ReqEmpID, 'N') AS ReqEmpID
           FROM tmp_places P
           CROSS JOIN LATERAL minono.OptionTree(p_sys, P.AccessBy) T
           LEFT JOIN minono.UserAccess A ON A.SystemCode = p_sys AND A.UserCode = vchUserCode AND A.Company = P.Company AND A.PlantCode = P.PlantCode AND A.Code = T.Code AND T.AllowSel
           LEFT JOIN tmp_role_codes R ON R.Company = P.Company AND R.PlantCode = P.PlantCode AND R.Code = T.Code AND T.AllowSel
           LEFT JOIN minono.UserName U ON U.SystemCode = p_sys AND U.UserCode = vchUserCode
+          LEFT JOIN minono.MenuOptions O ON O.SystemCode = p_sys AND O.Code = T.Code
          WHERE vchModule = '' OR T.Parent3 = vchModule
          ORDER BY P.Sequence, T.ID;
     RETURN NEXT access;

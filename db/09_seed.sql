@@ -30,6 +30,8 @@ INSERT INTO MenuOptions VALUES
     ('FSM', 'FSM01', 'SRC', '&Security', 1, 1, 0, '&Users', 'N', 'C', 'frmUsers'),
     ('FSM', 'FSM02', 'SRC', '&Security', 1, 2, 0, '&Roles', 'N', 'C', 'frmRoles'),
     ('FSM', 'FSM03', 'SRC', '&Catalogs', 2, 1, 0, 'Document &Types', 'N', 'C', 'frmDocumentTypes');
+-- Stock Count is done by the user's employee on the floor (the Supervisor rows of the user's plants).
+UPDATE MenuOptions SET ReqEmpID = 'Y' WHERE SystemCode = 'FALCOERP' AND Code = 'INV01';
 
 -- Screen options: the toolbar buttons (by their tool tip) and the rights the screens check.
 INSERT INTO MenuOptionsScreen (SystemCode, Code, Opt, Descr, Seq)

@@ -683,6 +683,7 @@ namespace MINONO.Shared
                     }
                     lblCompany.Text = dr_row["Company"].ToString();
                     lblPlant.Text = dr_row["PlantCode"].ToString();
+                    lblAccessBy.Text = dr_row["AccessBy"].ToString();
                     RefreshRoles();
                     RefreshMenu();
                     

@@ -330,7 +330,8 @@ namespace MINONO.Shared
 										strParent = drwRow["Parent"].ToString();
 
 										// Targets the program-level parent row, which is the one
-										// whose Code equals its own Parent.
+										// whose Code equals its own Parent. An unticked program row
+										// is its own match and keeps the "-" set above.
 										foreach (DataRow r in DGVTools.GetTable(grdAccess).
 											Select("Company = '" + lblCompany.Text + 
 											"' AND PlantCode = '" + lblPlant.Text + 
@@ -338,6 +339,7 @@ namespace MINONO.Shared
 											"' AND [Parent] = '" + strParent + "' AND [Parent] = Code"))
 										{
 											drw = r;
+											if (drw == drwRow) continue;
 
 											if (DGVTools.GetTable(grdAccess).
 												Select("Req = '.' AND Company = '" + lblCompany.Text + 

@@ -219,11 +219,15 @@ namespace MINONO.Shared
 			this.Controls.Add(this.tbcGroups);
 			// tbpSearch
 			this.tbpSearch.Name = "tbpSearch";
+			this.tbpSearch.Location = new System.Drawing.Point(4, 22);
+			this.tbpSearch.Size = new System.Drawing.Size(980, 574);
 			this.tbpSearch.Text = "Search";
 			this.tbpSearch.UseVisualStyleBackColor = true;
 			this.tbcGroups.TabPages.Add(this.tbpSearch);
 			// tbpDetails
 			this.tbpDetails.Name = "tbpDetails";
+			this.tbpDetails.Location = new System.Drawing.Point(4, 22);
+			this.tbpDetails.Size = new System.Drawing.Size(980, 574);
 			this.tbpDetails.Text = "Details";
 			this.tbpDetails.UseVisualStyleBackColor = true;
 			this.tbcGroups.TabPages.Add(this.tbpDetails);
@@ -578,16 +582,18 @@ namespace MINONO.Shared
 			this.grbAccess.Controls.Add(this.btnDownAccess);
 			// btnSaveAccess
 			this.btnSaveAccess.Name = "btnSaveAccess";
-			this.btnSaveAccess.Location = new System.Drawing.Point(765, 16);
+			this.btnSaveAccess.Location = new System.Drawing.Point(790, 16);
 			this.btnSaveAccess.Size = new System.Drawing.Size(80, 26);
 			this.btnSaveAccess.Text = "Save";
-			this.grbAccess.Controls.Add(this.btnSaveAccess);
+			this.btnSaveAccess.Enabled = false;
+			this.grbSearchDetails.Controls.Add(this.btnSaveAccess);
 			// btnCancelAccess
 			this.btnCancelAccess.Name = "btnCancelAccess";
-			this.btnCancelAccess.Location = new System.Drawing.Point(850, 16);
+			this.btnCancelAccess.Location = new System.Drawing.Point(876, 16);
 			this.btnCancelAccess.Size = new System.Drawing.Size(80, 26);
 			this.btnCancelAccess.Text = "Cancel";
-			this.grbAccess.Controls.Add(this.btnCancelAccess);
+			this.btnCancelAccess.Enabled = false;
+			this.grbSearchDetails.Controls.Add(this.btnCancelAccess);
 			// grdSearch
 			this.grdSearch.Name = "grdSearch";
 			this.grdSearch.Location = new System.Drawing.Point(4, 47);
@@ -810,16 +816,22 @@ namespace MINONO.Shared
 			this.tbpDetails.Controls.Add(this.tabAccess);
 			// tpgCompany
 			this.tpgCompany.Name = "tpgCompany";
+			this.tpgCompany.Location = new System.Drawing.Point(4, 22);
+			this.tpgCompany.Size = new System.Drawing.Size(960, 404);
 			this.tpgCompany.Text = "Companies and Plants";
 			this.tpgCompany.UseVisualStyleBackColor = true;
 			this.tabAccess.TabPages.Add(this.tpgCompany);
 			// tpgAccess
 			this.tpgAccess.Name = "tpgAccess";
+			this.tpgAccess.Location = new System.Drawing.Point(4, 22);
+			this.tpgAccess.Size = new System.Drawing.Size(960, 404);
 			this.tpgAccess.Text = "Access";
 			this.tpgAccess.UseVisualStyleBackColor = true;
 			this.tabAccess.TabPages.Add(this.tpgAccess);
 			// tbpVendors
 			this.tbpVendors.Name = "tbpVendors";
+			this.tbpVendors.Location = new System.Drawing.Point(4, 22);
+			this.tbpVendors.Size = new System.Drawing.Size(960, 404);
 			this.tbpVendors.Text = "Vendors";
 			this.tbpVendors.UseVisualStyleBackColor = true;
 			this.tabAccess.TabPages.Add(this.tbpVendors);

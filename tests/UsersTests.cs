@@ -11,21 +11,32 @@ namespace Tests
 	public class UsersTests : IDisposable
 	{
 		const int Add = 0, Modify = 2, Delete = 6, View = 10;
-		readonly frmUsers frm;
+		frmMDI mdi;
+		frmUsers frm;
 
 		public UsersTests()
 		{
 			Assert.True(Session.SignIn(Minono.SystemCode.FALCOERP));
-			frm = new frmUsers();
-			frm.Show();
+			Open();
+		}
+
+		/// <summary>Opens the screen as the program does: Security > Users on the main window.</summary>
+		void Open()
+		{
+			mdi = new frmMDI(Minono.g_strModuleSelected, true) { objExit = true };
+			mdi.Show();
+			Ui.FindMenu(mdi.Menu, "Users").PerformClick();
+			frm = mdi.MdiChildren.OfType<frmUsers>().Single();
 		}
 
 		public void Dispose()
 		{
-			frm.Dispose();
+			mdi.Close();
 			foreach (string table in new[] { "UserAccess", "UserRoles", "UserName" })
 				Db.Exec(DataManager.DataBaseName.MINONO, "DELETE FROM " + table + " WHERE UserCode = 'NEWUSR'");
-			Db.Exec(DataManager.DataBaseName.MINONO, "DELETE FROM UserAccess WHERE UserCode IN ('PISO1', 'JPEREZ') AND Code IN ('CAT02', 'SEC014')");
+			Db.Exec(DataManager.DataBaseName.MINONO, "DELETE FROM UserAccess WHERE UserCode IN ('PISO1', 'JPEREZ') AND Code IN ('CAT02', 'SEC014', 'INV01')");
+			Db.Exec(DataManager.DataBaseName.MINONO, "UPDATE UserAccess SET Req = '' WHERE UserCode = 'PISO1'");
+			Db.Exec(DataManager.DataBaseName.FALCOERP, "DELETE FROM Supervisor WHERE UserCode = 'JPEREZ'");
 		}
 
 		DataGridView Grid(string name) => Ui.Get<DataGridView>(frm, name);
@@ -84,9 +95,15 @@ namespace Tests
 			Ui.ClickCell(frm, "grdCompany", "grdCompany_CellClick", p01, "Selected");
 			Ui.Get<TabControl>(frm, "tabAccess").SelectedIndex = 1;
 			Ui.ClickCell(frm, "grdAccess", "grdAccess_CellClick", Ui.Row(frm, "grdAccess", "Code", "CAT01"), "Selected");
-			Assert.Empty(Ui.Run(() => Ui.Click(frm, "btnConfirm_Click")));
+			Ui.Get<TabControl>(frm, "tabAccess").SelectedIndex = 0;
+			Ui.ClickCell(frm, "grdCompany", "grdCompany_CellClick", Ui.Row(frm, "grdCompany", "PlantCode", "C01"), "Selected");
+			Ui.Get<TabControl>(frm, "tabAccess").SelectedIndex = 1;
+			Assert.True(Ui.Get<TabPage>(frm, "tpgAccess").ClientRectangle.Contains(Grid("grdRoles").Bounds));
+			Ui.ClickCell(frm, "grdRoles", "grdRoles_CellClick", Ui.Row(frm, "grdRoles", "Code", "VIEWER"), "Selected");
+			Assert.Empty(Ui.Run(() => Ui.Get<Button>(frm, "btnConfirm").PerformClick()));
 			Assert.Equal(1, Count("SELECT COUNT(*) FROM UserName WHERE UserCode = 'NEWUSR' AND Emp = 1005 AND DeptCode = 10 AND UserType = 'N'"));
 			Assert.Equal(1, Count("SELECT COUNT(*) FROM UserAccess WHERE UserCode = 'NEWUSR' AND PlantCode = 'P01' AND Code = 'CAT01' AND Apprv = 'Y'"));
+			Assert.Equal(1, Count("SELECT COUNT(*) FROM UserRoles WHERE UserCode = 'NEWUSR' AND PlantCode = 'C01' AND RoleCode = 'VIEWER'"));
 
 			Ui.Toolbar(frm, "tlbUser", "tlbUser_ButtonClick", Modify);
 			Ui.Type(frm, "txtCode", "NEWUSR");
@@ -128,12 +145,12 @@ namespace Tests
 		{
 			Assert.Empty(Ui.Run(() =>
 			{
-				Ui.Click(frm, "btnEditAccess_Click");
+				Ui.Get<Button>(frm, "btnEditAccess").PerformClick();
 				Ui.Type(frm, "txtUserAccess", user);
 				Ui.Type(frm, "txtCompanyAccess", company, "lblCompanyAccess_Leave");
 				Ui.Type(frm, "txtPlantAccess", plant);
-				Ui.Click(frm, "btnDownAccess_Click");
-				Ui.Click(frm, "btnSaveAccess_Click");
+				Ui.Get<Button>(frm, "btnDownAccess").PerformClick();
+				Ui.Get<Button>(frm, "btnSaveAccess").PerformClick();
 			}));
 		}
 
@@ -162,9 +179,9 @@ namespace Tests
 			var paint = new DataGridViewCellFormattingEventArgs(Grid("grdSearch").Columns["Req"].Index, row, "+", typeof(string), new DataGridViewCellStyle());
 			Ui.Call(frm, "grdSearch_CellFormatting", Grid("grdSearch"), paint);
 			Assert.Equal(System.Drawing.Color.Gold, paint.CellStyle.BackColor);
-			Assert.Empty(Ui.Run(() => Ui.Click(frm, "btnEditAccess_Click")));
+			Assert.Empty(Ui.Run(() => Ui.Get<Button>(frm, "btnEditAccess").PerformClick()));
 			Ui.ClickCell(frm, "grdSearch", "grdSearch_CellClick", row, "Approve");
-			Assert.Empty(Ui.Run(() => Ui.Click(frm, "btnSaveAccess_Click"), (f, t) => DialogResult.Yes));
+			Assert.Empty(Ui.Run(() => Ui.Get<Button>(frm, "btnSaveAccess").PerformClick(), (f, t) => DialogResult.Yes));
 			Assert.Equal(1, Count("SELECT COUNT(*) FROM UserAccess WHERE UserCode = 'PISO1' AND PlantCode = 'P01' AND Code = 'CAT02' AND Req = '' AND Apprv = 'Y'"));
 		}
 
@@ -186,9 +203,10 @@ namespace Tests
 			Assert.Contains("USER: JPEREZ", access);
 			Assert.Contains("Users", access);
 
-			Ui.Run(() => Ui.Click(frm, "btnExpAll_Click"), Ui.SaveAs(dir + "/all.xls"));
+			Ui.Run(() => Ui.Get<Button>(frm, "btnExpAll").PerformClick(), Ui.SaveAs(dir + "/all.xls"));
 			string all = System.IO.File.ReadAllText(dir + "/all.xls");
 			Assert.Contains("C01_C01", all);
+			Assert.Contains("Document Types", all.Substring(all.IndexOf("C01_P01")));
 			Assert.DoesNotContain("C01_P02", all);
 		}
 
@@ -206,15 +224,49 @@ namespace Tests
 			Assert.Equal(Count("SELECT COUNT(*) FROM UserName"), rows);
 		}
 	
+		/// <summary>Modify the user and go to the access of a plant.</summary>
+		void ModifyAccessOf(string user, string plant)
+		{
+			Ui.Toolbar(frm, "tlbUser", "tlbUser_ButtonClick", Modify);
+			Ui.Type(frm, "txtCode", user);
+			Ui.ClickCell(frm, "grdCompany", "grdCompany_CellClick", Ui.Row(frm, "grdCompany", "PlantCode", plant), "PlantCode");
+			Ui.Get<TabControl>(frm, "tabAccess").SelectedIndex = 1;
+		}
+
+		[Fact]
+		public void GrantNeedingTheEmployee_WritesTheSupervisorRows()
+		{
+			ModifyAccessOf("JPEREZ", "P01");
+			Ui.Get<RadioButton>(frm, "rdbAll").Checked = true;
+			Ui.ClickCell(frm, "grdAccess", "grdAccess_CellClick", Ui.Row(frm, "grdAccess", "Code", "INV01"), "Selected");
+			Assert.Empty(Ui.Run(() => Ui.Get<Button>(frm, "btnConfirm").PerformClick(), (f, t) => DialogResult.No));
+			Assert.Equal(1, Db.Count(DataManager.DataBaseName.FALCOERP, "SELECT COUNT(*) FROM Supervisor WHERE CveCia = 'C01' AND PlantCode = 'P01' AND SupervisorCode = 1002 AND UserCode = 'JPEREZ'"));
+		}
+
+		[Fact]
+		public void UntickingAnApprovedOption_WithoutApproval_IsSavedAsARemovalRequest()
+		{
+			Db.Exec(DataManager.DataBaseName.MINONO, "INSERT INTO UserAccess VALUES ('FALCOERP', 'JPEREZ', 'C01', 'C01', 'SEC014', 'Y', '', NULL)");
+			Minono.g_strUserName = "JPEREZ";
+			mdi.Close();
+			Open();
+			ModifyAccessOf("PISO1", "P01");
+			int row = Ui.Row(frm, "grdAccess", "Code", "CAT01");
+			Ui.ClickCell(frm, "grdAccess", "grdAccess_CellClick", row, "Selected");
+			Assert.Equal("-", Grid("grdAccess")["Req", row].Value);
+			Assert.Empty(Ui.Run(() => Ui.Get<Button>(frm, "btnConfirm").PerformClick(), (f, t) => DialogResult.No));
+			Assert.Equal(1, Count("SELECT COUNT(*) FROM UserAccess WHERE UserCode = 'PISO1' AND PlantCode = 'P01' AND Code = 'CAT01' AND Apprv = 'Y' AND Req = '-'"));
+		}
+
 		[Fact]
 		public void Fsm_KeepsTheVendorsAndFlagsOfTheUser()
 		{
-			frm.Dispose();
+			mdi.Close();
 			Assert.True(Session.SignIn(Minono.SystemCode.FSM));
 			string me = Minono.g_strUserName;
-			using (var fsm = new frmUsers())
+			Open();
+			var fsm = frm;
 			{
-				fsm.Show();
 				Ui.Toolbar(fsm, "tlbUser", "tlbUser_ButtonClick", Modify);
 				Ui.Type(fsm, "txtCode", me);
 				Ui.Get<CheckBox>(fsm, "chkPE").Checked = true;
