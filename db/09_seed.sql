@@ -130,9 +130,12 @@ INSERT INTO Supervisor VALUES ('C01', 'P01', 1003, 'PISO1'), ('C01', 'P01', 1004
 
 -- Part 2: document types, locks, contacts, catalogs.
 INSERT INTO Modules VALUES ('PUR', 'Purchasing', :'sysmgr', localtimestamp), ('SAL', 'Sales', :'sysmgr', localtimestamp);
-INSERT INTO ModuleDocs VALUES ('PUR', 'PO', 'Purchase Order', 'PURCHASE', 'PDF'), ('PUR', 'INV', 'Vendor Invoice', 'PURCHASE', 'PDF');
-INSERT INTO FileSystemRoutes VALUES
-    ('PUR', 'PO', 'MX1', 'PUR PO', 's:\ERPFiles\pdf\PUR\PO\', '\\files-mx.example\OFDIR\ERPFiles\pdf\PUR\PO\');
+INSERT INTO ModuleDocs VALUES ('PUR', 'PO', 'Purchase Order', 'SRCPO', 'PO'), ('PUR', 'INV', 'Vendor Invoice', 'SRCINV', 'INV');
+-- Their routes at the three sites, as the screen writes them for a line it adds.
+INSERT INTO FileSystemRoutes
+    SELECT D.ModuleId, D.IdType, S.Site, D.DocDesc, 's:\ERPFiles\pdf\' || D.ModuleId || '\' || D.IdType,
+           '\\files-' || S.Host || '.example\OFDIR\ERPFiles\pdf\' || D.ModuleId || '\' || D.IdType
+      FROM ModuleDocs D, (VALUES ('MX1', 'mx'), ('CN1', 'cn'), ('IN1', 'in')) S (Site, Host);
 
 INSERT INTO TableRelations VALUES ('TradeOrdDet', 'TradeOrd', 'TradeOrd', 'N', 'Trade Order');
 INSERT INTO TradeOrd VALUES ('TO-0001', 'First trade order', (now() AT TIME ZONE 'utc')::timestamp - interval '1 day');

@@ -144,8 +144,8 @@ namespace MINONO.Shared
 
 		/// <summary>
 		/// Text boxes become read-only (and usable again when unlocked), other inputs disabled;
-		/// containers stay enabled and pass the state on, so a child unlocked after its parent was
-		/// locked takes effect.
+		/// grids stay usable, so a row can still be picked; containers stay enabled and pass the
+		/// state on, so a child unlocked after its parent was locked takes effect.
 		/// </summary>
 		private static void SetLocked(Control ctl, bool blnLock)
 		{
@@ -156,9 +156,9 @@ namespace MINONO.Shared
 				if (!blnLock)
 					txt.Enabled = true;
 			}
-			else if (ctl is ButtonBase || ctl is ComboBox || ctl is DateTimePicker || ctl is DataGridView || ctl is ListControl)
+			else if (ctl is ButtonBase || ctl is ComboBox || ctl is DateTimePicker || ctl is ListControl)
 				ctl.Enabled = !blnLock;
-			else
+			else if (!(ctl is DataGridView))
 				foreach (Control child in ctl.Controls)
 					SetLocked(child, blnLock);
 		}
@@ -170,17 +170,6 @@ namespace MINONO.Shared
 		/// user who holds the screen.
 		/// </summary>
 		public static void EnableFrmToolBar(string strFormName, ToolBar tlb)
-		{
-			EnableToolBar(strFormName, tlb, false);
-		}
-
-		/// <summary>EnableFrmToolBar for the ERP screens, whose rights are by company.</summary>
-		public static void EnableFrmToolBarERP(string strFormName, ToolBar tlb)
-		{
-			EnableToolBar(strFormName, tlb, true);
-		}
-
-		private static void EnableToolBar(string strFormName, ToolBar tlb, bool blnByCompany)
 		{
 			SqlParameter[] arrParam = {
 				new SqlParameter("@SystemCode", Minono.g_SystemCode.ToString()),
@@ -194,16 +183,22 @@ namespace MINONO.Shared
 				if (btn.Style == ToolBarButtonStyle.Separator)
 					continue;
 				DataRow[] drOpt = dtOptions.Select("Descr = '" + (btn.ToolTipText ?? "").Replace("'", "''") + "'");
-				btn.Enabled = blnScreen || (drOpt.Length > 0 && User.CheckUserAccessOpt(AccessPlace(drOpt[0]["AccessBy"].ToString(), blnByCompany), strFormName, drOpt[0]["Opt"].ToString()));
+				btn.Enabled = blnScreen || (drOpt.Length > 0 && User.CheckUserAccessOpt(AccessPlace(drOpt[0]["AccessBy"].ToString()), strFormName, drOpt[0]["Opt"].ToString()));
 			}
 		}
 
+		/// <summary>EnableFrmToolBar for the ERP screens: the same rights, where each option is granted.</summary>
+		public static void EnableFrmToolBarERP(string strFormName, ToolBar tlb)
+		{
+			EnableFrmToolBar(strFormName, tlb);
+		}
+
 		/// <summary>Where access of the given kind (P plant, C company, S system) is kept in this session.</summary>
-		private static string AccessPlace(string strAccessBy, bool blnByCompany)
+		private static string AccessPlace(string strAccessBy)
 		{
 			if (strAccessBy == "S")
 				return Minono.g_SYSCode;
-			return blnByCompany || strAccessBy == "C" ? Minono.g_strCompanyCodeSelected : Minono.g_strPlantNameSelected;
+			return strAccessBy == "C" ? Minono.g_strCompanyCodeSelected : Minono.g_strPlantNameSelected;
 		}
 
 		/// <summary>Main window caption: application, company, plant, module and user.</summary>

@@ -1545,6 +1545,9 @@ namespace MINONO.Shared
 									}
 								}
 							}
+							// Under Mono the tick-box column is still editing this cell with its old value, which it
+							// writes back when another row is clicked; the value set above is kept by ending that edit.
+							grdAccess.EndEdit(grdAccess.TableStyles[0].GridColumnStyles[grdAccess.CurrentCell.ColumnNumber], grdAccess.CurrentRowIndex, true);
 						}
 					}
 				}
@@ -1638,6 +1641,9 @@ namespace MINONO.Shared
 
 								}
 							}
+							// Under Mono the tick-box column is still editing this cell with its old value, which it
+							// writes back when another row is clicked; the value set above is kept by ending that edit.
+							grdAccess.EndEdit(grdAccess.TableStyles[0].GridColumnStyles[grdAccess.CurrentCell.ColumnNumber], grdAccess.CurrentRowIndex, true);
 						}
 					}
 				}

@@ -66,11 +66,10 @@ namespace Tests
 			Ui.Run(() => Ui.Click(frm, "btnAddAttach_Click"), Ui.SaveAs(extra));
 			Assert.Equal(new[] { "PO-0001.pdf", "Specs.pdf" }, attachments.Rows.Cast<DataRow>().Select(r => r["FileName"].ToString()));
 			var grid = Ui.Get<DataGrid>(frm, "grdAttachments");
-			Ui.SetCurrentCell(grid, 1, DGTools.GetIdx(grid, "FileName"));
+			Ui.ClickCell(grid, 1, DGTools.GetIdx(grid, "FileName"));
 			Ui.Run(() => Ui.Click(frm, "mnuItemsDelete_Click"), (f, t) => DialogResult.Yes);
 			Assert.Single(attachments.Rows);
-			Ui.SetCurrentCell(grid, 0, DGTools.GetIdx(grid, "Icon"));
-			Ui.Click(frm, "MyDoubleClick");
+			Ui.ClickCell(grid, 0, DGTools.GetIdx(grid, "Icon"), 2);
 			Assert.Single(Application.OpenForms.OfType<frmViewPDF>()).Close();
 			Ui.Run(() => Ui.Click(frm, "btnCheckNames_Click"), PickFirst);
 			Assert.Equal("jperez@falco.example", Ui.Get<TextBox>(frm, "txtEmailTo").Text);

@@ -25,7 +25,7 @@ namespace Tests
 		public void Dispose()
 		{
 			frm.Dispose();
-			foreach (string sql in new[] { "DELETE FROM ModuleDocs WHERE ModuleId = 'QA'", "DELETE FROM FileSystemRoutes WHERE IdModule = 'QA'", "DELETE FROM Modules WHERE IdModule = 'QA'" })
+			foreach (string sql in new[] { "DELETE FROM ModuleDocs WHERE ModuleId = 'QA'", "DELETE FROM FileSystemRoutes WHERE IdModule = 'QA'", "DELETE FROM Modules WHERE IdModule = 'QA'", "UPDATE ModuleDocs SET DocDesc = 'Vendor Invoice' WHERE DocType = 'INV'" })
 				Db.Exec(DataManager.DataBaseName.FALCOERP, sql);
 			foreach (string dir in Directory.GetDirectories(".", @"s:\ERPFiles\pdf\QA*"))
 				Directory.Delete(dir, true);
@@ -63,10 +63,8 @@ namespace Tests
 			Line("CERT", "Certificate");
 			Line("INSP", "Inspection");
 			Line("TMP", "Temporary");
-			var grid = Ui.Get<DataGridView>(frm, "grdvDocuments");
-			grid.CurrentCell = grid["Description", Ui.Row(frm, "grdvDocuments", "IdDocType", "TMP")];
-			Ui.Call(grid.ContextMenuStrip, "SetSourceControl", grid);
-			Ui.Call(frm, "mnuDelete_Click", grid.ContextMenuStrip.Items[0], EventArgs.Empty);
+			Ui.ClickCell(frm, "grdvDocuments", "grdvDocuments_Click", Ui.Row(frm, "grdvDocuments", "IdDocType", "TMP"), "Description");
+			Ui.ContextMenuItem(Ui.Get<DataGridView>(frm, "grdvDocuments"), 0);
 			Assert.Empty(Ui.Run(() => Ui.Click(frm, "btnConfirm_Click"), (f, t) => DialogResult.Yes));
 			Assert.Equal(2, Count("SELECT COUNT(*) FROM ModuleDocs WHERE ModuleId = 'QA'"));
 			Assert.Equal(6, Count("SELECT COUNT(*) FROM FileSystemRoutes WHERE IdModule = 'QA'"));
@@ -74,12 +72,22 @@ namespace Tests
 
 			Ui.Toolbar(frm, "tlbActions", "tlbActions_ButtonClick", Modify);
 			Ui.Type(frm, "txtCode", "QA");
-			grid = Ui.Get<DataGridView>(frm, "grdvDocuments");
-			grid.CurrentCell = grid["Description", Ui.Row(frm, "grdvDocuments", "IdDocType", "INSP")];
-			Ui.Click(frm, "grdvDocuments_Click");
+			Ui.ClickCell(frm, "grdvDocuments", "grdvDocuments_Click", Ui.Row(frm, "grdvDocuments", "IdDocType", "INSP"), "Description");
 			Line("INSP", "Final inspection");
 			Assert.Empty(Ui.Run(() => Ui.Click(frm, "btnConfirm_Click"), (f, t) => DialogResult.Yes));
 			Assert.Equal("Final inspection", Db.Scalar(DataManager.DataBaseName.FALCOERP, "SELECT DocDesc FROM ModuleDocs WHERE ModuleId = 'QA' AND DocType = 'INSP'"));
+		}
+
+		[Fact]
+		public void ModifyingASeededLine_SavesItAndItsRoutes()
+		{
+			Ui.Toolbar(frm, "tlbActions", "tlbActions_ButtonClick", Modify);
+			Ui.Type(frm, "txtCode", "PUR");
+			Ui.ClickCell(frm, "grdvDocuments", "grdvDocuments_Click", Ui.Row(frm, "grdvDocuments", "IdDocType", "INV"), "Description");
+			Line("INV", "Supplier invoice");
+			Assert.Empty(Ui.Run(() => Ui.Get<Button>(frm, "btnConfirm").PerformClick(), (f, t) => DialogResult.Yes));
+			Assert.Equal("Supplier invoice", Db.Scalar(DataManager.DataBaseName.FALCOERP, "SELECT DocDesc FROM ModuleDocs WHERE ModuleId = 'PUR' AND DocType = 'INV'"));
+			Assert.Equal(@"\\files-cn.example\OFDIR\ERPFiles\pdf\PUR\INV", Db.Scalar(DataManager.DataBaseName.FALCOERP, "SELECT RutFTP FROM FileSystemRoutes WHERE IdModule = 'PUR' AND IdType = 'INV' AND SystemCode = 'CN1'"));
 		}
 	}
 }

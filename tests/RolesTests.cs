@@ -36,8 +36,7 @@ namespace Tests
 		{
 			var grid = Ui.Get<DataGrid>(frm, "grdAccess");
 			int row = Access.DefaultView.Cast<DataRowView>().ToList().FindIndex(r => r["Code"].ToString() == code);
-			grid.CurrentCell = new DataGridCell(row, DGTools.GetIdx(grid, "Selected"));
-			Ui.Click(frm, "grdAccess_Click");
+			Ui.ClickCell(grid, row, DGTools.GetIdx(grid, "Selected"));
 		}
 
 		void OnlySelected(bool only)
@@ -87,6 +86,18 @@ namespace Tests
 			Ui.Type(frm, "txtCode", "TSTROLE");
 			Assert.Contains("Role details deleted", Ui.Run(() => Ui.Click(frm, "btnConfirm_Click"), (f, t) => DialogResult.Yes));
 			Assert.Equal(0, Count("SELECT COUNT(*) FROM Roles WHERE RoleCode = 'TSTROLE'"));
+		}
+
+		[Fact]
+		public void OptionsTickedOneAfterAnother_AreAllSaved()
+		{
+			Ui.Toolbar(frm, "tlbRole", "tlbRole_ButtonClick", Add);
+			Ui.Get<TextBox>(frm, "txtCode").Text = "TSTROLE";
+			Ui.Get<TextBox>(frm, "txtName").Text = "TEST ROLE";
+			Tick("SEC011");
+			Tick("SEC024");
+			Assert.Contains("Role details entered", Ui.Run(() => Ui.Get<Button>(frm, "btnConfirm").PerformClick()));
+			Assert.Equal(2, Count("SELECT COUNT(*) FROM RoleAccess WHERE RoleCode = 'TSTROLE' AND Code IN ('SEC011', 'SEC024')"));
 		}
 
 		[Fact]

@@ -88,6 +88,7 @@ namespace Tests
 		public static void ClickCell(Form form, string grid, string handler, int row, string column)
 		{
 			var dgv = Get<DataGridView>(form, grid);
+			if (!dgv.CanSelect) throw new InvalidOperationException(grid + " cannot be clicked");
 			int col = dgv.Columns[column].Index;
 			dgv.CurrentCell = dgv[col, row];
 			var rect = dgv.GetCellDisplayRectangle(col, row, false);
@@ -96,12 +97,25 @@ namespace Tests
 			Call(form, handler, dgv, new DataGridViewCellEventArgs(col, row));
 		}
 
-		/// <summary>Makes a cell of a legacy DataGrid current, as a click on it does.</summary>
-		public static void SetCurrentCell(DataGrid grid, int row, int column)
+		/// <summary>Clicks a cell of a legacy DataGrid: the button goes down and up at its centre, then the click.</summary>
+		public static void ClickCell(DataGrid grid, int row, int column, int clicks = 1)
 		{
-			grid.CurrentCell = new DataGridCell(row, column);
-			if (grid.CurrentCell.RowNumber != row || grid.CurrentCell.ColumnNumber != column)
-				typeof(DataGrid).GetField("current_cell", All).SetValue(grid, new DataGridCell(row, column));
+			if (!grid.CanSelect) throw new InvalidOperationException(grid.Name + " cannot be clicked");
+			var rect = grid.GetCellBounds(row, column);
+			var args = new MouseEventArgs(MouseButtons.Left, clicks, rect.X + rect.Width / 2, rect.Y + rect.Height / 2, 0);
+			Call(grid, "OnMouseDown", args);
+			Call(grid, "OnMouseUp", args);
+			Call(grid, clicks == 2 ? "OnDoubleClick" : "OnClick", EventArgs.Empty);
+			Application.DoEvents();
+		}
+
+		/// <summary>Right-clicks the control, as the window system tells it, and clicks the item of the menu strip that opens.</summary>
+		public static void ContextMenuItem(Control control, int item)
+		{
+			var at = control.PointToScreen(new System.Drawing.Point(10, 10));
+			var msg = Message.Create(control.Handle, 0x007B, control.Handle, (IntPtr)((at.Y << 16) | at.X));
+			Call(control, "WndProc", msg);
+			control.ContextMenuStrip.Items[item].PerformClick();
 		}
 
 		/// <summary>The index of the first grid row whose cells hold the given values.</summary>
@@ -121,6 +135,7 @@ namespace Tests
 		public static void Toolbar(Form form, string toolbar, string handler, int button)
 		{
 			var tlb = Get<ToolBar>(form, toolbar);
+			if (!tlb.Buttons[button].Enabled) throw new InvalidOperationException(tlb.Buttons[button].ToolTipText + " is disabled");
 			Call(form, handler, tlb, new ToolBarButtonClickEventArgs(tlb.Buttons[button]));
 		}
 
