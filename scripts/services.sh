@@ -4,6 +4,8 @@ set -euo pipefail
 ROOT=$(cd "$(dirname "${BASH_SOURCE[0]}")/.." && pwd)
 # Mono keeps the event log (ErrorLog.WriteToLog) in files here.
 export MONO_EVENTLOG_TYPE=local:${LOGS:-/tmp/minono-logs}/eventlog
+# Mono's sans-serif is Liberation Sans, with the metrics of the fonts the forms were laid out with.
+export FONTCONFIG_FILE=$ROOT/scripts/fonts.conf
 PGUSER_APP=minono
 PGPASS_APP=minono
 PGDB_APP=minono
@@ -12,7 +14,7 @@ mkdir -p "$LOGS"
 
 install_packages() {
     local need=()
-    for p in mono-devel xvfb xauth fonts-dejavu-core postgresql postgresql-contrib python3-aiosmtpd cups printer-driver-cups-pdf; do
+    for p in mono-devel xvfb xauth fonts-dejavu-core fonts-liberation postgresql postgresql-contrib python3-aiosmtpd cups printer-driver-cups-pdf; do
         dpkg -s "$p" >/dev/null 2>&1 || need+=("$p")
     done
     if [ ${#need[@]} -gt 0 ]; then

@@ -102,10 +102,9 @@ namespace MINONO.Shared
                 }
 
                 string lPrinterStatus = "";
-                // The caption shows the system default printer at this moment, read through a new
-                // PrintDocument, not strPrinterSel.
-                var printer = new PrintDocument();
-                lPrinterStatus = "Default printer: " + printer.PrinterSettings.PrinterName;
+                // The caption shows the default printer in effect at this moment, which the
+                // GetPrinter call above may have just set, not strPrinterSel.
+                lPrinterStatus = "Default printer: " + Tools.GetDefaultPrinterName();
 
                 // PadLeft pads to a total width of 150. "Default printer: X" is 18 characters and
                 // gets 132 leading spaces, which pushes it to the right. Longer names get no
@@ -288,9 +287,8 @@ namespace MINONO.Shared
                     if (dlgSaveExpFile.ShowDialog() == DialogResult.OK)
                     {
                         string strFilename = dlgSaveExpFile.FileName;
-                        // The directory is the text before the last backslash, for example
-                        // "D:\Out\Report.pdf" gives "D:\Out".
-                        string strDir = strFilename.Substring(0, strFilename.LastIndexOf("\\"));
+                        // The directory of the file, for example "D:\Out\Report.pdf" gives "D:\Out".
+                        string strDir = Path.GetDirectoryName(strFilename);
 
                         try
                         {

@@ -321,11 +321,8 @@ namespace MINONO.Shared
                     if (dlgSaveExpFile.ShowDialog() == DialogResult.OK)
                     {
                         string strDestPath = dlgSaveExpFile.FileName;
-                        // Takes everything before the last backslash as the folder, e.g.
-                        // "D:\Out\Report.pdf" gives "D:\Out". A path with no backslash would make
-                        // LastIndexOf return -1 and Substring throw, which the outer catch
-                        // reports.
-                        string strDirPathToSave = strDestPath.Substring(0, strDestPath.LastIndexOf("\\"));
+                        // The folder of the file, e.g. "D:\Out\Report.pdf" gives "D:\Out".
+                        string strDirPathToSave = Path.GetDirectoryName(strDestPath);
 
                         try
                         {

@@ -665,7 +665,9 @@ namespace MINONO.Shared
                 if (blnHasSel)
                 {
                     DGVTools.ColumnCheckBox(gcfCols, "SEL");
-                    DGVTools.ColumnNotReadOnly(gcfCols, "SEL");
+                    // Shown as editable, but the tick is toggled by grdvLookUp_CellClick alone: a
+                    // tick box that also edited the cell would write its old value back under Mono.
+                    DGVTools.ColumnHeaderBackColor(gcfCols, "SEL", DGVTools.ColumnHeaderColor.EditatbleColor);
                 }
 
                 // IdKey is hidden only when SEL already exists. ShowGridDataEx ensures SEL exists

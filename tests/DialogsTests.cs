@@ -60,22 +60,23 @@ namespace Tests
 			};
 			Ui.Run(() => frm.Show(), PickFirst);
 			Assert.Equal("erp@falco.example", Ui.Get<Label>(frm, "lblEmailFrom").Text);
+			var grid = Ui.Get<DataGrid>(frm, "grdAttachments");
+			Assert.Equal(1, grid.VisibleRowCount);
 			var attachments = Ui.Get<DataTable>(frm, "dtblAttachements");
 			string extra = Path.Combine(dir, "Specs.pdf");
 			File.Copy(pdf, extra);
-			Ui.Run(() => Ui.Click(frm, "btnAddAttach_Click"), Ui.SaveAs(extra));
+			Ui.Run(() => Ui.Press(frm, "btnAddAttach"), Ui.SaveAs(extra));
 			Assert.Equal(new[] { "PO-0001.pdf", "Specs.pdf" }, attachments.Rows.Cast<DataRow>().Select(r => r["FileName"].ToString()));
-			var grid = Ui.Get<DataGrid>(frm, "grdAttachments");
 			Ui.ClickCell(grid, 1, DGTools.GetIdx(grid, "FileName"));
-			Ui.Run(() => Ui.Click(frm, "mnuItemsDelete_Click"), (f, t) => DialogResult.Yes);
-			Assert.Single(attachments.Rows);
+			Ui.Run(() => grid.ContextMenu.MenuItems[0].PerformClick(), (f, t) => DialogResult.Yes);
+			Assert.Equal("PO-0001.pdf", Assert.Single(attachments.Rows.Cast<DataRow>())["FileName"]);
 			Ui.ClickCell(grid, 0, DGTools.GetIdx(grid, "Icon"), 2);
 			Assert.Single(Application.OpenForms.OfType<frmViewPDF>()).Close();
-			Ui.Run(() => Ui.Click(frm, "btnCheckNames_Click"), PickFirst);
+			Ui.Run(() => Ui.Press(frm, "btnCheckNames"), PickFirst);
 			Assert.Equal("jperez@falco.example", Ui.Get<TextBox>(frm, "txtEmailTo").Text);
-			Ui.Run(() => Ui.Click(frm, "btnAddContacts_Click"), PickFirst);
+			Ui.Run(() => Ui.Press(frm, "btnAddContacts"), PickFirst);
 			Assert.Contains("cdiaz@aceros.example", Ui.Get<TextBox>(frm, "txtEmailTo").Text);
-			Assert.Contains("Message was sent succesfully.", Ui.Run(() => Ui.Click(frm, "btnConfirm_Click"), PickFirst));
+			Assert.Contains("Message was sent succesfully.", Ui.Run(() => Ui.Press(frm, "btnConfirm"), PickFirst));
 			var mail = Directory.GetFiles(box + "/mail/box/new").OrderBy(File.GetLastWriteTime).Skip(before).Single();
 			string text = File.ReadAllText(mail);
 			Assert.Contains("Subject: Purchase order PO-0001", text);
@@ -102,13 +103,28 @@ namespace Tests
 				frm.crvControl.ReportSource = Report();
 				frm.Show();
 				Assert.Equal("LABELS", Tools.GetDefaultPrinterName());
+				Assert.EndsWith("Default printer: LABELS", frm.Text);
 				string pdf = Path.Combine(dir, "labels.pdf");
-				Assert.Contains("Report exported successfully.", Ui.Run(() => Ui.Click(frm, "btnExport2PDF_Click"), Ui.SaveAs(pdf)));
+				Assert.Contains("Report exported successfully.", Ui.Run(() => Ui.Get<Button>(frm, "btnExport2PDF").PerformClick(), Ui.SaveAs(pdf)));
 				Assert.StartsWith("%PDF", File.ReadAllText(pdf));
 				Assert.Contains("JPEREZ", File.ReadAllText(pdf));
 				frm.Close();
 			}
 			Assert.Equal("PDF", Tools.GetDefaultPrinterName());
+		}
+
+		[Fact]
+		public void Reports_OwnPdfButtonWritesThePdf()
+		{
+			foreach (Form frm in new Form[] { new frmReport(), new frmReportMASTER() })
+				using (frm)
+				{
+					Ui.Get<CrystalDecisions.Windows.Forms.CrystalReportViewer>(frm, "crvControl").ReportSource = Report();
+					frm.Show();
+					string pdf = Path.Combine(dir, frm.Name + ".pdf");
+					Assert.Contains("Report exported successfully.", Ui.Run(() => Ui.Get<Button>(frm, "btnExport2PDF").PerformClick(), Ui.SaveAs(pdf)));
+					Assert.StartsWith("%PDF", File.ReadAllText(pdf));
+				}
 		}
 
 		[Fact]
@@ -140,17 +156,17 @@ namespace Tests
 			{
 				frm.ShowGridDataEx(dt.Copy());
 				frm.Show();
-				Ui.ClickCell(frm, "grdvLookUp", "grdvLookUp_CellClick", 1, "SEL");
-				Ui.ClickCell(frm, "grdvLookUp", "grdvLookUp_CellClick", 2, "SEL");
-				Ui.Click(frm, "btnOK_Click");
+				Ui.ClickCell(frm, "grdvLookUp", 0, "SEL");
+				Ui.ClickCell(frm, "grdvLookUp", 2, "SEL");
+				Assert.Empty(Ui.Run(() => Ui.Press(frm, "btnOK")));
 			}
-			Assert.Equal("2, 3", Minono.gstrSeletedRows);
+			Assert.Equal("1, 3", Minono.gstrSeletedRows);
 			using (var frm = new frmSelectGridView(new Form()))
 			{
 				frm.ShowGridDataEx(dt.Copy());
 				frm.Show();
 				var ticked = DGVTools.GetTable(Ui.Get<DataGridView>(frm, "grdvLookUp")).Select("SEL = true");
-				Assert.Equal(new[] { 2, 3 }, ticked.Select(r => (int)r["IdKey"]));
+				Assert.Equal(new[] { 1, 3 }, ticked.Select(r => (int)r["IdKey"]));
 			}
 		}
 

@@ -39,14 +39,14 @@ namespace Tests
 		{
 			Ui.Get<TextBox>(frm, "txtDocument").Text = code;
 			Ui.Get<TextBox>(frm, "txtDocDesc").Text = description;
-			Ui.Call(frm, "btnDown_Click", Ui.Get<Button>(frm, "btnDownDoc"), EventArgs.Empty);
+			Ui.Press(frm, "btnDownDoc");
 		}
 
 		[Fact]
 		public void Search_FindsModulesAndOpensOneWithItsDocuments()
 		{
 			Ui.Get<TextBox>(frm, "txtSearchCode").Text = "PU";
-			Assert.Empty(Ui.Run(() => Ui.Click(frm, "btnGo_Click")));
+			Assert.Empty(Ui.Run(() => Ui.Press(frm, "btnGo")));
 			var found = Ui.Get<DataGridView>(frm, "grdvSearch");
 			Assert.Equal("PUR", found["IdModule", 0].Value);
 			Ui.Get<TabControl>(frm, "tbcMain").SelectedIndex = 1;
@@ -63,18 +63,18 @@ namespace Tests
 			Line("CERT", "Certificate");
 			Line("INSP", "Inspection");
 			Line("TMP", "Temporary");
-			Ui.ClickCell(frm, "grdvDocuments", "grdvDocuments_Click", Ui.Row(frm, "grdvDocuments", "IdDocType", "TMP"), "Description");
+			Ui.ClickCell(frm, "grdvDocuments", Ui.Row(frm, "grdvDocuments", "IdDocType", "TMP"), "Description");
 			Ui.ContextMenuItem(Ui.Get<DataGridView>(frm, "grdvDocuments"), 0);
-			Assert.Empty(Ui.Run(() => Ui.Click(frm, "btnConfirm_Click"), (f, t) => DialogResult.Yes));
+			Assert.Empty(Ui.Run(() => Ui.Press(frm, "btnConfirm"), (f, t) => DialogResult.Yes));
 			Assert.Equal(2, Count("SELECT COUNT(*) FROM ModuleDocs WHERE ModuleId = 'QA'"));
 			Assert.Equal(6, Count("SELECT COUNT(*) FROM FileSystemRoutes WHERE IdModule = 'QA'"));
 			Assert.True(Directory.Exists(@"s:\ERPFiles\pdf\QA\CERT\Src"));
 
 			Ui.Toolbar(frm, "tlbActions", "tlbActions_ButtonClick", Modify);
 			Ui.Type(frm, "txtCode", "QA");
-			Ui.ClickCell(frm, "grdvDocuments", "grdvDocuments_Click", Ui.Row(frm, "grdvDocuments", "IdDocType", "INSP"), "Description");
+			Ui.ClickCell(frm, "grdvDocuments", Ui.Row(frm, "grdvDocuments", "IdDocType", "INSP"), "Description");
 			Line("INSP", "Final inspection");
-			Assert.Empty(Ui.Run(() => Ui.Click(frm, "btnConfirm_Click"), (f, t) => DialogResult.Yes));
+			Assert.Empty(Ui.Run(() => Ui.Press(frm, "btnConfirm"), (f, t) => DialogResult.Yes));
 			Assert.Equal("Final inspection", Db.Scalar(DataManager.DataBaseName.FALCOERP, "SELECT DocDesc FROM ModuleDocs WHERE ModuleId = 'QA' AND DocType = 'INSP'"));
 		}
 
@@ -83,7 +83,7 @@ namespace Tests
 		{
 			Ui.Toolbar(frm, "tlbActions", "tlbActions_ButtonClick", Modify);
 			Ui.Type(frm, "txtCode", "PUR");
-			Ui.ClickCell(frm, "grdvDocuments", "grdvDocuments_Click", Ui.Row(frm, "grdvDocuments", "IdDocType", "INV"), "Description");
+			Ui.ClickCell(frm, "grdvDocuments", Ui.Row(frm, "grdvDocuments", "IdDocType", "INV"), "Description");
 			Line("INV", "Supplier invoice");
 			Assert.Empty(Ui.Run(() => Ui.Get<Button>(frm, "btnConfirm").PerformClick(), (f, t) => DialogResult.Yes));
 			Assert.Equal("Supplier invoice", Db.Scalar(DataManager.DataBaseName.FALCOERP, "SELECT DocDesc FROM ModuleDocs WHERE ModuleId = 'PUR' AND DocType = 'INV'"));

@@ -66,7 +66,7 @@ namespace Tests
 			Tick("SEC021");
 			Assert.Equal(true, Access.Select("Code = 'SEC02'")[0]["Selected"]);
 			Assert.Equal(true, Access.Select("Code = 'ADM'")[0]["Selected"]);
-			Assert.Contains("Role details entered", Ui.Run(() => Ui.Click(frm, "btnConfirm_Click")));
+			Assert.Contains("Role details entered", Ui.Run(() => Ui.Press(frm, "btnConfirm")));
 			Assert.Equal(2, Count("SELECT COUNT(*) FROM RoleAccess WHERE RoleCode = 'TSTROLE' AND Code IN ('SEC02', 'SEC021')"));
 
 			Ui.Toolbar(frm, "tlbRole", "tlbRole_ButtonClick", Modify);
@@ -74,17 +74,17 @@ namespace Tests
 			OnlySelected(false);
 			Tick("SEC02");
 			Assert.Equal(false, Access.Select("Code = 'SEC021'")[0]["Selected"]);
-			Assert.Contains("Role details modified", Ui.Run(() => Ui.Click(frm, "btnConfirm_Click")));
+			Assert.Contains("Role details modified", Ui.Run(() => Ui.Press(frm, "btnConfirm")));
 			Assert.Equal(0, Count("SELECT COUNT(*) FROM RoleAccess WHERE RoleCode = 'TSTROLE'"));
 
 			Db.Exec(DataManager.DataBaseName.MINONO, "INSERT INTO UserRoles VALUES ('FALCOERP', 'JPEREZ', 'C01', 'C01', 'TSTROLE', 'Y', '', NULL)");
 			Ui.Toolbar(frm, "tlbRole", "tlbRole_ButtonClick", Delete);
 			Ui.Type(frm, "txtCode", "TSTROLE");
-			Assert.Contains("ROLE has users assigned; it CAN NOT be deleted", Ui.Run(() => Ui.Click(frm, "btnConfirm_Click"), (f, t) => DialogResult.Yes));
+			Assert.Contains("ROLE has users assigned; it CAN NOT be deleted", Ui.Run(() => Ui.Press(frm, "btnConfirm"), (f, t) => DialogResult.Yes));
 			Db.Exec(DataManager.DataBaseName.MINONO, "DELETE FROM UserRoles WHERE RoleCode = 'TSTROLE'");
 			Ui.Toolbar(frm, "tlbRole", "tlbRole_ButtonClick", Delete);
 			Ui.Type(frm, "txtCode", "TSTROLE");
-			Assert.Contains("Role details deleted", Ui.Run(() => Ui.Click(frm, "btnConfirm_Click"), (f, t) => DialogResult.Yes));
+			Assert.Contains("Role details deleted", Ui.Run(() => Ui.Press(frm, "btnConfirm"), (f, t) => DialogResult.Yes));
 			Assert.Equal(0, Count("SELECT COUNT(*) FROM Roles WHERE RoleCode = 'TSTROLE'"));
 		}
 
@@ -103,6 +103,7 @@ namespace Tests
 		[Fact]
 		public void AccessGrid_FiltersAndExportsToExcel()
 		{
+			Ui.Get<TabControl>(frm, "tbcGroups").SelectedIndex = 1;
 			Ui.Type(frm, "txtCode", "VIEWER");
 			OnlySelected(false);
 			int all = Access.DefaultView.Count;
@@ -111,7 +112,7 @@ namespace Tests
 			Assert.All(Access.DefaultView.Cast<DataRowView>(), r => Assert.Equal(true, r["Selected"]));
 
 			string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "role-" + Guid.NewGuid().ToString("N") + ".xls");
-			Ui.Run(() => Ui.Click(frm, "btnExp_Click"), Ui.SaveAs(file));
+			Ui.Run(() => Ui.Press(frm, "btnExp"), Ui.SaveAs(file));
 			var lines = System.IO.File.ReadAllLines(file);
 			Assert.Equal("ROLE: VIEWER", lines[0].TrimStart('\uFEFF'));
 			Assert.Equal(Access.DefaultView.Count, lines.Length - 3);

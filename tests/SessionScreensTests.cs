@@ -42,7 +42,7 @@ namespace Tests
 				Assert.Contains("Company code does not exist", Ui.Run(() => Ui.Type(frm, "txtCompany", "ZZ9")));
 				Ui.Type(frm, "txtCompany", "C02");
 				Ui.Type(frm, "txtPlantComp", "P03");
-				Assert.Empty(Ui.Run(() => Ui.Click(frm, "btnClose_Click")));
+				Assert.Empty(Ui.Run(() => Ui.Press(frm, "btnClose")));
 			}
 			Assert.Equal("C02", Minono.g_strCompanyCodeSelected);
 			Assert.Equal("P03", Minono.g_strPlantNameSelected);
@@ -62,7 +62,7 @@ namespace Tests
 				Ui.Type(frm, "txtSupervisor", "1003");
 				Assert.Equal("OK", Ui.Get<Label>(frm, "lblPINStatus").Text);
 				Ui.Get<TextBox>(frm, "txtPwd").Text = "4321";
-				Assert.Empty(Ui.Run(() => Ui.Click(frm, "btnClose_Click")));
+				Assert.Empty(Ui.Run(() => Ui.Press(frm, "btnClose")));
 			}
 			Assert.Equal("LOGGED IN", Minono.g_strUserLoggedInStatus);
 			Assert.Equal("4321N" + Environment.MachineName, Pin(1003));
@@ -82,7 +82,7 @@ namespace Tests
 					for (int i = 0; i < 3; i++)
 					{
 						Ui.Get<TextBox>(frm, "txtPwd").Text = "0000";
-						Ui.Click(frm, "btnClose_Click");
+						Ui.Press(frm, "btnClose");
 					}
 				});
 				Assert.Contains("The current PIN is incorrect.", messages);
@@ -103,7 +103,7 @@ namespace Tests
 				frm.Show();
 				Ui.Type(frm, "txtPlantComp", "P01");
 				int rows = -1;
-				Ui.Run(() => Ui.Click(frm, "btnCurrentLogIns_Click"), (f, text) =>
+				Ui.Run(() => Ui.Press(frm, "btnCurrentLogIns"), (f, text) =>
 				{
 					var grid = Ui.Get<DataGridView>(f, "grdvLookUp");
 					rows = grid.Rows.Count;
@@ -124,11 +124,11 @@ namespace Tests
 				frm.Show();
 				Assert.True(Ui.Get<TextBox>(frm, "lblUser").Enabled && !Ui.Get<TextBox>(frm, "lblUser").ReadOnly);
 				Ui.Type(frm, "lblUser", "JPEREZ");
-				Ui.Run(() => Ui.Click(frm, "btnClose_Click"), (f, text) =>
+				Ui.Run(() => Ui.Press(frm, "btnClose"), (f, text) =>
 				{
 					if (!(f is frmEnterPwd)) return DialogResult.OK;
 					Ui.Get<TextBox>(f, "txtPwd").Text = "2468";
-					Ui.Click(f, "btnOk_Click");
+					Ui.Press(f, "btnOk");
 					return DialogResult.None;
 				});
 			}
@@ -136,8 +136,8 @@ namespace Tests
 			using (var frm = new frmInitialScreen())
 			{
 				frm.Show();
-				Ui.Click(frm, "btnReset_Click");
-				Assert.Empty(Ui.Run(() => Ui.Click(frm, "btnClose_Click")));
+				Ui.Press(frm, "btnReset");
+				Assert.Empty(Ui.Run(() => Ui.Press(frm, "btnClose")));
 			}
 			Assert.Equal(me, Minono.g_strUserName);
 		}
@@ -150,9 +150,9 @@ namespace Tests
 				frm.Show();
 				Ui.Type(frm, "txtOld", "4321");
 				Ui.Get<TextBox>(frm, "txtNew").Text = Ui.Get<TextBox>(frm, "txtConfirm").Text = "9999";
-				Assert.Contains("The new PIN cannot be 9999.", Ui.Run(() => Ui.Click(frm, "btnOk_Click")));
+				Assert.Contains("The new PIN cannot be 9999.", Ui.Run(() => Ui.Press(frm, "btnOk")));
 				Ui.Get<TextBox>(frm, "txtNew").Text = Ui.Get<TextBox>(frm, "txtConfirm").Text = "1357";
-				Assert.Contains("PIN has been changed.", Ui.Run(() => Ui.Click(frm, "btnOk_Click")));
+				Assert.Contains("PIN has been changed.", Ui.Run(() => Ui.Press(frm, "btnOk")));
 			}
 			Assert.Equal("1357N", Pin(1003));
 		}
@@ -167,7 +167,7 @@ namespace Tests
 				Assert.Contains("PDF", printers.Items.Cast<object>().Select(x => x.ToString()));
 				printers.SelectedItem = "PDF";
 				Ui.Get<ComboBox>(frm, "cboLabelsSource").SelectedIndex = 1;
-				Ui.Click(frm, "btnDefault_Click");
+				Ui.Press(frm, "btnDefault");
 			}
 			Assert.Equal("PDF", Tools.GetUserCookies(Minono.g_strComputerName, "DefPrinter" + Tools.GetSessionType()));
 			using (var frm = new frmSetDefaultPrinter())

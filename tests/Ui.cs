@@ -17,7 +17,16 @@ namespace Tests
 		{
 			var m = owner.GetType().GetMethods(All).First(x => x.Name == method && x.GetParameters().Length == args.Length);
 			try { return m.Invoke(m.IsStatic ? null : owner, args); }
-			catch (TargetInvocationException ex) { throw ex.InnerException; }
+			catch (TargetInvocationException ex) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(ex.InnerException).Throw(); throw; }
+		}
+
+		/// <summary>Clicks a button as a user does: it takes the focus, then is clicked.</summary>
+		public static void Press(Form form, string button)
+		{
+			var btn = Get<Button>(form, button);
+			btn.Focus();
+			Application.DoEvents();
+			btn.PerformClick();
 		}
 
 		/// <summary>Raises a handler that takes (sender, EventArgs).</summary>
@@ -84,17 +93,23 @@ namespace Tests
 			return DialogResult.None;
 		};
 
-		/// <summary>Clicks a cell: the pointer is put over it, it becomes current and the handler runs.</summary>
-		public static void ClickCell(Form form, string grid, string handler, int row, string column)
+		/// <summary>Clicks a cell: the pointer is put over it and the button goes down and up there; the grid does the rest.</summary>
+		public static void ClickCell(Form form, string grid, int row, string column)
 		{
 			var dgv = Get<DataGridView>(form, grid);
 			if (!dgv.CanSelect) throw new InvalidOperationException(grid + " cannot be clicked");
 			int col = dgv.Columns[column].Index;
-			dgv.CurrentCell = dgv[col, row];
 			var rect = dgv.GetCellDisplayRectangle(col, row, false);
-			Cursor.Position = dgv.PointToScreen(new System.Drawing.Point(rect.X + rect.Width / 2, rect.Y + rect.Height / 2));
+			var at = new System.Drawing.Point(rect.X + rect.Width / 2, rect.Y + rect.Height / 2);
+			Cursor.Position = dgv.PointToScreen(at);
+			dgv.Focus();
 			Application.DoEvents();
-			Call(form, handler, dgv, new DataGridViewCellEventArgs(col, row));
+			var args = new MouseEventArgs(MouseButtons.Left, 1, at.X, at.Y, 0);
+			Call(dgv, "OnMouseDown", args);
+			Call(dgv, "OnMouseUp", args);
+			Call(dgv, "OnClick", EventArgs.Empty);
+			Call(dgv, "OnMouseClick", args);
+			Application.DoEvents();
 		}
 
 		/// <summary>Clicks a cell of a legacy DataGrid: the button goes down and up at its centre, then the click.</summary>

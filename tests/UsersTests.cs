@@ -46,7 +46,7 @@ namespace Tests
 		void Go()
 		{
 			Ui.Get<TabControl>(frm, "tbcGroups").SelectedIndex = 0;
-			Assert.Empty(Ui.Run(() => Ui.Click(frm, "btnGo_Click")));
+			Assert.Empty(Ui.Run(() => Ui.Press(frm, "btnGo")));
 		}
 
 		[Fact]
@@ -92,14 +92,14 @@ namespace Tests
 			Ui.Get<ComboBox>(frm, "cboUserType").SelectedIndex = 2;
 			Ui.Type(frm, "txtEmp", "1005");
 			int p01 = Ui.Row(frm, "grdCompany", "PlantCode", "P01");
-			Ui.ClickCell(frm, "grdCompany", "grdCompany_CellClick", p01, "Selected");
+			Ui.ClickCell(frm, "grdCompany", p01, "Selected");
 			Ui.Get<TabControl>(frm, "tabAccess").SelectedIndex = 1;
-			Ui.ClickCell(frm, "grdAccess", "grdAccess_CellClick", Ui.Row(frm, "grdAccess", "Code", "CAT01"), "Selected");
+			Ui.ClickCell(frm, "grdAccess", Ui.Row(frm, "grdAccess", "Code", "CAT01"), "Selected");
 			Ui.Get<TabControl>(frm, "tabAccess").SelectedIndex = 0;
-			Ui.ClickCell(frm, "grdCompany", "grdCompany_CellClick", Ui.Row(frm, "grdCompany", "PlantCode", "C01"), "Selected");
+			Ui.ClickCell(frm, "grdCompany", Ui.Row(frm, "grdCompany", "PlantCode", "C01"), "Selected");
 			Ui.Get<TabControl>(frm, "tabAccess").SelectedIndex = 1;
 			Assert.True(Ui.Get<TabPage>(frm, "tpgAccess").ClientRectangle.Contains(Grid("grdRoles").Bounds));
-			Ui.ClickCell(frm, "grdRoles", "grdRoles_CellClick", Ui.Row(frm, "grdRoles", "Code", "VIEWER"), "Selected");
+			Ui.ClickCell(frm, "grdRoles", Ui.Row(frm, "grdRoles", "Code", "VIEWER"), "Selected");
 			Assert.Empty(Ui.Run(() => Ui.Get<Button>(frm, "btnConfirm").PerformClick()));
 			Assert.Equal(1, Count("SELECT COUNT(*) FROM UserName WHERE UserCode = 'NEWUSR' AND Emp = 1005 AND DeptCode = 10 AND UserType = 'N'"));
 			Assert.Equal(1, Count("SELECT COUNT(*) FROM UserAccess WHERE UserCode = 'NEWUSR' AND PlantCode = 'P01' AND Code = 'CAT01' AND Apprv = 'Y'"));
@@ -110,14 +110,14 @@ namespace Tests
 			Ui.Get<TextBox>(frm, "txtName").Text = "Renamed User";
 			Grid("grdCompany").CurrentCell = Grid("grdCompany")["PlantCode", Ui.Row(frm, "grdCompany", "PlantCode", "P01")];
 			Ui.Get<TabControl>(frm, "tabAccess").SelectedIndex = 1;
-			Ui.Run(() => Ui.ClickCell(frm, "grdAccess", "grdAccess_CellClick", Ui.Row(frm, "grdAccess", "Code", "CAT01"), "Selected"), (f, t) => DialogResult.No);
-			Assert.Empty(Ui.Run(() => Ui.Click(frm, "btnConfirm_Click"), (f, t) => DialogResult.No));
+			Ui.Run(() => Ui.ClickCell(frm, "grdAccess", Ui.Row(frm, "grdAccess", "Code", "CAT01"), "Selected"), (f, t) => DialogResult.No);
+			Assert.Empty(Ui.Run(() => Ui.Press(frm, "btnConfirm"), (f, t) => DialogResult.No));
 			Assert.Equal(1, Count("SELECT COUNT(*) FROM UserName WHERE UserCode = 'NEWUSR' AND UserName = 'Renamed User'"));
 			Assert.Equal(0, Count("SELECT COUNT(*) FROM UserAccess WHERE UserCode = 'NEWUSR' AND Code = 'CAT01'"));
 
 			Ui.Toolbar(frm, "tlbUser", "tlbUser_ButtonClick", Delete);
 			Ui.Type(frm, "txtCode", "NEWUSR");
-			Ui.Run(() => Ui.Click(frm, "btnConfirm_Click"), (f, t) => DialogResult.Yes);
+			Ui.Run(() => Ui.Press(frm, "btnConfirm"), (f, t) => DialogResult.Yes);
 			Assert.Equal(0, Count("SELECT COUNT(*) FROM UserName WHERE UserCode = 'NEWUSR'"));
 		}
 
@@ -126,7 +126,7 @@ namespace Tests
 		{
 			Ui.Toolbar(frm, "tlbUser", "tlbUser_ButtonClick", Delete);
 			Ui.Type(frm, "txtCode", "JPEREZ");
-			var messages = Ui.Run(() => Ui.Click(frm, "btnConfirm_Click"), (f, t) => DialogResult.Yes);
+			var messages = Ui.Run(() => Ui.Press(frm, "btnConfirm"), (f, t) => DialogResult.Yes);
 			Assert.NotEmpty(messages);
 			Assert.Equal(1, Count("SELECT COUNT(*) FROM UserName WHERE UserCode = 'JPEREZ'"));
 		}
@@ -180,7 +180,7 @@ namespace Tests
 			Ui.Call(frm, "grdSearch_CellFormatting", Grid("grdSearch"), paint);
 			Assert.Equal(System.Drawing.Color.Gold, paint.CellStyle.BackColor);
 			Assert.Empty(Ui.Run(() => Ui.Get<Button>(frm, "btnEditAccess").PerformClick()));
-			Ui.ClickCell(frm, "grdSearch", "grdSearch_CellClick", row, "Approve");
+			Ui.ClickCell(frm, "grdSearch", row, "Approve");
 			Assert.Empty(Ui.Run(() => Ui.Get<Button>(frm, "btnSaveAccess").PerformClick(), (f, t) => DialogResult.Yes));
 			Assert.Equal(1, Count("SELECT COUNT(*) FROM UserAccess WHERE UserCode = 'PISO1' AND PlantCode = 'P01' AND Code = 'CAT02' AND Req = '' AND Apprv = 'Y'"));
 		}
@@ -191,14 +191,14 @@ namespace Tests
 			string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "minono-xls-" + Guid.NewGuid().ToString("N"));
 			System.IO.Directory.CreateDirectory(dir);
 			Go();
-			Ui.Run(() => Ui.Click(frm, "btnExp2Excel_Click"), Ui.SaveAs(dir + "/search.xls"));
+			Ui.Run(() => Ui.Press(frm, "btnExp2Excel"), Ui.SaveAs(dir + "/search.xls"));
 			Assert.Contains("JPEREZ\tJuan Perez\tNORMAL", System.IO.File.ReadAllText(dir + "/search.xls"));
 
 			Ui.Get<TabControl>(frm, "tbcGroups").SelectedIndex = 1;
 			Ui.Type(frm, "txtCode", "JPEREZ");
 			Grid("grdCompany").CurrentCell = Grid("grdCompany")["PlantCode", Ui.Row(frm, "grdCompany", "PlantCode", "C01")];
 			Ui.Get<TabControl>(frm, "tabAccess").SelectedIndex = 1;
-			Ui.Run(() => Ui.Click(frm, "btnExp_Click"), Ui.SaveAs(dir + "/access.xls"));
+			Ui.Run(() => Ui.Press(frm, "btnExp"), Ui.SaveAs(dir + "/access.xls"));
 			string access = System.IO.File.ReadAllText(dir + "/access.xls");
 			Assert.Contains("USER: JPEREZ", access);
 			Assert.Contains("Users", access);
@@ -215,7 +215,7 @@ namespace Tests
 		{
 			Go();
 			int rows = -1;
-			Ui.Run(() => Ui.Click(frm, "btnViewReport_Click"), (f, t) =>
+			Ui.Run(() => Ui.Press(frm, "btnViewReport"), (f, t) =>
 			{
 				if (!(f is frmReportMASTER report)) return DialogResult.OK;
 				rows = ((CrystalDecisions.CrystalReports.Engine.ReportDocument)report.crvControl.ReportSource).DataSource.Tables["username"].Rows.Count;
@@ -229,7 +229,7 @@ namespace Tests
 		{
 			Ui.Toolbar(frm, "tlbUser", "tlbUser_ButtonClick", Modify);
 			Ui.Type(frm, "txtCode", user);
-			Ui.ClickCell(frm, "grdCompany", "grdCompany_CellClick", Ui.Row(frm, "grdCompany", "PlantCode", plant), "PlantCode");
+			Ui.ClickCell(frm, "grdCompany", Ui.Row(frm, "grdCompany", "PlantCode", plant), "PlantCode");
 			Ui.Get<TabControl>(frm, "tabAccess").SelectedIndex = 1;
 		}
 
@@ -238,7 +238,7 @@ namespace Tests
 		{
 			ModifyAccessOf("JPEREZ", "P01");
 			Ui.Get<RadioButton>(frm, "rdbAll").Checked = true;
-			Ui.ClickCell(frm, "grdAccess", "grdAccess_CellClick", Ui.Row(frm, "grdAccess", "Code", "INV01"), "Selected");
+			Ui.ClickCell(frm, "grdAccess", Ui.Row(frm, "grdAccess", "Code", "INV01"), "Selected");
 			Assert.Empty(Ui.Run(() => Ui.Get<Button>(frm, "btnConfirm").PerformClick(), (f, t) => DialogResult.No));
 			Assert.Equal(1, Db.Count(DataManager.DataBaseName.FALCOERP, "SELECT COUNT(*) FROM Supervisor WHERE CveCia = 'C01' AND PlantCode = 'P01' AND SupervisorCode = 1002 AND UserCode = 'JPEREZ'"));
 		}
@@ -252,7 +252,7 @@ namespace Tests
 			Open();
 			ModifyAccessOf("PISO1", "P01");
 			int row = Ui.Row(frm, "grdAccess", "Code", "CAT01");
-			Ui.ClickCell(frm, "grdAccess", "grdAccess_CellClick", row, "Selected");
+			Ui.ClickCell(frm, "grdAccess", row, "Selected");
 			Assert.Equal("-", Grid("grdAccess")["Req", row].Value);
 			Assert.Empty(Ui.Run(() => Ui.Get<Button>(frm, "btnConfirm").PerformClick(), (f, t) => DialogResult.No));
 			Assert.Equal(1, Count("SELECT COUNT(*) FROM UserAccess WHERE UserCode = 'PISO1' AND PlantCode = 'P01' AND Code = 'CAT01' AND Apprv = 'Y' AND Req = '-'"));
@@ -271,7 +271,7 @@ namespace Tests
 				Ui.Type(fsm, "txtCode", me);
 				Ui.Get<CheckBox>(fsm, "chkPE").Checked = true;
 				DGVTools.GetTable(Ui.Get<DataGridView>(fsm, "grdvVendors")).Rows.Add(me, "V002", "");
-				Assert.Empty(Ui.Run(() => Ui.Click(fsm, "btnConfirm_Click"), (f, t) => DialogResult.No));
+				Assert.Empty(Ui.Run(() => Ui.Press(fsm, "btnConfirm"), (f, t) => DialogResult.No));
 				Ui.Toolbar(fsm, "tlbUser", "tlbUser_ButtonClick", View);
 				Ui.Type(fsm, "txtCode", me);
 				Assert.True(Ui.Get<CheckBox>(fsm, "chkPE").Checked);

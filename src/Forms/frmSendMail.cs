@@ -433,8 +433,6 @@ namespace MINONO.Shared.Forms
             txtEmailCC.Text = strDefaultCopyToEmail;
 
             DefineAttachmentsDataTable();
-            grdAttachments.DataSource = dtblAttachements;
-            FormatGrd(grdAttachments);
 
             txtEmailSubject.Text = Subject;
             txtEmailBody.Text = Body;
@@ -459,6 +457,10 @@ namespace MINONO.Shared.Forms
                                                        (AttachedFiles[i].Type).ToString(),"","",""});
                 }
             }
+            // Bound after its rows are added: Mono's grid takes in the rows of a table when it is
+            // bound, not the rows added to it afterwards (nor a first row, without breaking).
+            grdAttachments.DataSource = dtblAttachements;
+            FormatGrd(grdAttachments);
 		}
 		private bool ValidateEmailInfo()
 		{
@@ -643,9 +645,6 @@ namespace MINONO.Shared.Forms
 			string strDir="";
 			string strSql = "";
 
-			if (grdAttachments.DataSource == null)
-				grdAttachments.DataSource = dtblAttachements;
-
 			//Get last folder used
             try
             {
@@ -683,6 +682,7 @@ namespace MINONO.Shared.Forms
 
 				try
 				{
+					grdAttachments.DataSource = null;
 					dtblAttachements.Rows.Add(new object[] {false,"Y",strNombreAtach,@dlgOpenFile.FileName,"C","","",""});
 
 				}
@@ -690,6 +690,7 @@ namespace MINONO.Shared.Forms
 				{
 					MessageBox.Show("Cannot add the attachment. Verify if the file is not already added and try again.","FALCOERP",MessageBoxButtons.OK,MessageBoxIcon.Warning);
 				}
+				grdAttachments.DataSource = dtblAttachements;
 				FormatGrd(grdAttachments);
 
 				strDir = Path.GetDirectoryName(dlgOpenFile.FileName);
@@ -712,6 +713,9 @@ namespace MINONO.Shared.Forms
 						DataRow rNota;
 						rNota = ((DataTable)grdAttachments.DataSource).Rows.Find(grdAttachments[grdAttachments.CurrentCell.RowNumber,DGTools.GetIdx(grdAttachments,"FullPath")]);
 						if (rNota != null) rNota.Delete();
+						// Rebound, so that Mono's grid leaves the deleted row as its current cell.
+						grdAttachments.DataSource = null;
+						grdAttachments.DataSource = dtblAttachements;
 					}
 				}
 				else
