@@ -1545,8 +1545,9 @@ namespace MINONO.Shared
 									}
 								}
 							}
-							// Under Mono the tick-box column is still editing this cell with its old value, which it
-							// writes back when another row is clicked; the value set above is kept by ending that edit.
+							// Under Mono the tick-box column is still editing this cell with its old
+							// value, which it writes back when another row is clicked; ending that edit
+							// without writing keeps the value set above.
 							grdAccess.EndEdit(grdAccess.TableStyles[0].GridColumnStyles[grdAccess.CurrentCell.ColumnNumber], grdAccess.CurrentRowIndex, true);
 						}
 					}
@@ -1641,8 +1642,9 @@ namespace MINONO.Shared
 
 								}
 							}
-							// Under Mono the tick-box column is still editing this cell with its old value, which it
-							// writes back when another row is clicked; the value set above is kept by ending that edit.
+							// Under Mono the tick-box column is still editing this cell with its old
+							// value, which it writes back when another row is clicked; ending that edit
+							// without writing keeps the value set above.
 							grdAccess.EndEdit(grdAccess.TableStyles[0].GridColumnStyles[grdAccess.CurrentCell.ColumnNumber], grdAccess.CurrentRowIndex, true);
 						}
 					}

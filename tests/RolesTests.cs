@@ -64,10 +64,11 @@ namespace Tests
 			Ui.Get<TextBox>(frm, "txtCode").Text = "TSTROLE";
 			Ui.Get<TextBox>(frm, "txtName").Text = "TEST ROLE";
 			Tick("SEC021");
+			Tick("SEC011");
 			Assert.Equal(true, Access.Select("Code = 'SEC02'")[0]["Selected"]);
 			Assert.Equal(true, Access.Select("Code = 'ADM'")[0]["Selected"]);
 			Assert.Contains("Role details entered", Ui.Run(() => Ui.Press(frm, "btnConfirm")));
-			Assert.Equal(2, Count("SELECT COUNT(*) FROM RoleAccess WHERE RoleCode = 'TSTROLE' AND Code IN ('SEC02', 'SEC021')"));
+			Assert.Equal(4, Count("SELECT COUNT(*) FROM RoleAccess WHERE RoleCode = 'TSTROLE' AND Code IN ('SEC02', 'SEC021', 'SEC01', 'SEC011')"));
 
 			Ui.Toolbar(frm, "tlbRole", "tlbRole_ButtonClick", Modify);
 			Ui.Type(frm, "txtCode", "TSTROLE");
@@ -75,7 +76,7 @@ namespace Tests
 			Tick("SEC02");
 			Assert.Equal(false, Access.Select("Code = 'SEC021'")[0]["Selected"]);
 			Assert.Contains("Role details modified", Ui.Run(() => Ui.Press(frm, "btnConfirm")));
-			Assert.Equal(0, Count("SELECT COUNT(*) FROM RoleAccess WHERE RoleCode = 'TSTROLE'"));
+			Assert.Equal(0, Count("SELECT COUNT(*) FROM RoleAccess WHERE RoleCode = 'TSTROLE' AND Code LIKE 'SEC02%'"));
 
 			Db.Exec(DataManager.DataBaseName.MINONO, "INSERT INTO UserRoles VALUES ('FALCOERP', 'JPEREZ', 'C01', 'C01', 'TSTROLE', 'Y', '', NULL)");
 			Ui.Toolbar(frm, "tlbRole", "tlbRole_ButtonClick", Delete);
@@ -86,18 +87,6 @@ namespace Tests
 			Ui.Type(frm, "txtCode", "TSTROLE");
 			Assert.Contains("Role details deleted", Ui.Run(() => Ui.Press(frm, "btnConfirm"), (f, t) => DialogResult.Yes));
 			Assert.Equal(0, Count("SELECT COUNT(*) FROM Roles WHERE RoleCode = 'TSTROLE'"));
-		}
-
-		[Fact]
-		public void OptionsTickedOneAfterAnother_AreAllSaved()
-		{
-			Ui.Toolbar(frm, "tlbRole", "tlbRole_ButtonClick", Add);
-			Ui.Get<TextBox>(frm, "txtCode").Text = "TSTROLE";
-			Ui.Get<TextBox>(frm, "txtName").Text = "TEST ROLE";
-			Tick("SEC011");
-			Tick("SEC024");
-			Assert.Contains("Role details entered", Ui.Run(() => Ui.Get<Button>(frm, "btnConfirm").PerformClick()));
-			Assert.Equal(2, Count("SELECT COUNT(*) FROM RoleAccess WHERE RoleCode = 'TSTROLE' AND Code IN ('SEC011', 'SEC024')"));
 		}
 
 		[Fact]
