@@ -105,7 +105,7 @@ namespace Tests
 				Assert.Equal("LABELS", Tools.GetDefaultPrinterName());
 				Assert.EndsWith("Default printer: LABELS", frm.Text);
 				string pdf = Path.Combine(dir, "labels.pdf");
-				Assert.Contains("Report exported successfully.", Ui.Run(() => Ui.Get<Button>(frm, "btnExport2PDF").PerformClick(), Ui.SaveAs(pdf)));
+				Assert.Contains("Report exported successfully.", Ui.Run(() => Ui.Press(frm, "btnExport2PDF"), Ui.SaveAs(pdf)));
 				Assert.StartsWith("%PDF", File.ReadAllText(pdf));
 				Assert.Contains("JPEREZ", File.ReadAllText(pdf));
 				frm.Close();
@@ -122,7 +122,7 @@ namespace Tests
 					Ui.Get<CrystalDecisions.Windows.Forms.CrystalReportViewer>(frm, "crvControl").ReportSource = Report();
 					frm.Show();
 					string pdf = Path.Combine(dir, frm.Name + ".pdf");
-					Assert.Contains("Report exported successfully.", Ui.Run(() => Ui.Get<Button>(frm, "btnExport2PDF").PerformClick(), Ui.SaveAs(pdf)));
+					Assert.Contains("Report exported successfully.", Ui.Run(() => Ui.Press(frm, "btnExport2PDF"), Ui.SaveAs(pdf)));
 					Assert.StartsWith("%PDF", File.ReadAllText(pdf));
 				}
 		}
@@ -134,11 +134,11 @@ namespace Tests
 			Ui.Run(() => choice = PrintForm.ShowInputBox(), (f, t) =>
 			{
 				Ui.Get<RadioButton>(f, "rdOne").Checked = true;
-				Ui.Click(f, "button1_Click");
+				Ui.Press(f, "button1");
 				return DialogResult.None;
 			});
 			Assert.Equal(1, choice);
-			Ui.Run(() => choice = PrintForm.ShowInputBox(), (f, t) => { Ui.Click(f, "button2_Click"); return DialogResult.None; });
+			Ui.Run(() => choice = PrintForm.ShowInputBox(), (f, t) => { Ui.Press(f, "button2"); return DialogResult.None; });
 			Assert.Equal(-1, choice);
 		}
 

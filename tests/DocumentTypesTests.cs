@@ -85,7 +85,7 @@ namespace Tests
 			Ui.Type(frm, "txtCode", "PUR");
 			Ui.ClickCell(frm, "grdvDocuments", Ui.Row(frm, "grdvDocuments", "IdDocType", "INV"), "Description");
 			Line("INV", "Supplier invoice");
-			Assert.Empty(Ui.Run(() => Ui.Get<Button>(frm, "btnConfirm").PerformClick(), (f, t) => DialogResult.Yes));
+			Assert.Empty(Ui.Run(() => Ui.Press(frm, "btnConfirm"), (f, t) => DialogResult.Yes));
 			Assert.Equal("Supplier invoice", Db.Scalar(DataManager.DataBaseName.FALCOERP, "SELECT DocDesc FROM ModuleDocs WHERE ModuleId = 'PUR' AND DocType = 'INV'"));
 			Assert.Equal(@"\\files-cn.example\OFDIR\ERPFiles\pdf\PUR\INV", Db.Scalar(DataManager.DataBaseName.FALCOERP, "SELECT RutFTP FROM FileSystemRoutes WHERE IdModule = 'PUR' AND IdType = 'INV' AND SystemCode = 'CN1'"));
 		}

@@ -100,7 +100,7 @@ namespace Tests
 			Ui.Get<TabControl>(frm, "tabAccess").SelectedIndex = 1;
 			Assert.True(Ui.Get<TabPage>(frm, "tpgAccess").ClientRectangle.Contains(Grid("grdRoles").Bounds));
 			Ui.ClickCell(frm, "grdRoles", Ui.Row(frm, "grdRoles", "Code", "VIEWER"), "Selected");
-			Assert.Empty(Ui.Run(() => Ui.Get<Button>(frm, "btnConfirm").PerformClick()));
+			Assert.Empty(Ui.Run(() => Ui.Press(frm, "btnConfirm")));
 			Assert.Equal(1, Count("SELECT COUNT(*) FROM UserName WHERE UserCode = 'NEWUSR' AND Emp = 1005 AND DeptCode = 10 AND UserType = 'N'"));
 			Assert.Equal(1, Count("SELECT COUNT(*) FROM UserAccess WHERE UserCode = 'NEWUSR' AND PlantCode = 'P01' AND Code = 'CAT01' AND Apprv = 'Y'"));
 			Assert.Equal(1, Count("SELECT COUNT(*) FROM UserRoles WHERE UserCode = 'NEWUSR' AND PlantCode = 'C01' AND RoleCode = 'VIEWER'"));
@@ -145,12 +145,12 @@ namespace Tests
 		{
 			Assert.Empty(Ui.Run(() =>
 			{
-				Ui.Get<Button>(frm, "btnEditAccess").PerformClick();
+				Ui.Press(frm, "btnEditAccess");
 				Ui.Type(frm, "txtUserAccess", user);
 				Ui.Type(frm, "txtCompanyAccess", company, "lblCompanyAccess_Leave");
 				Ui.Type(frm, "txtPlantAccess", plant);
-				Ui.Get<Button>(frm, "btnDownAccess").PerformClick();
-				Ui.Get<Button>(frm, "btnSaveAccess").PerformClick();
+				Ui.Press(frm, "btnDownAccess");
+				Ui.Press(frm, "btnSaveAccess");
 			}));
 		}
 
@@ -179,9 +179,9 @@ namespace Tests
 			var paint = new DataGridViewCellFormattingEventArgs(Grid("grdSearch").Columns["Req"].Index, row, "+", typeof(string), new DataGridViewCellStyle());
 			Ui.Call(frm, "grdSearch_CellFormatting", Grid("grdSearch"), paint);
 			Assert.Equal(System.Drawing.Color.Gold, paint.CellStyle.BackColor);
-			Assert.Empty(Ui.Run(() => Ui.Get<Button>(frm, "btnEditAccess").PerformClick()));
+			Assert.Empty(Ui.Run(() => Ui.Press(frm, "btnEditAccess")));
 			Ui.ClickCell(frm, "grdSearch", row, "Approve");
-			Assert.Empty(Ui.Run(() => Ui.Get<Button>(frm, "btnSaveAccess").PerformClick(), (f, t) => DialogResult.Yes));
+			Assert.Empty(Ui.Run(() => Ui.Press(frm, "btnSaveAccess"), (f, t) => DialogResult.Yes));
 			Assert.Equal(1, Count("SELECT COUNT(*) FROM UserAccess WHERE UserCode = 'PISO1' AND PlantCode = 'P01' AND Code = 'CAT02' AND Req = '' AND Apprv = 'Y'"));
 		}
 
@@ -203,7 +203,7 @@ namespace Tests
 			Assert.Contains("USER: JPEREZ", access);
 			Assert.Contains("Users", access);
 
-			Ui.Run(() => Ui.Get<Button>(frm, "btnExpAll").PerformClick(), Ui.SaveAs(dir + "/all.xls"));
+			Ui.Run(() => Ui.Press(frm, "btnExpAll"), Ui.SaveAs(dir + "/all.xls"));
 			string all = System.IO.File.ReadAllText(dir + "/all.xls");
 			Assert.Contains("C01_C01", all);
 			Assert.Contains("Document Types", all.Substring(all.IndexOf("C01_P01")));
@@ -239,7 +239,7 @@ namespace Tests
 			ModifyAccessOf("JPEREZ", "P01");
 			Ui.Get<RadioButton>(frm, "rdbAll").Checked = true;
 			Ui.ClickCell(frm, "grdAccess", Ui.Row(frm, "grdAccess", "Code", "INV01"), "Selected");
-			Assert.Empty(Ui.Run(() => Ui.Get<Button>(frm, "btnConfirm").PerformClick(), (f, t) => DialogResult.No));
+			Assert.Empty(Ui.Run(() => Ui.Press(frm, "btnConfirm"), (f, t) => DialogResult.No));
 			Assert.Equal(1, Db.Count(DataManager.DataBaseName.FALCOERP, "SELECT COUNT(*) FROM Supervisor WHERE CveCia = 'C01' AND PlantCode = 'P01' AND SupervisorCode = 1002 AND UserCode = 'JPEREZ'"));
 		}
 
@@ -254,7 +254,7 @@ namespace Tests
 			int row = Ui.Row(frm, "grdAccess", "Code", "CAT01");
 			Ui.ClickCell(frm, "grdAccess", row, "Selected");
 			Assert.Equal("-", Grid("grdAccess")["Req", row].Value);
-			Assert.Empty(Ui.Run(() => Ui.Get<Button>(frm, "btnConfirm").PerformClick(), (f, t) => DialogResult.No));
+			Assert.Empty(Ui.Run(() => Ui.Press(frm, "btnConfirm"), (f, t) => DialogResult.No));
 			Assert.Equal(1, Count("SELECT COUNT(*) FROM UserAccess WHERE UserCode = 'PISO1' AND PlantCode = 'P01' AND Code = 'CAT01' AND Apprv = 'Y' AND Req = '-'"));
 		}
 
