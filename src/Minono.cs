@@ -80,6 +80,9 @@ namespace MINONO.Shared
 
         public static bool g_blnHasSystemLevelAccess = false;
 
+        // Wrong PINs of each employee ("company|employee") in this session; the third blocks the PIN.
+        public static System.Collections.Generic.Dictionary<string, int> g_dicPinTries = new System.Collections.Generic.Dictionary<string, int>();
+
         public static string gstrSeletedRows;
         public static Minono.OpenForm _OpenForm;
 

@@ -46,9 +46,9 @@ namespace MINONO.Shared
 
 		private void btnOk_Click(object sender, EventArgs e)
 		{
-			SqlParameter[] arrParam = { new SqlParameter("@Company", strCompany), new SqlParameter("@Emp", strEmp) };
+			SqlParameter[] arrParam = { new SqlParameter("@Company", strCompany), new SqlParameter("@Emp", strEmp), new SqlParameter("@Pwd", txtPwd.Text) };
 			DataTable dt = DataManager.ExecuteDataset(DataManager.DataBaseName.MINONO, CommandType.Text,
-				"SELECT Pwd, BlkPwd FROM vw_TMS_Emp WHERE CveCia = @Company AND Emp = @Emp", arrParam).Tables[0];
+				"SELECT " + frmSupChangePwd.PwdCheck + " FROM vw_TMS_Emp E WHERE CveCia = @Company AND Emp = @Emp", arrParam).Tables[0];
 			if (dt.Rows.Count == 0 || dt.Rows[0]["BlkPwd"].ToString() == "Y" || dt.Rows[0]["Pwd"].ToString() == "9999")
 				UserMsgBox.ShowMsgStop("The employee does not exist, or the PIN is blocked or not initialized.");
 			else if (dt.Rows[0]["Pwd"].ToString() != txtPwd.Text)

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Data;
+using System.Data.SqlClient;
 using MINONO.Shared.COMMON;
 using MINONO.Shared.FALCOERP;
 
@@ -37,7 +38,12 @@ namespace MINONO.Shared
 		private System.Windows.Forms.Button btnCurrentLogIns;
         private System.Windows.Forms.Label lblAttemps;
 
-		private int intTries = 0;
+		// Wrong PINs are counted per employee for the session (see frmSupChangePwd).
+		private int intTries
+		{
+			get { int i; Minono.g_dicPinTries.TryGetValue(lblSupervisorCom.Text.Trim() + "|" + txtSupervisor.Text.Trim(), out i); return i; }
+			set { Minono.g_dicPinTries[lblSupervisorCom.Text.Trim() + "|" + txtSupervisor.Text.Trim()] = value; }
+		}
 		private string strShowMsg = "Y";
         private System.Windows.Forms.Label txtLogUser;
         private System.Windows.Forms.Label label3;
@@ -1033,7 +1039,6 @@ namespace MINONO.Shared
                 }
                 else
                 {
-                    intTries = 0;
                     string strSQL = "";
                     if (Minono.g_strUserType == "G")
                         strSQL = "SELECT S.SupervisorCode, E.Nombre AS Name, E.BlkPwd, E.Pwd FROM FALCOERP..supervisor S " +
@@ -1220,7 +1225,7 @@ namespace MINONO.Shared
                 {
                     // SE ACTUALIZO EL TXTPWD CON EL NUEVO PWD Y EL LOG IN
                     string strSQL = "SELECT * FROM vw_TMS_Emp E " +
-                        "WHERE E.CveCia = '" + SqlText(Minono.g_strDefaultCompany) + "' AND Emp = '" + SqlText(txtSupervisor.Text.Trim()) + "' ";
+                        "WHERE E.CveCia = '" + SqlText(lblSupervisorCom.Text) + "' AND Emp = '" + SqlText(txtSupervisor.Text.Trim()) + "' ";
                     DataTable dtblEmp = DataManager.ExecuteDataset(DataManager.DataBaseName.MINONO, CommandType.Text, strSQL).Tables[0];
                     txtPwd.Text = dtblEmp.Rows[0]["Pwd"].ToString();
                     LogOn();
@@ -1275,13 +1280,15 @@ namespace MINONO.Shared
                 Tools.LogOffEmp(txtSupervisor.Text.Trim(), lblSupervisorCom.Text);
 
                 string strSQL = "";
-                if (Minono.g_strSupervisor != "" && Minono.g_strSupervisorCom != "")
-                    strSQL = "SELECT * FROM vw_TMS_Emp E " +
+                // As in txtSupervisor_Leave, only a user tied to its own employee checks that one; a
+                // "G" user checks the employee typed, not the one logged in before.
+                if (Minono.g_strUserType != "G" && Minono.g_strSupervisor != "" && Minono.g_strSupervisorCom != "")
+                    strSQL = "SELECT " + frmSupChangePwd.PwdCheck + " FROM vw_TMS_Emp E " +
                         "WHERE E.CveCia = '" + SqlText(Minono.g_strSupervisorCom) + "' AND Emp = '" + SqlText(Minono.g_strSupervisor) + "' ";
                 else
-                    strSQL = "SELECT * FROM vw_TMS_Emp E " +
-                        "WHERE E.CveCia = '" + SqlText(Minono.g_strDefaultCompany) + "' AND Emp = '" + SqlText(txtSupervisor.Text.Trim()) + "' ";
-                DataTable dtbl = DataManager.ExecuteDataset(CommandType.Text, strSQL).Tables[0];
+                    strSQL = "SELECT " + frmSupChangePwd.PwdCheck + " FROM vw_TMS_Emp E " +
+                        "WHERE E.CveCia = '" + SqlText(lblSupervisorCom.Text) + "' AND Emp = '" + SqlText(txtSupervisor.Text.Trim()) + "' ";
+                DataTable dtbl = DataManager.ExecuteDataset(CommandType.Text, strSQL, new SqlParameter[] { new SqlParameter("@Pwd", txtPwd.Text) }).Tables[0];
                 if (dtbl.Rows.Count != 0)
                 {
                     if (dtbl.Rows[0]["BlkPwd"].ToString() != "Y" && dtbl.Rows[0]["Pwd"].ToString() != "9999")
@@ -1289,6 +1296,7 @@ namespace MINONO.Shared
                         // VALIDA LA CONTRASEÑA
                         if (dtbl.Rows[0]["Pwd"].ToString() == txtPwd.Text)
                         {
+                            intTries = 0;
                             // LOGGEA
                             string strLogIn = Tools.LogInEmp(txtSupervisor.Text.Trim(), lblSupervisorCom.Text);
                             if (Minono.g_strUserLoggedInStatus != "LOGGED IN")
@@ -1324,10 +1332,11 @@ namespace MINONO.Shared
 
             if (intTries >= 3)
             {
+                intTries = 0;
                 lblAttemps.Text = "";
                 // MANDA MENSAJE DE QUE SE DEBE DE BLOQUEAR SU CUENTA
                 string strSQL = "UPDATE E SET BlkPwd = 'Y' FROM TMS.dbo.EmpLocks E " + 
-                    "WHERE E.CveCia = '" + SqlText(Minono.g_strDefaultCompany) + "' AND Emp = '" + SqlText(txtSupervisor.Text.Trim()) + "' ";
+                    "WHERE E.CveCia = '" + SqlText(lblSupervisorCom.Text) + "' AND Emp = '" + SqlText(txtSupervisor.Text.Trim()) + "' ";
                 DataManager.ExecuteNonQuery(CommandType.Text, strSQL);
                 MessageBox.Show("The PIN has been blocked. Please contact Human Resources department.", Minono.g_strApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 System.EventArgs e = new System.EventArgs();

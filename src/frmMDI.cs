@@ -455,6 +455,8 @@ namespace MINONO.Shared
 			}
 
 			e.Graphics.DrawString(mitem.Text, nfont, sbr,e.Bounds);
+			sbr.Dispose();
+			sFormat.Dispose();
 		}
 
 	
@@ -734,6 +736,7 @@ namespace MINONO.Shared
 				frmSetDefaultPrinter frm = new frmSetDefaultPrinter();
 				frm.Owner = this.MdiParent;
 				frm.ShowDialog(this);
+				frm.Dispose();
 			}
 			else 
 			{
@@ -963,6 +966,7 @@ namespace MINONO.Shared
 			objInitialScreen.Owner = this.MdiParent;
 			objInitialScreen.Icon  = this.Icon;
 			objInitialScreen.ShowDialog(this);
+			objInitialScreen.Dispose();
 
 			// If a "G" user is still not logged in after the dialog, the application is flagged to
 			// exit and the menus are left unchanged.
@@ -1029,6 +1033,7 @@ namespace MINONO.Shared
 			frmSetDefaultPrinter frm = new frmSetDefaultPrinter();
 			frm.Owner = this.MdiParent;
 			frm.ShowDialog(this);
+			frm.Dispose();
 		}
 
 		private void frmMDI_DoubleClick(object sender, System.EventArgs e)

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Data;
+using System.Data.SqlClient;
 
 namespace MINONO.Shared
 {
@@ -34,7 +35,12 @@ namespace MINONO.Shared
 		/// Required designer variable.
 		/// </summary>
 		private System.ComponentModel.IContainer components = null;
-		private int intTries = 0;
+		// Wrong PINs are counted per employee for the session, not per opening of the form.
+		private int intTries
+		{
+			get { int i; Minono.g_dicPinTries.TryGetValue(lblCveCia.Text.Trim() + "|" + lbEmp.Text.Trim(), out i); return i; }
+			set { Minono.g_dicPinTries[lblCveCia.Text.Trim() + "|" + lbEmp.Text.Trim()] = value; }
+		}
 
 		/// <summary>
 		/// Clean up any resources being used.
@@ -357,6 +363,9 @@ namespace MINONO.Shared
 			}
 		}
 
+		// The PIN is compared in the database: Pwd comes back only when it is the one typed (@Pwd) or 9999.
+		internal const string PwdCheck = "E.BlkPwd, CASE WHEN E.Pwd IN ('9999', @Pwd) THEN E.Pwd ELSE '' END AS Pwd";
+
 		private static string Quote(string value)
 		{
 			return value == null ? "" : value.Replace("'", "''");
@@ -396,8 +405,8 @@ namespace MINONO.Shared
 				}
 				else
 				{
-					Cmd = "SELECT * FROM vw_TMS_Emp E WHERE E.CveCia = '" + Quote(lblCveCia.Text) + "' AND Emp = '"  + Quote(lbEmp.Text) + "' ";
-					dt = DataManager.ExecuteDataset(CommandType.Text, Cmd ).Tables[0];
+					Cmd = "SELECT " + PwdCheck + " FROM vw_TMS_Emp E WHERE E.CveCia = '" + Quote(lblCveCia.Text) + "' AND Emp = '"  + Quote(lbEmp.Text) + "' ";
+					dt = DataManager.ExecuteDataset(CommandType.Text, Cmd, new SqlParameter[] { new SqlParameter("@Pwd", txtOld.Text) }).Tables[0];
 
 					if (dt.Rows.Count == 0)
 					{
@@ -418,6 +427,7 @@ namespace MINONO.Shared
 								"AND Emp = '" + Quote(lbEmp.Text) + "' " ;
 							DataManager.ExecuteNonQuery(DataManager.DataBaseName.TMS, CommandType.Text, Cmd);
 
+							intTries = 0;
 							UserMsgBox.ShowMsgStop("PIN has been changed.");
 							Close();
 						}
@@ -435,6 +445,7 @@ namespace MINONO.Shared
 
 				if (intTries == 3)
 				{
+					intTries = 0;
 					Cmd = "UPDATE E SET BlkPwd = 'Y' FROM dbo.EmpLocks E WHERE E.CveCia = '" + Quote(lblCveCia.Text) + "' " +
 						"AND Emp = '" + Quote(lbEmp.Text) + "' " ;
 					DataManager.ExecuteNonQuery(DataManager.DataBaseName.TMS, CommandType.Text, Cmd);
@@ -487,8 +498,8 @@ namespace MINONO.Shared
 				string Cmd;
 				DataTable dt;
 
-				Cmd = "SELECT * FROM vw_TMS_Emp E WHERE E.CveCia = '" + Quote(lblCveCia.Text) + "' AND Emp = '"  + Quote(lbEmp.Text) + "' ";
-                dt = DataManager.ExecuteDataset(CommandType.Text, Cmd ).Tables[0];
+				Cmd = "SELECT " + PwdCheck + " FROM vw_TMS_Emp E WHERE E.CveCia = '" + Quote(lblCveCia.Text) + "' AND Emp = '"  + Quote(lbEmp.Text) + "' ";
+                dt = DataManager.ExecuteDataset(CommandType.Text, Cmd, new SqlParameter[] { new SqlParameter("@Pwd", txtOld.Text) }).Tables[0];
 
 				if (dt.Rows.Count != 0)
 				{
@@ -520,6 +531,7 @@ namespace MINONO.Shared
 
 			if (intTries >= 3)
 			{
+				intTries = 0;
 				lblAttemps.Text = "";
 				string Cmd;
 				Cmd = "UPDATE E SET BlkPwd = 'Y' FROM dbo.EmpLocks E WHERE E.CveCia = '" + Quote(lblCveCia.Text) + "' " +

@@ -18,10 +18,15 @@ namespace Tests
 		{
 			Db.Exec(DataManager.DataBaseName.MINONO, "DELETE FROM UserDefaults WHERE UserCode IN ('PISO1', @u)", Db.P("@u", Minono.g_strOriginalUserName));
 			Db.Exec(DataManager.DataBaseName.TMS, "UPDATE EmpLocks SET BlkPwd = 'N', Pwd = '4321', LogInPC = NULL WHERE CveCia = 'C01' AND Emp = 1003");
+			foreach (string table in new[] { "EmpLocks", "Empleado" })
+				Db.Exec(DataManager.DataBaseName.TMS, "DELETE FROM " + table + " WHERE CveCia = 'C02' OR Emp = 1006");
+			Db.Exec(DataManager.DataBaseName.FALCOERP, "DELETE FROM Supervisor WHERE CveCia = 'C02' OR SupervisorCode = 1006");
+			Db.Exec(DataManager.DataBaseName.MINONO, "DELETE FROM UserAccess WHERE UserCode = 'PISO1' AND PlantCode = 'P03'");
+			Minono.g_dicPinTries.Clear();
 		}
 
-		static string Pin(int emp) =>
-			Db.Scalar(DataManager.DataBaseName.TMS, "SELECT Pwd + BlkPwd + ISNULL(LogInPC, '') FROM EmpLocks WHERE CveCia = 'C01' AND Emp = " + emp).ToString();
+		static string Pin(int emp, string company = "C01") =>
+			Db.Scalar(DataManager.DataBaseName.TMS, "SELECT Pwd + BlkPwd + ISNULL(LogInPC, '') FROM EmpLocks WHERE CveCia = '" + company + "' AND Emp = " + emp).ToString();
 
 		/// <summary>Signs in as the shop floor's generic user, as Initialize does for it.</summary>
 		static void AsGenericUser()
@@ -66,6 +71,21 @@ namespace Tests
 			}
 			Assert.Equal("LOGGED IN", Minono.g_strUserLoggedInStatus);
 			Assert.Equal("4321N" + Environment.MachineName, Pin(1003));
+
+			// The next employee on the floor logs in with its own PIN.
+			Db.Exec(DataManager.DataBaseName.TMS, "INSERT INTO Empleado VALUES ('C01', 1006, 'ROSA DIAZ', '20', 'PRODUCCION', '', '')");
+			Db.Exec(DataManager.DataBaseName.TMS, "INSERT INTO EmpLocks (CveCia, Emp, Pwd, BlkPwd) VALUES ('C01', 1006, '6666', 'N')");
+			Db.Exec(DataManager.DataBaseName.FALCOERP, "INSERT INTO Supervisor VALUES ('C01', 'P01', 1006, 'PISO1')");
+			using (var frm = new frmInitialScreen())
+			{
+				frm.Show();
+				Ui.Type(frm, "txtPlantComp", "P01");
+				Ui.Type(frm, "txtSupervisor", "1006");
+				Ui.Get<TextBox>(frm, "txtPwd").Text = "6666";
+				Assert.Empty(Ui.Run(() => Ui.Press(frm, "btnClose")));
+			}
+			Assert.Equal("4321N", Pin(1003));
+			Assert.Equal("6666N" + Environment.MachineName, Pin(1006));
 		}
 
 		[Fact]
@@ -91,6 +111,88 @@ namespace Tests
 			}
 			Assert.Equal("NOT LOGGED IN", Minono.g_strUserLoggedInStatus);
 			Assert.Equal("4321Y", Pin(1003));
+		}
+
+		[Fact]
+		public void WrongPins_CountForTheEmployeeAcrossItsFieldAndTheScreensUntilTheThirdBlocks()
+		{
+			AsGenericUser();
+			using (var frm = new frmInitialScreen())
+			{
+				frm.Show();
+				Ui.Type(frm, "txtPlantComp", "P01");
+				for (int i = 0; i < 2; i++)
+				{
+					Ui.Type(frm, "txtSupervisor", "1003");
+					Ui.Get<TextBox>(frm, "txtPwd").Text = "0000";
+					Assert.Contains("The current PIN is incorrect.", Ui.Run(() => Ui.Press(frm, "btnClose")));
+				}
+				Assert.Equal("Attempts: 2 of 3", Ui.Get<Label>(frm, "lblAttemps").Text);
+			}
+			Assert.Equal("4321N", Pin(1003));
+			using (var frm = new frmSupChangePwd("C01", "1003"))
+			{
+				frm.Show();
+				Assert.Contains("The PIN has been blocked. Please contact Human Resources department.", Ui.Run(() => Ui.Type(frm, "txtOld", "0000")));
+			}
+			Assert.Equal("4321Y", Pin(1003));
+		}
+
+		[Fact]
+		public void GenericUser_EmployeeOfAnotherCompany_LogsInChangesItsPinAndIsBlockedThere()
+		{
+			Db.Exec(DataManager.DataBaseName.TMS, "INSERT INTO Empleado VALUES ('C02', 2001, 'ANN SMITH', '10', 'IT', '', '')");
+			Db.Exec(DataManager.DataBaseName.TMS, "INSERT INTO EmpLocks (CveCia, Emp, Pwd, BlkPwd) VALUES ('C02', 2001, '7777', 'N')");
+			Db.Exec(DataManager.DataBaseName.FALCOERP, "INSERT INTO Supervisor VALUES ('C02', 'P03', 2001, 'PISO1')");
+			Db.Exec(DataManager.DataBaseName.MINONO, "INSERT INTO UserAccess VALUES ('FALCOERP', 'PISO1', 'C02', 'P03', 'CAT01', 'Y', '', NULL)");
+			AsGenericUser();
+			using (var frm = new frmInitialScreen())
+			{
+				frm.Show();
+				Ui.Type(frm, "txtCompany", "C02");
+				Ui.Type(frm, "txtPlantComp", "P03");
+				Ui.Type(frm, "txtSupervisor", "2001");
+				Ui.Get<TextBox>(frm, "txtPwd").Text = "7777";
+				Assert.Empty(Ui.Run(() => Ui.Press(frm, "btnClose")));
+			}
+			Assert.Equal("LOGGED IN", Minono.g_strUserLoggedInStatus);
+			Assert.Equal("7777N" + Environment.MachineName, Pin(2001, "C02"));
+
+			using (var frm = new frmInitialScreen())
+			{
+				frm.Show();
+				var messages = Ui.Run(() => Ui.Press(frm, "btnChange"), (f, text) =>
+				{
+					if (!(f is frmSupChangePwd)) return DialogResult.OK;
+					Ui.Type(f, "txtOld", "7777");
+					Ui.Get<TextBox>(f, "txtNew").Text = Ui.Get<TextBox>(f, "txtConfirm").Text = "8888";
+					f.BeginInvoke((Action)(() => Ui.Press(f, "btnOk")));
+					return DialogResult.None;
+				});
+				Assert.Equal(new[] { "PIN has been changed." }, messages);
+				Assert.Equal("LOGGED IN", Ui.Get<Label>(frm, "lblLogged").Text);
+			}
+			Assert.Equal("8888N" + Environment.MachineName, Pin(2001, "C02"));
+
+			Tools.LogOffEmp("2001", "C02");
+			AsGenericUser();
+			using (var frm = new frmInitialScreen())
+			{
+				frm.Show();
+				Ui.Type(frm, "txtCompany", "C02");
+				Ui.Type(frm, "txtPlantComp", "P03");
+				Ui.Type(frm, "txtSupervisor", "2001");
+				var messages = Ui.Run(() =>
+				{
+					for (int i = 0; i < 3; i++)
+					{
+						Ui.Get<TextBox>(frm, "txtPwd").Text = "0000";
+						Ui.Press(frm, "btnClose");
+					}
+				});
+				Assert.Contains("The PIN has been blocked. Please contact Human Resources department.", messages);
+			}
+			Assert.Equal("8888Y", Pin(2001, "C02"));
 		}
 
 		[Fact]
