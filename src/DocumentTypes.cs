@@ -351,9 +351,7 @@ namespace MINONO.Shared
 
                     }//  -- end foreach inserts
 
-                    // For updated rows, the folder check and path building happen only on the
-                    // first system. On any other system these rows reuse whatever paths were last
-                    // set by an added row, or empty strings when there were none.
+                    // Updated rows get their folders and paths for each system, as added rows do.
                     foreach (DataRow updroww in updatedrows)
                     {
                         // si se cambiaron datos diferentes en los detalles...
@@ -365,13 +363,22 @@ namespace MINONO.Shared
                             arrRUTFTP[0] = "http://docs-mx.example/files/pdf/" + updroww["IdModule"].ToString() + "/" + updroww["IdType"].ToString();
                             arrRUTFTP[1] = "http://docs-cn.example/files/pdf/" + updroww["IdModule"].ToString() + "/" + updroww["IdType"].ToString();
                             arrRUTFTP[2] = "http://docs-in.example/files/pdf/" + updroww["IdModule"].ToString() + "/" + updroww["IdType"].ToString();
+                        }
+                        else if (Minono.g_SystemCode == Minono.SystemCode.FALCOERP)
+                        {
+                            strRUTLAN = "s:\\ERPFiles\\pdf\\" + updroww["IdModule"].ToString() + "\\" + updroww["IdType"].ToString();
+                            strRUTFTP = "s:\\ERPFiles\\pdf\\" + updroww["IdModule"].ToString() + "\\" + updroww["IdType"].ToString() + "\\Src";
 
-                            // verificacion del directorio...
-                            if (!Tools.DirectoryExists(strRUTLAN))
-                            {
-                                Tools.CreateDir(strRUTLAN);
-                                Tools.CreateDir(strRUTFTP);
-                            }
+                            arrRUTFTP[0] = "\\\\files-mx.example\\OFDIR\\ERPFiles\\pdf\\" + updroww["IdModule"].ToString() + "\\" + updroww["IdType"].ToString();
+                            arrRUTFTP[1] = "\\\\files-cn.example\\OFDIR\\ERPFiles\\pdf\\" + updroww["IdModule"].ToString() + "\\" + updroww["IdType"].ToString();
+                            arrRUTFTP[2] = "\\\\files-in.example\\OFDIR\\ERPFiles\\pdf\\" + updroww["IdModule"].ToString() + "\\" + updroww["IdType"].ToString();
+                        }
+
+                        // verificacion del directorio...
+                        if (!Tools.DirectoryExists(strRUTLAN))
+                        {
+                            Tools.CreateDir(strRUTLAN);
+                            Tools.CreateDir(strRUTFTP);
                         }
 
                         // Ciclo que verifica que no se dupliquen registros

@@ -265,10 +265,6 @@ namespace MINONO.Shared
             {
                 Tools.EnableFrmToolBar(this.Name, this.tlbActions);
             }
-
-            // Button 2 is Modify, since 1 is a separator. It is given the same enabled state as
-            // Add (button 0), whatever the permission tool set for it.
-            this.tlbActions.Buttons[2].Enabled = this.tlbActions.Buttons[0].Enabled;
         } //End of EnableButtons
 
         private void FillDataGrid(DataGridView grdvGrid, DataTable dtblData)
@@ -398,8 +394,10 @@ namespace MINONO.Shared
                 else
                     UserMsgBox.ShowMsgStop("Details Not Found", Minono.g_SystemCode.ToString());
             }
-            catch (Exception)
-            { }
+            catch (Exception ex)
+            {
+                Tools.ShowErrorMessage("Search", ex.Message, "SearchData", this.Name);
+            }
 
         } //End of SearchData
 
@@ -547,11 +545,11 @@ namespace MINONO.Shared
                 {
                     dtblGrd = DGVTools.GetTable(this.grdvDocuments);
 
-                    // A line matches an existing row when the document code or the description is
-                    // equal, so either one being the same updates that row instead of adding a
-                    // duplicate. Apostrophes are doubled for the Select expression syntax, for
+                    // A line matches the existing row with the same document code, which it updates
+                    // instead of adding a duplicate; a line with a new code is added, whatever its
+                    // description. Apostrophes are doubled for the Select expression syntax, for
                     // example O'NEIL becomes 'O''NEIL'.
-                    strFilter = "IdDocType='" + this.txtDocument.Text.Trim().Replace("'", "''") + "' OR Description = '" + this.txtDocDesc.Text.Replace("'", "''") + "'";
+                    strFilter = "IdDocType='" + this.txtDocument.Text.Trim().Replace("'", "''") + "'";
 
                     arrRows = dtblGrd.Select(strFilter);
 
@@ -646,8 +644,10 @@ namespace MINONO.Shared
                 // through the change handlers.
                 SetChangesControl();
             }
-            catch (Exception)
-            { }
+            catch (Exception ex)
+            {
+                Tools.ShowErrorMessage("Form Load", ex.Message, "frmDocumentTypes_Load", this.Name);
+            }
         } //End of frmDocumentTypes_Load
 
         private void tlbActions_ButtonClick(object sender, System.Windows.Forms.ToolBarButtonClickEventArgs e)
@@ -763,6 +763,17 @@ namespace MINONO.Shared
             this.Cursor = Cursors.Default;
         }
    
+        private void tbcMain_Selecting(object sender, TabControlCancelEventArgs e)
+        {
+            // A change of tab does not drop unsaved edits: as with Cancel, the user is asked to save
+            // them, and the tab stays when the save does not go through.
+            if (this.blnChangesNotSaved && UserMsgBox.ShowMsgYesNo("Data has change, Do you want save the Changes?") == DialogResult.Yes)
+            {
+                e.Cancel = !(ValidateData() && SaveData());
+                this.blnReloadSearch |= !e.Cancel;
+            }
+        }
+
         private void tbcMain_SelectedIndexChanged(object sender, EventArgs e)
         {
             DataRow row = null;
@@ -1117,6 +1128,7 @@ namespace MINONO.Shared
             this.tbcMain.Size = new System.Drawing.Size(688, 479);
             this.tbcMain.TabIndex = 17;
             this.tbcMain.SelectedIndexChanged += new System.EventHandler(this.tbcMain_SelectedIndexChanged);
+            this.tbcMain.Selecting += new System.Windows.Forms.TabControlCancelEventHandler(this.tbcMain_Selecting);
             // 
             // tbpSearch
             // 

@@ -25,9 +25,11 @@ namespace Tests
 		public void Dispose()
 		{
 			frm.Dispose();
-			foreach (string sql in new[] { "DELETE FROM ModuleDocs WHERE ModuleId = 'QA'", "DELETE FROM FileSystemRoutes WHERE IdModule = 'QA'", "DELETE FROM Modules WHERE IdModule = 'QA'", "UPDATE ModuleDocs SET DocDesc = 'Vendor Invoice' WHERE DocType = 'INV'" })
+			foreach (string sql in new[] { "DELETE FROM ModuleDocs WHERE ModuleId = 'QA' OR DocType IN ('QT', 'RCV')", "DELETE FROM FileSystemRoutes WHERE IdModule = 'QA' OR IdType IN ('QT', 'RCV')", "DELETE FROM Modules WHERE IdModule = 'QA'",
+				"UPDATE ModuleDocs SET DocDesc = 'Vendor Invoice' WHERE DocType = 'INV'", "UPDATE Modules SET Description = 'Purchasing' WHERE IdModule = 'PUR'" })
 				Db.Exec(DataManager.DataBaseName.FALCOERP, sql);
-			foreach (string dir in Directory.GetDirectories(".", @"s:\ERPFiles\pdf\QA*"))
+			Db.Exec(DataManager.DataBaseName.MINONO, "DELETE FROM UserAccess WHERE UserCode = 'JPEREZ' AND Code = 'CAT011'");
+			foreach (string dir in Directory.GetDirectories(".", @"s:\ERPFiles\pdf\*"))
 				Directory.Delete(dir, true);
 		}
 
@@ -88,6 +90,45 @@ namespace Tests
 			Assert.Empty(Ui.Run(() => Ui.Press(frm, "btnConfirm"), (f, t) => DialogResult.Yes));
 			Assert.Equal("Supplier invoice", Db.Scalar(DataManager.DataBaseName.FALCOERP, "SELECT DocDesc FROM ModuleDocs WHERE ModuleId = 'PUR' AND DocType = 'INV'"));
 			Assert.Equal(@"\\files-cn.example\OFDIR\ERPFiles\pdf\PUR\INV", Db.Scalar(DataManager.DataBaseName.FALCOERP, "SELECT RutFTP FROM FileSystemRoutes WHERE IdModule = 'PUR' AND IdType = 'INV' AND SystemCode = 'CN1'"));
+		}
+
+		[Fact]
+		public void ModifyingLines_WritesTheMissingRoutesOfEachSiteAndAddsANewCodeBesideAnEqualDescription()
+		{
+			Db.Exec(DataManager.DataBaseName.FALCOERP, "INSERT INTO ModuleDocs VALUES ('PUR', 'QT', 'Quotation', 'SRCQT', 'QT')");
+			Ui.Toolbar(frm, "tlbActions", "tlbActions_ButtonClick", Modify);
+			Ui.Type(frm, "txtCode", "PUR");
+			Ui.ClickCell(frm, "grdvDocuments", Ui.Row(frm, "grdvDocuments", "IdDocType", "QT"), "Description");
+			Line("QT", "Supplier quotation");
+			Line("RCV", "Vendor Invoice");
+			Assert.Equal(new[] { "INV", "PO", "QT", "RCV" }, Lines.Rows.Cast<DataRow>().Select(r => r["IdDocType"].ToString()).OrderBy(c => c));
+			Assert.Empty(Ui.Run(() => Ui.Press(frm, "btnConfirm"), (f, t) => DialogResult.Yes));
+			Assert.Equal(4, Count("SELECT COUNT(*) FROM ModuleDocs WHERE ModuleId = 'PUR'"));
+			Assert.Equal(@"\\files-in.example\OFDIR\ERPFiles\pdf\PUR\QT", Db.Scalar(DataManager.DataBaseName.FALCOERP, "SELECT RutFTP FROM FileSystemRoutes WHERE IdModule = 'PUR' AND IdType = 'QT' AND SystemCode = 'IN1'"));
+		}
+
+		[Fact]
+		public void ChangingTab_OffersToSaveTheEdits()
+		{
+			Ui.Toolbar(frm, "tlbActions", "tlbActions_ButtonClick", Modify);
+			Ui.Type(frm, "txtCode", "PUR");
+			Ui.Type(frm, "txtDescription", "Purchases", "DataHeaderChanged");
+			Assert.Equal(new[] { "Data has change, Do you want save the Changes?" }, Ui.Run(() => Ui.Get<TabControl>(frm, "tbcMain").SelectedIndex = 0, (f, t) => DialogResult.Yes));
+			Assert.Equal("Purchases", Db.Scalar(DataManager.DataBaseName.FALCOERP, "SELECT Description FROM Modules WHERE IdModule = 'PUR'"));
+		}
+
+		[Fact]
+		public void Toolbar_FollowsTheAddAndModifyRightsApart()
+		{
+			Db.Exec(DataManager.DataBaseName.MINONO, "INSERT INTO UserAccess VALUES ('FALCOERP', 'JPEREZ', 'C01', 'P01', 'CAT011', 'Y', '', NULL)");
+			Minono.g_strUserName = "JPEREZ";
+			using (var own = new frmDocumentTypes())
+			{
+				own.Show();
+				var buttons = Ui.Get<ToolBar>(own, "tlbActions").Buttons;
+				Assert.True(buttons[Add].Enabled);
+				Assert.False(buttons[Modify].Enabled);
+			}
 		}
 	}
 }
