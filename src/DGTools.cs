@@ -425,6 +425,7 @@ namespace MINONO.Shared
 					nColumnsIdx++;
 				}
 			}
+			g.Dispose();
 		}
 		#endregion
 
@@ -996,8 +997,8 @@ namespace MINONO.Shared
 					this.Invalidate();
 				}
 				myComboBox.Hide();
-				// Every leave and every edit adds another Scroll subscription. Each one just hides
-				// the combo.
+				// One Scroll subscription hides the combo, however often it is left.
+				this.DataGridTableStyle.DataGrid.Scroll -= new EventHandler(HandleScroll);
 				this.DataGridTableStyle.DataGrid.Scroll += new EventHandler(HandleScroll);
 			}
 			/// <summary>
@@ -1152,7 +1153,7 @@ namespace MINONO.Shared
 			int iMaxRows2Check = 15;
 			Graphics g = dataGrid.CreateGraphics();
 			DataGridTableStyle dgcs = new DataGridTableStyle();
-			((DataTable) dataGrid.DataSource).DefaultView.AllowNew = false;
+			(dataGrid.DataSource as DataView ?? ((DataTable) dataGrid.DataSource).DefaultView).AllowNew = false;
 			try
 			{
 				DataTable dt;
@@ -1605,7 +1606,7 @@ namespace MINONO.Shared
 			int iMaxRows2Check = 15;
 			Graphics g = dataGrid.CreateGraphics();
 			DataGridTableStyle dgcs = new DataGridTableStyle();
-			((DataTable) dataGrid.DataSource).DefaultView.AllowNew = false;
+			(dataGrid.DataSource as DataView ?? ((DataTable) dataGrid.DataSource).DefaultView).AllowNew = false;
 			try
 			{
 				DataTable dt;
@@ -1682,9 +1683,7 @@ namespace MINONO.Shared
 								for (int i = 0; i < iMaxRows2Check; i++)
 								{
 									DataRow dr = dt.Rows[i];
-									// Deleted rows are not skipped here, and reading one of them
-									// throws. The exception ends up in the message box.
-									if (null != dr[dc.ColumnName])
+									if (dr.RowState != DataRowState.Deleted && null != dr[dc.ColumnName])
 									{
 										int iColWidth = 0;
 										iColWidth = (int)g.MeasureString(dr.ItemArray[iColumn].ToString(), dataGrid.Font).Width;
@@ -1717,7 +1716,7 @@ namespace MINONO.Shared
 								for (int i = 0; i < iMaxRows2Check; i++)
 								{
 									DataRow dr = dt.Rows[i];
-									if (null != dr[dc.ColumnName])
+									if (dr.RowState != DataRowState.Deleted && null != dr[dc.ColumnName])
 									{
 										int iColWidth = 0;
 										if(dr[dc.ColumnName].GetType().ToString() == "System.DateTime")
@@ -1773,7 +1772,7 @@ namespace MINONO.Shared
 								for (int i = 0; i < iMaxRows2Check; i++)
 								{
 									DataRow dr = dt.Rows[i];
-									if (null != dr[dc.ColumnName])
+									if (dr.RowState != DataRowState.Deleted && null != dr[dc.ColumnName])
 									{
 										int iColWidth = 0;
 										if(dr[dc.ColumnName].GetType().ToString() == "System.DateTime")
@@ -1891,7 +1890,8 @@ namespace MINONO.Shared
 		{
 			double iSum = 0;
 			foreach(DataRowView x in ((DataTable) dataGrid.DataSource).DefaultView)
-				iSum += Convert.ToDouble(x[columnName]);
+				if (x[columnName] != DBNull.Value)
+					iSum += Convert.ToDouble(x[columnName]);
 			return iSum;
 		}
 		/// <summary>

@@ -180,6 +180,8 @@ namespace MINONO.Shared
                         blnFound = false;
                         i = i + 1;
 
+                        // The scan stops with i on the closing quote, so the step at the bottom of the
+                        // loop moves past it and a '+' right after the phrase is still seen.
                         while ((i < strTextSearch.Length) && (!blnFound))
                         {
                             chrCurrent = strTextSearch.Substring(i, 1).ToCharArray()[0];
@@ -187,9 +189,10 @@ namespace MINONO.Shared
                             if (chrCurrent == '"')
                                 blnFound = true;
                             else
+                            {
                                 strSearchString = strSearchString + chrCurrent;
-
-                            i = i + 1;
+                                i = i + 1;
+                            }
                         }
                         if (strSearchString != "")
                         {

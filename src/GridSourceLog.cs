@@ -206,14 +206,15 @@ namespace MINONO.Shared
                 dgvSL.Columns["PlantCode"].Visible = blnColPlant;
                 dgvSL.Columns["VendorCode"].Visible = blnColVend;
 
-                // These columns have no check box. They are visible in every view except PLASC.
+                // These columns have no check box of their own. They are visible in every view except
+                // PLASC; the ship-detail ones among them only with the ship-details box ticked.
                 dgvSL.Columns["FreightPrice"].Visible = blnVendView;
-                dgvSL.Columns["OriginCountryCode"].Visible = blnVendView;
-                dgvSL.Columns["RouteCode"].Visible = blnVendView;
+                dgvSL.Columns["OriginCountryCode"].Visible = blnVendView && chkShipDet.Checked;
+                dgvSL.Columns["RouteCode"].Visible = blnVendView && chkShipDet.Checked;
                 dgvSL.Columns["TotalToolUP"].Visible = blnVendView;
                 dgvSL.Columns["ImpDuty"].Visible = blnVendView;
-                dgvSL.Columns["IncoTermCode"].Visible = blnVendView;
-                dgvSL.Columns["DeliveryPointCode"].Visible = blnVendView;
+                dgvSL.Columns["IncoTermCode"].Visible = blnVendView && chkShipDet.Checked;
+                dgvSL.Columns["DeliveryPointCode"].Visible = blnVendView && chkShipDet.Checked;
                 dgvSL.Columns["Qty"].Visible = blnVendView;
 
                 dgvSL.Columns["Weeks"].Visible = blnVendView;
@@ -455,7 +456,7 @@ namespace MINONO.Shared
             // In this format's sections, positive values show four decimals with thousands
             // separators and negative values show the same with a minus sign. The last section
             // shows zero as "-".
-            DGVTools.ColumnNumeric(infDynamic, new string[] { "TotalToolUP" }, "###,##0.0000;-###,##0.0000,###,##0.0000;-");
+            DGVTools.ColumnNumeric(infDynamic, new string[] { "TotalToolUP" }, "###,##0.0000;-###,##0.0000;-");
 
 
             #endregion

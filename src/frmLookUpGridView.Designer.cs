@@ -679,10 +679,11 @@ namespace MINONO.Shared
         #region Constructors
         public frmLookUpGridView()
         {
-
+            InitializeComponent();
         }
         public frmLookUpGridView(System.Windows.Forms.Form frmNew, string strGroupboxName,string[] strNextControlName)
         {
+            InitializeComponent();
             frmActive = new System.Windows.Forms.Form();
             frmActive = frmNew;
             strGroupBoxName = strGroupboxName;
@@ -707,6 +708,7 @@ namespace MINONO.Shared
         }
         public frmLookUpGridView(System.Windows.Forms.Form frmNew, string strGroupboxName, string strNextControlName)
         {
+            InitializeComponent();
             frmActive = new System.Windows.Forms.Form();
             frmActive = frmNew;
             strGroupBoxName = strGroupboxName;
@@ -937,8 +939,8 @@ namespace MINONO.Shared
                 if (blnViewDateFilter && DatesToFind != "")
                 {
                     strFilter = strFilter + (strFilter != "" ? "AND " : "")
-                                + " " + DatesToFind + "  >=   #" + dtFrom.Value.ToString() +
-                                "#   AND  " + DatesToFind + " <=  #" + dtTo.Value.ToString() + "#  ";
+                                + " " + DatesToFind + "  >=   #" + dtFrom.Value.ToString(System.Globalization.CultureInfo.InvariantCulture) +
+                                "#   AND  " + DatesToFind + " <=  #" + dtTo.Value.ToString(System.Globalization.CultureInfo.InvariantCulture) + "#  ";
                 }
 
                 if (blnViewIncludeDateFilter && IncludeDatesToFind != "")
@@ -946,10 +948,12 @@ namespace MINONO.Shared
                     string strExtraCond = "";
                     if (chkInclude.Checked)
                     {
-                        strExtraCond = " OR " + IncludeDatesToFind + "  >=   #"
-                                        + dtFrom2.Value.ToShortDateString() + "#  ";
+                        strExtraCond = (strAuxRowFilter != "" ? " OR " : "") + IncludeDatesToFind + "  >=   #"
+                                        + dtFrom2.Value.ToString("d", System.Globalization.CultureInfo.InvariantCulture) + "#  ";
                     }
-                    strFilter = strFilter + (strFilter != "" ? "AND " : " ")
+                    // The clause is left out when there is neither an aux filter nor a ticked date.
+                    if (strAuxRowFilter + strExtraCond != "")
+                        strFilter = strFilter + (strFilter != "" ? "AND " : " ")
                                 + " ( " + strAuxRowFilter + " " + strExtraCond + ")";
                 }
                 if (blnViewOtherFilter)
@@ -1054,6 +1058,7 @@ namespace MINONO.Shared
                 grbIncludeDate.Visible = true;
                 dtFrom2.Value = dtIncludefromDate;
                 lblIncludeDates.Text = IncludeDatesToFind.Replace("[","").Replace("]","").ToString() + ": ";
+                grbY = grbY + grbIncludeDate.Height + 2;
 
                 if (intMinWidth < grbIncludeDate.Width)
                     intMinWidth = grbIncludeDate.Width;

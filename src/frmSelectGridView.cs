@@ -466,15 +466,15 @@ namespace MINONO.Shared
         #region Constructors
 
         public frmSelectGridView() {
+            InitializeComponent();
              }
 
         /// <summary>
-        /// This constructor and the next two never call InitializeComponent, so the controls are
-        /// still null and ShowGridDataEx fails on them. frmNew must not be null, because its
-        /// MdiParent becomes this form's Owner.
+        /// frmNew must not be null, because its MdiParent becomes this form's Owner.
         /// </summary>
         public frmSelectGridView(Form frmNew, string strGroupboxName, string[] strNextControlName)
         {
+            InitializeComponent();
             frmActive = new Form();
             frmActive = frmNew;
             strGroupBoxName = strGroupboxName;
@@ -487,6 +487,7 @@ namespace MINONO.Shared
 
         public frmSelectGridView(Form frmNew, GroupBox grbBox, string[] strNextControlName)
         {
+            InitializeComponent();
             frmActive = new Form();
             frmActive = frmNew;
             strGroupBoxName = "";
@@ -499,6 +500,7 @@ namespace MINONO.Shared
 
         public frmSelectGridView(Form frmNew, string strGroupboxName, string strNextControlName)
         {
+            InitializeComponent();
             frmActive = new Form();
             frmActive = frmNew;
             strGroupBoxName = strGroupboxName;
@@ -699,13 +701,12 @@ namespace MINONO.Shared
 
                 if (blnViewDateFilter && DatesToFind != "")
                 {
-                    // Each date bound is inserted with the current culture's ToString form between
-                    // # marks; the DataTable expression parser has to be able to read that text as
-                    // a date. The time part of both pickers is kept, so rows later that day than
-                    // dtTo's time fall outside the range.
+                    // Each date bound is inserted between # marks in the invariant form that the
+                    // DataTable expression parser reads. The time part of both pickers is kept, so
+                    // rows later that day than dtTo's time fall outside the range.
                     strFilter = strFilter + (strFilter != "" ? "AND " : "") +
-                        " " + DatesToFind + "  >=   #" + dtFrom.Value.ToString() +
-                        "#   AND  " + DatesToFind + " <=  #" + dtTo.Value.ToString() + "#  ";
+                        " " + DatesToFind + "  >=   #" + dtFrom.Value.ToString(System.Globalization.CultureInfo.InvariantCulture) +
+                        "#   AND  " + DatesToFind + " <=  #" + dtTo.Value.ToString(System.Globalization.CultureInfo.InvariantCulture) + "#  ";
                 }
 
                 if (blnViewIncludeDateFilter && IncludeDatesToFind != "")
@@ -713,13 +714,13 @@ namespace MINONO.Shared
                     string strIncludeFilter = "";
 
                     if (chkInclude.Checked)
-                        strIncludeFilter = " OR " + IncludeDatesToFind + "  >=   #" + dtFrom2.Value.ToShortDateString() +
+                        strIncludeFilter = (strAuxRowFilter != "" ? " OR " : "") + IncludeDatesToFind + "  >=   #" + dtFrom2.Value.ToString("d", System.Globalization.CultureInfo.InvariantCulture) +
                             "#  ";
 
                     // This clause wraps strAuxRowFilter, ORed with the include-date condition when
-                    // the box is ticked. With an empty strAuxRowFilter and the box ticked, the
-                    // clause starts with " OR " and the filter expression fails to parse.
-                    strFilter = strFilter + (strFilter != "" ? "AND " : " ") + " ( " + strAuxRowFilter + " " + strIncludeFilter + ")";
+                    // the box is ticked. It is left out when both are empty.
+                    if (strAuxRowFilter + strIncludeFilter != "")
+                        strFilter = strFilter + (strFilter != "" ? "AND " : " ") + " ( " + strAuxRowFilter + " " + strIncludeFilter + ")";
                 }
 
                 DGVTools.GetTable(grdvLookUp).DefaultView.RowFilter = strFilter;
@@ -955,9 +956,8 @@ namespace MINONO.Shared
         {
             DataTable dt = DGVTools.GetTable(grdvLookUp);
             DataRow[] SelRow;
-            // Select with no argument returns every row of the table, including rows hidden by the
-            // row filter, so Select All also ticks rows that are not visible.
-            if (blnSelected) SelRow = dt.Select();
+            // Select All ticks the rows that the row filter shows, not those it hides.
+            if (blnSelected) SelRow = dt.Select(dt.DefaultView.RowFilter);
             else SelRow = dt.Select("SEL = 1");
             foreach (DataRow drow in SelRow)
                 drow["SEL"] = blnSelected; //seleccionado

@@ -171,6 +171,70 @@ namespace Tests
 		}
 
 		[Fact]
+		public void SelectGridView_FromEachConstructor_ShowsTheRowsAndSelectAllTicksOnlyThoseShown()
+		{
+			Minono.gstrSeletedRows = "";
+			var dt = new DataTable();
+			dt.Columns.Add("IdKey", typeof(int));
+			dt.Columns.Add("Description");
+			dt.Columns.Add("Dates", typeof(DateTime));
+			dt.Rows.Add(1, "One", DateTime.Today);
+			dt.Rows.Add(2, "Two", DateTime.Today);
+			dt.Rows.Add(3, "Three", DateTime.Today);
+			var owner = new Form();
+			foreach (var frm in new[] { new frmSelectGridView(), new frmSelectGridView(owner, "grbSearch", new string[0]), new frmSelectGridView(owner, new GroupBox(), new string[0]), new frmSelectGridView(owner, "grbSearch", "txtCode") })
+				using (frm)
+				{
+					frm.blnViewIncludeDateFilter = true;
+					Assert.Empty(Ui.Run(() => frm.ShowGridDataEx(dt.Copy())));
+					frm.Show();
+					Assert.Equal(3, frm.grdvLookUp.Rows.Count);
+				}
+			using (var frm = new frmSelectGridView(owner) { blnViewIncludeDateFilter = true, strAuxRowFilter = "Description <> 'Two'" })
+			{
+				frm.ShowGridDataEx(dt.Copy());
+				frm.Show();
+				Assert.Equal(2, frm.grdvLookUp.Rows.Count);
+				Ui.Press(frm, "btnSelAll");
+				Assert.Empty(Ui.Run(() => Ui.Press(frm, "btnOK")));
+			}
+			Assert.Equal("1, 3", Minono.gstrSeletedRows);
+		}
+
+		[Fact]
+		public void LookUp_FromEachConstructor_FiltersByDatesInADayFirstCulture()
+		{
+			var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+			System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-GB");
+			try
+			{
+				var dt = new DataTable();
+				dt.Columns.Add("Code");
+				dt.Columns.Add("Dates", typeof(DateTime));
+				dt.Rows.Add("JAN", new DateTime(2026, 1, 5));
+				dt.Rows.Add("MAR", new DateTime(2026, 3, 13));
+				dt.Rows.Add("NOV", new DateTime(2026, 11, 20));
+				var owner = new Form();
+				foreach (var frm in new[] { new frmLookUpGridView(), new frmLookUpGridView(owner, "grbSearch", new string[0]), new frmLookUpGridView(owner, "grbSearch", "txtCode") })
+					using (frm)
+					{
+						frm.blnViewDateFilter = frm.blnViewIncludeDateFilter = frm.blnViewOtherFilter = true;
+						frm.dtfromDate = new DateTime(2026, 1, 1);
+						frm.dttoDate = new DateTime(2026, 3, 31);
+						frm.dtIncludefromDate = new DateTime(2026, 2, 13);
+						Assert.Empty(Ui.Run(() => { frm.ShowGridData(dt.Copy()); frm.Show(); }));
+						Ui.Get<CheckBox>(frm, "chkInclude").Checked = true;
+						Assert.Equal(new[] { "MAR" }, DGVTools.GetTable(frm.grdvLookUp).DefaultView.Cast<DataRowView>().Select(r => r["Code"].ToString()));
+						Assert.True(Ui.Get<GroupBox>(frm, "grbOtherFilters").Top >= Ui.Get<GroupBox>(frm, "grbIncludeDate").Bottom);
+					}
+			}
+			finally
+			{
+				System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+			}
+		}
+
+		[Fact]
 		public void LookUp_FiltersByTextListAndOtherAndReturnsTheRow()
 		{
 			var frm = new frmLookUpGridView(new Form()) { AutoPopulate = false, blnViewFilter = true, FieldToFind = "Name", blnViewComboFilter = true, ColumnToFind = "Status" };

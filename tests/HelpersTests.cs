@@ -105,6 +105,33 @@ namespace Tests
 			Assert.Equal("CUS001", Find("\"del Norte\""));
 			Assert.Equal("", Find("\"del Sur\""));
 			Assert.Equal("CUS002", Find("Electronica+Sur"));
+			Assert.Equal("", Find("Autopartes+\"del Norte\"+Sur"));
+		}
+
+		[Fact]
+		public void GridFormat_TakesAViewOrDeletedRowsAndTheSumSkipsEmptyCells()
+		{
+			using (var frm = new Form())
+			{
+				var grid = new DataGrid();
+				frm.Controls.Add(grid);
+				frm.Show();
+				var dt = new DataTable("Lines");
+				dt.Columns.Add("Code");
+				dt.Columns.Add("Qty", typeof(double));
+				dt.Rows.Add("A", 2.5);
+				dt.Rows.Add("B", DBNull.Value);
+				dt.Rows.Add("C", 4.0);
+				dt.AcceptChanges();
+				var formats = DGTools.GrdColumnFormatFromString(new[] { "Code", "Qty" });
+				grid.DataSource = new DataView(dt);
+				Assert.Empty(Ui.Run(() => { DGTools.GrdFormat(grid, formats); DGTools.GrdFormat(grid, formats, 15); }));
+				grid.DataSource = dt;
+				Assert.Equal(6.5, DGTools.GrdDVGetSumCol(grid, "Qty"));
+				dt.Rows[0].Delete();
+				Assert.Empty(Ui.Run(() => DGTools.GrdFormat(grid, formats, 15)));
+				Assert.Equal(2, grid.TableStyles[0].GridColumnStyles.Count);
+			}
 		}
 
 		[Fact]

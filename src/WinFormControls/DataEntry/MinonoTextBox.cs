@@ -28,9 +28,9 @@ namespace MINONO.Shared.WinFormControls.DataEntry
 		{
 			base.OnPaint(pe);
 			// Forzamos a que se pinte de otro color
-			SolidBrush aBrush = new SolidBrush(this.ForeColor);
-			// Draws Text at 0,0 in ForeColor. TextAlign and the scroll position are not applied.
-			pe.Graphics.DrawString(this.Text, this.Font, aBrush, 0, 0);
+			using (SolidBrush aBrush = new SolidBrush(this.ForeColor))
+				// Draws Text at 0,0 in ForeColor. TextAlign and the scroll position are not applied.
+				pe.Graphics.DrawString(this.Text, this.Font, aBrush, 0, 0);
 		}
 		#endregion
 
