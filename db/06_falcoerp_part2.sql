@@ -148,7 +148,9 @@ RETURNS TABLE (Code citext, Description citext, ImportType citext, PlantCode cit
      ORDER BY C.CustomClassCode
 $$;
 
-CREATE TABLE SAT_Paises (c_Pais citext, c_Estado citext, Description citext, PRIMARY KEY (c_Pais, c_Estado));
+CREATE TABLE SAT_Paises (c_Pais citext PRIMARY KEY, Description citext);
+
+CREATE TABLE SAT_Estados (c_Pais citext, c_Estado citext, Description citext, PRIMARY KEY (c_Pais, c_Estado));
 
 CREATE TABLE SAT_Monedas (c_Moneda citext PRIMARY KEY, Description citext);
 

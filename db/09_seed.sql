@@ -165,7 +165,8 @@ INSERT INTO IncoTerms VALUES ('EXW', 'Ex Works'), ('FOB', 'Free On Board');
 INSERT INTO CostCenter VALUES ('CC100', 'Stamping'), ('CC110', 'Stamping line 1');
 INSERT INTO CostCenterDetails VALUES ('P01', 'CC100', 'CC100', 'A', 'M'), ('P01', 'CC110', 'CC100', 'A', 'M');
 INSERT INTO CustomClass VALUES ('P01', 'IMP01', 'Temporary import', 'T'), ('P01', 'LOC01', 'Local', 'L'), ('P01', 'DEF01', 'Definitive import', 'I');
-INSERT INTO SAT_Paises VALUES ('MEX', '', 'Mexico'), ('USA', '', 'Estados Unidos');
+INSERT INTO SAT_Paises VALUES ('MEX', 'Mexico'), ('USA', 'Estados Unidos');
+INSERT INTO SAT_Estados VALUES ('MEX', 'JAL', 'Jalisco'), ('MEX', 'NLE', 'Nuevo Leon'), ('USA', 'TX', 'Texas');
 INSERT INTO SAT_Monedas VALUES ('MXN', 'Peso Mexicano'), ('USD', 'Dolar americano');
 INSERT INTO SAT_UnidadesMedida VALUES ('1', 'Kilo'), ('6', 'Pieza');
 

@@ -81,7 +81,7 @@ namespace MINONO.Shared
                 //check for derived output value with no value assigned
                 if (p.Direction == ParameterDirection.InputOutput && p.Value == null)
                 {
-                    p.Value = null;
+                    p.Value = DBNull.Value;
                 }
 
                 command.Parameters.Add(p);
@@ -343,8 +343,8 @@ namespace MINONO.Shared
 
         public static int ExecuteNonQuery(DataBaseName DBName, CommandType commandType, string commandText, SqlParameter[] commandParameters)
         {
-            // The connection opened here is closed by the connection overload below on success. If
-            // the command throws, it is not closed in this file.
+            // The connection opened here is closed by the connection overload below, whether the
+            // command succeeds or throws.
             SqlConnection SQLConnection;
 
             if (DBName != dbLastDBName)
@@ -392,6 +392,7 @@ namespace MINONO.Shared
             }
             catch (Exception ex)
             {
+                connection.Close();
                 if (ex.Message.ToString() == "Server does not exist or access denied.")
                 {
                     throw new Exception("Database Connection Failed");
@@ -569,12 +570,13 @@ namespace MINONO.Shared
                 SqlDataAdapter da = new SqlDataAdapter(command);
                 da.Fill(ds);
                 command.Parameters.Clear();
-                // The caller's connection is closed after the fill.
+                // The caller's connection is closed after the fill, or when it fails.
                 connection.Close();
                 return ds;
             }
             catch (Exception ex)
             {
+                connection.Close();
                 if (ex.Message.ToString() == "Server does not exist or access denied.")
                 {
                     throw new Exception("Database Connection Failed");
@@ -629,10 +631,8 @@ namespace MINONO.Shared
                 ds = new DataSet();
                 da.Fill(ds);
                 command.Parameters.Clear();
-                // Closing the transaction's connection here ends its use: a pending transaction is
-                // rolled back when its connection closes, so later Commit calls fail.
-                // ExecuteDatasetWithTrans keeps the connection open instead.
-                transaction.Connection.Close();
+                // The transaction's connection stays open, so the caller can go on and then Commit
+                // or Rollback, which close it.
                 return ds;
             }
             catch (Exception ex)
@@ -860,8 +860,8 @@ namespace MINONO.Shared
 
 
         /// <summary>
-        /// The parameter hides the static field of the same name. The test connection is opened and
-        /// never closed, so each successful call leaves a connection open until it is collected.
+        /// The parameter hides the static field of the same name. The test connection is closed
+        /// again once it opens.
         /// </summary>
         public static bool TestConnectionToDB(string strConnectionString)
         {
@@ -870,6 +870,7 @@ namespace MINONO.Shared
             {
                 SqlConnection SQLConnection = new SqlConnection(strConnectionString);
                 SQLConnection.Open();
+                SQLConnection.Close();
             }
             catch
             {

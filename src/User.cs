@@ -69,9 +69,9 @@ namespace MINONO.Shared
         /// <returns>DataTable of users</returns>
         public static DataTable GetUser(string strSystemCode)
         {
-            // An empty user code with the Details option builds an exact match on '', so this
-            // overload only returns users whose code is empty.
-            return GetUser(strSystemCode, "");
+            // An empty user code with the Search option matches every code (LIKE '%'), with the
+            // code and name of each user.
+            return GetUser(strSystemCode, "", AppConstants.SearchOption.Search);
         }
 
         /// <summary>

@@ -92,6 +92,20 @@ namespace Tests
 				Assert.Equal("Autopartes del Norte", Ui.Get<TextBox>(frm, "txtName").Text);
 				Assert.True(Ui.Get<TextBox>(frm, "txtName").ReadOnly);
 			}
+			Db.Exec(DataManager.DataBaseName.FALCOERP, "INSERT INTO Customer VALUES ('CUS003', 'Nuevo Cliente', 'NEW', 'N', '')");
+			try
+			{
+				using (var frm = new frmCustomerDetails("CUS003"))
+				{
+					frm.Show();
+					Assert.Equal("Nuevo Cliente", Ui.Get<TextBox>(frm, "txtName").Text);
+					Assert.Equal("", Ui.Get<TextBox>(frm, "txtBillCode").Text);
+				}
+			}
+			finally
+			{
+				Db.Exec(DataManager.DataBaseName.FALCOERP, "DELETE FROM Customer WHERE CustomerCode = 'CUS003'");
+			}
 		}
 
 		[Fact]

@@ -150,6 +150,7 @@ namespace Tests
 			Assert.Equal("TEMP IMPORT", MINONO.Shared.FALCOERP.GetInfo.GetCType("P01", "IMP01"));
 			Assert.Equal(3, MINONO.Shared.FALCOERP.GetInfo.GetCC(AppConstants.SearchOption.Search, "P01", "").Rows.Count);
 			Assert.Equal("Dolar americano", MINONO.Shared.FALCOERP.GetInfo.GetSAT_Monedas(AppConstants.SearchOption.Details, "USD").Rows[0]["Description"]);
+			Assert.Equal("Jalisco", MINONO.Shared.FALCOERP.GetInfo.GetSAT_Estados(AppConstants.SearchOption.Details, "JAL", "MEX").Rows[0]["Description"]);
 			Assert.Equal("PRODUCCION", MINONO.Shared.FALCOERP.GetInfo.GetDept("20", "C01").Rows[0]["Description"]);
 			Assert.Equal(new[] { "T1", "T2" }, MINONO.Shared.ATTEND.GetInfo.GetShift(MINONO.Shared.ATTEND.GetInfo.Option.GetF2, "T").Rows.Cast<DataRow>().Select(r => r["Shift"].ToString()));
 			Assert.Equal("Juan Perez", MINONO.Shared.COMMON.GetInfo.GetUsers("JPEREZ").Rows[0]["Name"]);
@@ -167,6 +168,7 @@ namespace Tests
 			Assert.True(User.GetUsersRole("Buyer", "JPEREZ"));
 			Assert.False(User.GetUsersRole("Approver", "JPEREZ"));
 			Assert.Equal("V001", User.GetFSMInfo(Minono.g_strUserName).Tables[1].Rows[0]["VendorCode"]);
+			Assert.Equal(new[] { "JPEREZ", "PISO1", Minono.g_strUserName }, User.GetUser("FALCOERP").Rows.Cast<DataRow>().Select(r => r["Code"].ToString()));
 		}
 
 		[Fact]
@@ -179,6 +181,14 @@ namespace Tests
 				Assert.Equal(1, DataManager.ExecuteNonQuery(cnn, "FileSystemRoutes_Save", new SqlParameter("@vchOperation", "Add"), new SqlParameter("@vchModule", "SAL"),
 					new SqlParameter("@vchType", "QT"), new SqlParameter("@vchSystemCode", "MX1"), new SqlParameter("@vchDescription", "Quotes"),
 					new SqlParameter("@vchRUTLAN", "lan"), new SqlParameter("@vchRUTFTP", "ftp")));
+				// A failing statement gives its connection back, as a successful one does.
+				foreach (Action fails in new Action[] { () => DataManager.ExecuteNonQuery(cnn, CommandType.Text, "UPDATE NoSuchTable SET x = 1"),
+					() => DataManager.ExecuteDataset(cnn, CommandType.Text, "SELECT x FROM NoSuchTable", null) })
+				{
+					cnn.Open();
+					Assert.ThrowsAny<Exception>(fails);
+					Assert.Equal(ConnectionState.Closed, cnn.State);
+				}
 			}
 			Assert.Equal("Quotes", Db.Scalar(Current, "SELECT Description FROM FileSystemRoutes WHERE IdModule = 'SAL'"));
 			Db.Exec(Current, "DELETE FROM FileSystemRoutes WHERE IdModule = 'SAL'");
@@ -189,6 +199,7 @@ namespace Tests
 				SqlTransaction trn = null;
 				DataManager.OpenConnection(ref conn, ref trn);
 				DataManager.ExecuteNonQueryWithTrans(ref conn, ref trn, CommandType.Text, "UPDATE Modules SET Description = 'Sales (new)' WHERE IdModule = 'SAL'");
+				Assert.Equal("Sales (new)", DataManager.ExecuteDataset(trn, CommandType.Text, "SELECT Description FROM Modules WHERE IdModule = 'SAL'").Tables[0].Rows[0][0]);
 				if (commit) DataManager.Commit(ref conn, ref trn); else DataManager.Rollback(ref conn, ref trn);
 				Assert.Equal(commit ? "Sales (new)" : "Sales", Db.Scalar(Current, "SELECT Description FROM Modules WHERE IdModule = 'SAL'"));
 			}

@@ -198,10 +198,10 @@ namespace MINONO.Shared.COMMON
 				dt = DataManager.ExecuteDataset(DataManager.DataBaseName.MINONO, CommandType.Text, strSQL).Tables[0];
 				return dt;
 			}
-			catch
+			catch(Exception e)
 			{
-				// No message is shown here. dt is still null when the query fails, so callers get
-				// null.
+				// The error is shown, and callers get null, as dt is still null.
+				Tools.ShowErrorMessage("GetData",e.Message,"GetCompany","GetData.cs");
 				return dt;
 			}
 		}

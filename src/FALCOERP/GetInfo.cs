@@ -1042,8 +1042,8 @@ namespace MINONO.Shared.FALCOERP
             DataTable dtResult = null;
             string strSQL = "";
 
-            // States are read from SAT_Paises and always filtered by country.
-            strSQL = "SELECT c_Estado AS Code, Description FROM SAT_Paises WHERE c_Pais = @Pais";
+            // States are read from SAT_Estados and always filtered by country.
+            strSQL = "SELECT c_Estado AS Code, Description FROM SAT_Estados WHERE c_Pais = @Pais";
 
 
             if (optOption == AppConstants.SearchOption.F2)

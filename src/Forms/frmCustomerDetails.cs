@@ -96,9 +96,9 @@ namespace MINONO.Shared.Forms
          DataTable dtbCustDetails = new DataTable();
 
          string strSQl = "";
-         // The inner joins drop the customer entirely if any of its bill-to, status, industry or
-         // country rows is missing, so the dialog then shows blanks. With several bill-to rows,
-         // TOP 1 without ORDER BY picks one in no fixed order.
+         // The outer joins keep the customer when its bill-to, status, industry or country row is
+         // missing; those fields are then blank. With several bill-to rows, TOP 1 without ORDER BY
+         // picks one in no fixed order.
          strSQl = "SELECT TOP 1 IsNull(C.CustomerCode,'') CustomerCode," +
             "IsNull(C.Name,'') Name," +
             "IsNull(C.IndustryCode,'') IndustryCode," +
@@ -121,10 +121,10 @@ namespace MINONO.Shared.Forms
             "IsNull(CY.CountryCode,'') CountryCode," +
             "IsNull(CY.Name,'') CountryName " +
             "FROM Customer C " +
-            "INNER JOIN CustomerBillTo CB ON C.CustomerCode=CB.CustomerCode " +
-            "INNER JOIN CustomerStatus CS ON C.Status=CS.CustomerStatusCode " +
-            "INNER JOIN Industry I ON C.IndustryCode=I.IndustryCode " +
-            "INNER JOIN Country CY ON CB.CountryCode=CY.CountryCode " +
+            "LEFT JOIN CustomerBillTo CB ON C.CustomerCode=CB.CustomerCode " +
+            "LEFT JOIN CustomerStatus CS ON C.Status=CS.CustomerStatusCode " +
+            "LEFT JOIN Industry I ON C.IndustryCode=I.IndustryCode " +
+            "LEFT JOIN Country CY ON CB.CountryCode=CY.CountryCode " +
             "WHERE C.CustomerCode='" + ( strCode ?? "" ).Replace( "'", "''" ) + "'";
 
          // Only the first result set is read.
@@ -134,7 +134,7 @@ namespace MINONO.Shared.Forms
          {
             txtCustomerCode.Text= dtbCustDetails.Rows[0]["CustomerCode"].ToString();
             txtName.Text= dtbCustDetails.Rows[0]["Name"].ToString();
-            // Status is C.Status, which the join makes equal to CustomerStatusCode.
+            // Status is C.Status, the customer's own code, also when no CustomerStatus row matches it.
             txtStatus.Text= dtbCustDetails.Rows[0]["Status"].ToString();
             txtStatusDesc.Text= dtbCustDetails.Rows[0]["StatusDesc"].ToString();
             txtIndustryCode.Text= dtbCustDetails.Rows[0]["IndustryCode"].ToString();
