@@ -75,7 +75,7 @@ namespace MINONO.Shared
    this.Location=new System.Drawing.Point(550,100);    
    this.ClientSize = new System.Drawing.Size(168,144);          
    this.ControlBox=false;
-   this.Controls.AddRange(new System.Windows.Forms.Control[]{this.button1,this.button2,this.rdAll,this.rdOne});
+   this.Controls.AddRange(new System.Windows.Forms.Control[]{this.button1,this.button2,this.rdAll,this.rdOne,this.grb});
    this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
    this.Name = "PrintForm";
    this.Text = "PrintForm";
@@ -90,9 +90,11 @@ namespace MINONO.Shared
   /// </summary>
   public static int ShowInputBox()               
   {   
-          PrintForm pForm=new PrintForm();   
-          pForm.ShowDialog();     
-        return pForm.rdButton;
+          using (PrintForm pForm=new PrintForm())
+          {
+            pForm.ShowDialog();
+            return pForm.rdButton;
+          }
   }
 
   private void button1_Click(object sender, System.EventArgs e)

@@ -72,6 +72,7 @@ namespace Tests
 			Assert.Equal("PO-0001.pdf", Assert.Single(attachments.Rows.Cast<DataRow>())["FileName"]);
 			Ui.ClickCell(grid, 0, DGTools.GetIdx(grid, "Icon"), 2);
 			Assert.Single(Application.OpenForms.OfType<frmViewPDF>()).Close();
+			Ui.Run(() => Ui.Press(frm, "btnAddAttach"), Ui.SaveAs(extra));
 			Ui.Run(() => Ui.Press(frm, "btnCheckNames"), PickFirst);
 			Assert.Equal("jperez@falco.example", Ui.Get<TextBox>(frm, "txtEmailTo").Text);
 			Ui.Run(() => Ui.Press(frm, "btnAddContacts"), PickFirst);
@@ -81,6 +82,9 @@ namespace Tests
 			string text = File.ReadAllText(mail);
 			Assert.Contains("Subject: Purchase order PO-0001", text);
 			Assert.Contains("filename=PO-0001.pdf", text);
+			Assert.Contains("filename=Specs.pdf", text);
+			Assert.False(File.Exists(pdf));
+			Assert.True(File.Exists(extra));
 		}
 
 		[Fact]

@@ -764,6 +764,7 @@ namespace MINONO.Shared.Forms
                     if (substring == "")
                         continue;
 
+                    strUserCode = "";
                     strSql = "SELECT UserCode,UserName,Company FROM MINONO..UserName WHERE UserCode LIKE '" + substring + "%'";
                     ds = DataManager.ExecuteDataset(System.Data.CommandType.Text, strSql);
 
@@ -780,6 +781,7 @@ namespace MINONO.Shared.Forms
                             frm.ShowDialog();
                             if (frm.ReturnValue != "")
                                 strUserCode = frm.ReturnValue;
+                            frm.Dispose();
                         }
 
                         strValidatedEmail = User.GetEmailUser(strUserCode).ToLower();
@@ -812,7 +814,8 @@ namespace MINONO.Shared.Forms
                                                       " ,&nbsp; <a href='mailto:" + strUserEmail + "'>" + strUserEmail + "</a>  </span></i></p> ";
 
             myMail = new MailManager(Tools.GetSystemCode());
-            myMail.DeleteAttachmentFiles = true;
+            // The files handed in are removed once sent (below); those the user added from disk stay.
+            myMail.DeleteAttachmentFiles = false;
             myMail.To = txtEmailTo.Text;
             myMail.CC = txtEmailCC.Text;
             myMail.Subject = txtEmailSubject.Text;
@@ -834,6 +837,10 @@ namespace MINONO.Shared.Forms
             }        
             myMail.Attachments = ArrAttachments;
             myMail.SendMail();
+			if (grdAttachments.DataSource != null)
+                foreach (DataRow drAttach in dtblAttachements.Rows)
+                    if (drAttach["Type"].ToString() != "C")
+                        Tools.DeleteFile(drAttach["fullPath"].ToString());
 
             isMailSended = myMail.MailSent;
             if (!isMailSended)
@@ -866,9 +873,10 @@ namespace MINONO.Shared.Forms
 				if (myConsulta.ReturnValue != "")
 				{
 					strValue = myConsulta.ReturnValue;
-					if (txtEmailTo.Text.IndexOf(strValue) < 0)
+					if (Array.IndexOf(txtEmailTo.Text.Split(';'), strValue) < 0)
 						txtEmailTo.Text = txtEmailTo.Text + (txtEmailTo.Text != "" ? ";" + strValue : strValue);
 				}
+				myConsulta.Dispose();
 			}
 			else if (CustOrVendor == Tools.CustOrVendor.Vendor)
 			{
@@ -885,9 +893,10 @@ namespace MINONO.Shared.Forms
 				if (myConsulta.ReturnValue != "")
 				{
 					strValue = myConsulta.ReturnValue;
-					if (txtEmailTo.Text.IndexOf(strValue) < 0)
+					if (Array.IndexOf(txtEmailTo.Text.Split(';'), strValue) < 0)
 						txtEmailTo.Text = txtEmailTo.Text + (txtEmailTo.Text != "" ? ";" + strValue : strValue);
 				}
+				myConsulta.Dispose();
 			}
 		}
     }
