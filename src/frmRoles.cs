@@ -639,6 +639,7 @@ namespace MINONO.Shared
 					if(CheckCode(sqpRoles[1].Value.ToString()) == true)
 					{	
 						ShowMessage(8);
+						DataManager.Rollback(ref cnnSQL1, ref sqtTransRec1);
 						return false;
 					}
 				}
@@ -647,6 +648,7 @@ namespace MINONO.Shared
 					if (CheckCode(sqpRoles[1].Value.ToString()) == false)
 					{	
 						ShowMessage(9);
+						DataManager.Rollback(ref cnnSQL1, ref sqtTransRec1);
 						return false;
 					}
 				}
@@ -655,6 +657,7 @@ namespace MINONO.Shared
 					if (CheckCode(sqpRoles[1].Value.ToString()) == false)
 					{	
 						ShowMessage(9);
+						DataManager.Rollback(ref cnnSQL1, ref sqtTransRec1);
 						return false;
 					}
 					
@@ -667,6 +670,7 @@ namespace MINONO.Shared
 					if(int.Parse(DataManager.ExecuteDataset(DataManager.DataBaseName.MINONO, CommandType.Text,"select count(*) from UserRoles WHERE SystemCode = @SystemCode AND roleCode=@RoleCode", sqpCount).Tables[0].Rows[0][0].ToString())!=0)
 					{	
 						ShowMessage(10);
+						DataManager.Rollback(ref cnnSQL1, ref sqtTransRec1);
 						return false;
 					}
 				}
@@ -1252,15 +1256,16 @@ namespace MINONO.Shared
 				try
 				{
 					frmLookUpGridView objLookUp = new frmLookUpGridView(this);
-					SqlParameter[] sqpLookUp = new SqlParameter[1];
+					SqlParameter[] sqpLookUp = new SqlParameter[2];
 					sqpLookUp[0] = new SqlParameter("@RoleCode", SqlDbType.VarChar, 8);	sqpLookUp[0].Value = txtCode.Text.Trim();
-					// The lookup matches codes that start with the typed text and is not limited
-					// to the current system.
+					sqpLookUp[1] = new SqlParameter("@SystemCode", SqlDbType.VarChar, 10);	sqpLookUp[1].Value = Minono.g_SystemCode.ToString();
+					// The lookup matches codes of the current system that start with the typed text.
 					objLookUp.ShowGridData(DataManager.ExecuteDataset(DataManager.DataBaseName.MINONO,CommandType.Text,
-						"select RoleCode AS Code , RoleName AS Name from Roles where RoleCode like @RoleCode +'%' ", sqpLookUp).Tables[0]);
+						"select RoleCode AS Code , RoleName AS Name from Roles where RoleCode like @RoleCode +'%' AND SystemCode = @SystemCode", sqpLookUp).Tables[0]);
 					objLookUp.blnViewFilter=true;
 					objLookUp.FieldToFind="Name";
 					objLookUp.ShowDialog(); 
+					objLookUp.Dispose();
 					objLookUp=null;
 					if(txtCode.Text !=string.Empty)
 					{
@@ -1290,10 +1295,11 @@ namespace MINONO.Shared
 					{
 						if(m_strOperation != "A")
 						{
-							SqlParameter[] sqpRole = new SqlParameter[1];
+							SqlParameter[] sqpRole = new SqlParameter[2];
 							sqpRole[0] = new SqlParameter("@RoleCode", SqlDbType.VarChar, 8);	sqpRole[0].Value = txtCode.Text.Trim();
+							sqpRole[1] = new SqlParameter("@SystemCode", SqlDbType.VarChar, 10);	sqpRole[1].Value = Minono.g_SystemCode.ToString();
 							DataSet dsRole = DataManager.ExecuteDataset(DataManager.DataBaseName.MINONO,CommandType.Text,
-								"select RoleCode,RoleName from Roles where RoleCode = @RoleCode ", sqpRole);
+								"select RoleCode,RoleName from Roles where RoleCode = @RoleCode AND SystemCode = @SystemCode", sqpRole);
 							if(dsRole.Tables[0].Rows.Count > 0)
 							{
 								txtCode.Text = dsRole.Tables[0].Rows[0]["RoleCode"].ToString();
@@ -1341,10 +1347,11 @@ namespace MINONO.Shared
 					{
 						if(m_strOperation != "A")
 						{
-							SqlParameter[] sqpRole = new SqlParameter[1];
+							SqlParameter[] sqpRole = new SqlParameter[2];
 							sqpRole[0] = new SqlParameter("@RoleCode", SqlDbType.VarChar, 8);	sqpRole[0].Value = txtCode.Text.Trim();
+							sqpRole[1] = new SqlParameter("@SystemCode", SqlDbType.VarChar, 10);	sqpRole[1].Value = Minono.g_SystemCode.ToString();
 							DataSet dsRole = DataManager.ExecuteDataset(DataManager.DataBaseName.MINONO,CommandType.Text,
-								"select RoleCode, RoleName, AccessBy, IsNothing, CASE RoleType WHEN 'S' THEN 'SYSTEM' ELSE 'USER' END AS RoleType from Roles where RoleCode = @RoleCode ", sqpRole);
+								"select RoleCode, RoleName, AccessBy, IsNothing, CASE RoleType WHEN 'S' THEN 'SYSTEM' ELSE 'USER' END AS RoleType from Roles where RoleCode = @RoleCode AND SystemCode = @SystemCode", sqpRole);
 							if(dsRole.Tables[0].Rows.Count > 0)
 							{
 								txtCode.Text = dsRole.Tables[0].Rows[0]["RoleCode"].ToString();

@@ -454,9 +454,11 @@ namespace MINONO.Shared
 			}
 			catch(Exception err)
 			{
-				// After any failure the screen falls back to View through Cancel.
+				// After any failure the screen falls back to View through Cancel, unless View itself
+				// failed, which Cancel would only repeat.
 				Tools.ShowErrorMessage("ToolbarClick",err.Message,"tlbUser_ButtonClick",this.Name);
-				btnCancel_Click(sender,e);
+				if (e.Button != tlbUser.Buttons[10])
+					btnCancel_Click(sender,e);
 			}
 		}
 

@@ -43,6 +43,7 @@ namespace MINONO.Shared
                 frm.Owner = this.MdiParent;
                 frm.Refresh();
                 frm.ShowDialog();
+                frm.Dispose();
             }
             catch (Exception ep)
             {
@@ -72,6 +73,7 @@ namespace MINONO.Shared
                 else MessageBox.Show("The most recent saved path is not found!", "Error", MessageBoxButtons.OK);
             }
             else MessageBox.Show("The most recent saved path is not found!", "Error", MessageBoxButtons.OK);
+            if (keyPath != null) keyPath.Close();
         }
 
         private void txtCode_TextChanged(object sender, EventArgs e)
@@ -557,9 +559,10 @@ namespace MINONO.Shared
             }
             catch (Exception ex)
             {
-                // Any failure is rethrown with this prefix. The button text and cursor are not
-                // reset on this path.
-                throw new Exception("RefreshDataGrid :" + ex.Message);
+                // Any failure is shown with this prefix, and the button and cursor are reset.
+                btnGo.Text = "&Go";
+                this.Cursor = Cursors.Default;
+                Tools.ShowErrorMessage("Search", "RefreshDataGrid :" + ex.Message, "btnGo_Click", this.Name);
             }
         }
 

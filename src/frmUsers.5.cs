@@ -397,7 +397,16 @@ namespace MINONO.Shared
 			{
 				cmd.CommandType = CommandType.Text;
 				cmd.Parameters.AddRange(parameters);
-				object oResult = cmd.ExecuteScalar();
+				object oResult;
+				try
+				{
+					oResult = cmd.ExecuteScalar();
+				}
+				catch
+				{
+					DataManager.Rollback(ref cnnSQL, ref sqtTransRec);
+					throw;
+				}
 				DataManager.Commit(ref cnnSQL, ref sqtTransRec);
 				return oResult;
 			}
@@ -444,6 +453,8 @@ namespace MINONO.Shared
 				{
 					lblCompanyAccess.Visible = true;
 					txtCompanyAccess.Visible = true;
+					lblPlantAccess.Visible = true;
+					txtPlantAccess.Visible = true;
 					txtCompanyAccess.Text = "";
 					txtPlantAccess.Text = "";
 					lblApprovalTypeSearch.Text = "";

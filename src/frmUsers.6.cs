@@ -209,7 +209,7 @@ namespace MINONO.Shared
 				// flagged IsNothing = 'Y' in any company and plant where the user also has a real
 				// role or an access row. It then stamps the user record with the current login and
 				// time.
-				cmdInsert.CommandText = "DELETE L FROM UserRoles L INNER JOIN Roles R ON R.RoleCode = L.RoleCode " +
+				cmdInsert.CommandText = "DELETE L FROM UserRoles L INNER JOIN Roles R ON R.SystemCode = L.SystemCode AND R.RoleCode = L.RoleCode " +
 					"LEFT OUTER JOIN (SELECT A.SystemCode, A.Company, A.PlantCode, A.UserCode " +
 					"FROM UserRoles A INNER JOIN Roles R ON R.SystemCode = A.SystemCode AND R.RoleCode = A.RoleCode " +
 					"WHERE ISNULL(R.IsNothing, 'N') <> 'Y' GROUP BY A.SystemCode, A.Company, A.PlantCode, A.UserCode) AS T1 " +
@@ -520,8 +520,8 @@ namespace MINONO.Shared
 
 		/// <summary>
 		/// Returns the first role, among the grid's roles for the shown company and plant with the
-		/// given Selected and Req values, that grants the access code. strSelected is compared with
-		/// the text "True".
+		/// given Selected and Req values, that grants the access code, or "" when none does.
+		/// strSelected is compared with the text "True".
 		/// </summary>
 		private string GetRole(string strCode, string strSelected, string strReq)
 		{
@@ -534,11 +534,13 @@ namespace MINONO.Shared
 				if (strList != "") strList += ",";
 				strList += "'" + QuoteSql(dtrRow["Code"].ToString()) + "'";
 			}
+			if (strList == "")
+				return "";
 
 			strRole = "SELECT TOP 1 RoleCode FROM RoleAccess WHERE SystemCode = '" + Minono.g_SystemCode + "' " +
 				"AND RoleCode IN (" + strList + ") AND Code = '" + QuoteSql(strCode) + "'";
 
-			return DataManager.ExecuteScalar(DataManager.DataBaseName.MINONO, CommandType.Text, strRole).ToString();
+			return Convert.ToString(DataManager.ExecuteScalar(DataManager.DataBaseName.MINONO, CommandType.Text, strRole));
 		}
 
 		private void cboRoles_SelectedIndexChanged(object sender, System.EventArgs e)

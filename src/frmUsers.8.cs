@@ -73,6 +73,7 @@ namespace MINONO.Shared
                             }
                             else
                             {
+                                rowAccess["Selected"] = false;
                                 if (rowAccess["Apprv"].ToString() == "Y") { rowAccess["Req"] = "-"; } else { rowAccess["Req"] = ""; }
                             }
                             // Reset the IsFromRole flag

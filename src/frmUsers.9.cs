@@ -109,10 +109,14 @@ namespace MINONO.Shared
 										iRowCounter = 0;
 										foreach (DataGridViewRow r in grdRoles.Rows)
 										{
-											if (r.Cells[iColumnRoleSelected].ToString() == strCode) iRowRole = iRowCounter;
+											if (r.Cells["Code"].Value.ToString() == strCode) iRowRole = iRowCounter;
 
 											iRowCounter++;
 										}
+
+										// The key below acts on the current role row, so the role found is made
+										// current first.
+										if (strCode != "") grdRoles.CurrentCell = grdRoles[iColumnRoleSelected, iRowRole];
 
 										// Simulates a Space key on the role grid so the role is
 										// toggled by the same logic as a keyboard toggle there.
@@ -358,7 +362,7 @@ namespace MINONO.Shared
 												Select("Company = '" + lblCompany.Text + 
 												"' AND PlantCode = '" + lblPlant.Text + 
 												"' AND Parent3 = '" + strParent3 + 
-												"' AND Parent2 = '" + strParent2 + "' AND [Parent] <> Code"))
+												"' AND Parent2 = '" + strParent2 + "' AND [Parent] = '" + strParent + "' AND [Parent] <> Code"))
 											{
 												if (bool.Parse(rw["Selected"].ToString())) blSelect = true;
 											}
@@ -752,6 +756,14 @@ namespace MINONO.Shared
 										+ "' AND UserCode = '" + drwRow["UserCode"].ToString() + "' AND RoleCode = '" + drwRow["RoleCode"].ToString() + "'"))
 									{
 										r["Sel"] = false;
+										// Each row of the role gets back its pending action, as the clicked row does below.
+										if (r["AllowApprove"].ToString() == "Y")
+										{
+											r["Apprv"] = "Y";
+											r["Req"] = "";
+										}
+										else
+											r["Req"] = r["OriginalReq"].ToString();
 									}
 								}
 

@@ -25,6 +25,7 @@ namespace Tests
 			frm.Dispose();
 			foreach (string table in new[] { "UserRoles", "RoleAccess", "Roles" })
 				Db.Exec(DataManager.DataBaseName.MINONO, "DELETE FROM " + table + " WHERE RoleCode = 'TSTROLE'");
+			Db.Exec(DataManager.DataBaseName.MINONO, "DELETE FROM Roles WHERE SystemCode = 'FSM' AND RoleCode = 'VIEWER'");
 		}
 
 		DataTable Access => (DataTable)Ui.Get<DataGrid>(frm, "grdAccess").DataSource;
@@ -48,12 +49,16 @@ namespace Tests
 		[Fact]
 		public void List_ShowsTheRolesAndARoleOpensWithItsOptions()
 		{
+			// The same code in another system, stored ahead of this system's row.
+			Db.Exec(DataManager.DataBaseName.MINONO, "INSERT INTO Roles VALUES ('FSM', 'VIEWER', 'Vendor viewer', 'S', 'P', 'Y')");
+			Db.Exec(DataManager.DataBaseName.MINONO, "UPDATE Roles SET RoleName = RoleName WHERE SystemCode = 'FALCOERP' AND RoleCode = 'VIEWER'");
 			var roles = (DataTable)Ui.Get<DataGrid>(frm, "grdRole").DataSource;
 			Assert.Equal(new[] { "VIEWER" }, roles.Rows.Cast<DataRow>().Select(r => r["RoleCode"].ToString()));
 			Assert.Equal("COMPANY", roles.Rows[0]["Applies to"]);
 
 			Ui.Type(frm, "txtCode", "VIEWER");
 			Assert.Equal("Security viewer", Ui.Get<TextBox>(frm, "txtName").Text);
+			Assert.Equal("USER", Ui.Get<Label>(frm, "lblRoleType").Text);
 			Assert.Equal(new[] { "ADM", "SEC01", "SEC015" }, Access.Select("Selected = 1 AND AllowSel = 1 OR Code = 'ADM' AND Selected = 1").Select(r => r["Code"].ToString()).OrderBy(c => c));
 		}
 
@@ -82,6 +87,8 @@ namespace Tests
 			Ui.Toolbar(frm, "tlbRole", "tlbRole_ButtonClick", Delete);
 			Ui.Type(frm, "txtCode", "TSTROLE");
 			Assert.Contains("ROLE has users assigned; it CAN NOT be deleted", Ui.Run(() => Ui.Press(frm, "btnConfirm"), (f, t) => DialogResult.Yes));
+			// The refused save ends the transaction it opened.
+			Assert.Equal(ConnectionState.Closed, Ui.Get<System.Data.SqlClient.SqlConnection>(frm, "cnnSQL1").State);
 			Db.Exec(DataManager.DataBaseName.MINONO, "DELETE FROM UserRoles WHERE RoleCode = 'TSTROLE'");
 			Ui.Toolbar(frm, "tlbRole", "tlbRole_ButtonClick", Delete);
 			Ui.Type(frm, "txtCode", "TSTROLE");

@@ -37,6 +37,11 @@ namespace Tests
 			Db.Exec(DataManager.DataBaseName.MINONO, "DELETE FROM UserAccess WHERE UserCode IN ('PISO1', 'JPEREZ') AND Code IN ('CAT02', 'SEC014', 'INV01')");
 			Db.Exec(DataManager.DataBaseName.MINONO, "UPDATE UserAccess SET Req = '' WHERE UserCode = 'PISO1'");
 			Db.Exec(DataManager.DataBaseName.FALCOERP, "DELETE FROM Supervisor WHERE UserCode = 'JPEREZ'");
+			Db.Exec(DataManager.DataBaseName.MINONO, "DELETE FROM UserAccess WHERE UserCode = 'PISO1' AND Code = 'CAT02'");
+			Db.Exec(DataManager.DataBaseName.MINONO, "DELETE FROM UserRoles WHERE UserCode = 'JPEREZ'");
+			Db.Exec(DataManager.DataBaseName.MINONO, "DELETE FROM RoleAccess WHERE RoleCode = 'AUDIT'");
+			Db.Exec(DataManager.DataBaseName.MINONO, "DELETE FROM Roles WHERE RoleCode = 'AUDIT' OR SystemCode = 'FSM' AND RoleCode = 'VIEWER'");
+			Db.Exec(DataManager.DataBaseName.MINONO, "UPDATE MenuOptions SET AccessBy = 'P' WHERE Code = 'CAT01'");
 		}
 
 		DataGridView Grid(string name) => Ui.Get<DataGridView>(frm, name);
@@ -146,6 +151,7 @@ namespace Tests
 			Assert.Empty(Ui.Run(() =>
 			{
 				Ui.Press(frm, "btnEditAccess");
+				Assert.True(Ui.Get<TextBox>(frm, "txtPlantAccess").Visible);
 				Ui.Type(frm, "txtUserAccess", user);
 				Ui.Type(frm, "txtCompanyAccess", company, "lblCompanyAccess_Leave");
 				Ui.Type(frm, "txtPlantAccess", plant);
@@ -157,9 +163,22 @@ namespace Tests
 		[Fact]
 		public void EditAccess_GrantsAnOptionToAUserFromTheSearch()
 		{
+			// A system-wide option first: its panel has no company or plant.
+			Db.Exec(DataManager.DataBaseName.MINONO, "UPDATE MenuOptions SET AccessBy = 'S' WHERE Code = 'CAT01'");
+			SearchCustomerDetails();
+			Ui.Get<ComboBox>(frm, "cboOption").SelectedIndex = 1;
+			Ui.Get<ComboBox>(frm, "cboAccess").SelectedIndex = 1;
+			Go();
+			Assert.Empty(Ui.Run(() => Ui.Press(frm, "btnEditAccess")));
+			Assert.False(Ui.Get<TextBox>(frm, "txtPlantAccess").Visible);
+			Ui.Press(frm, "btnCancelAccess");
+			// The user's role, whose code another system uses for a no-access role, stays.
+			Db.Exec(DataManager.DataBaseName.MINONO, "INSERT INTO UserRoles VALUES ('FALCOERP', 'JPEREZ', 'C01', 'C01', 'VIEWER', 'Y', '', NULL)");
+			Db.Exec(DataManager.DataBaseName.MINONO, "INSERT INTO Roles VALUES ('FSM', 'VIEWER', 'Vendor viewer', 'S', 'C', 'Y')");
 			SearchCustomerDetails();
 			GrantInPanel("JPEREZ", "C01", "P02");
 			Assert.Equal(1, Count("SELECT COUNT(*) FROM UserAccess WHERE UserCode = 'JPEREZ' AND PlantCode = 'P02' AND Code = 'CAT02' AND Apprv = 'Y'"));
+			Assert.Equal(1, Count("SELECT COUNT(*) FROM UserRoles WHERE UserCode = 'JPEREZ' AND RoleCode = 'VIEWER'"));
 		}
 
 		[Fact]
@@ -211,6 +230,35 @@ namespace Tests
 		}
 
 		[Fact]
+		public void Failures_OfTheSearchAndTheViewAreShownOnceAndLeaveTheScreenUsable()
+		{
+			foreach (var step in new[] { Tuple.Create("GetSearchUser", (Action)(() => Ui.Press(frm, "btnGo"))),
+				Tuple.Create("GetUserAccess", (Action)(() => Ui.Toolbar(frm, "tlbUser", "tlbUser_ButtonClick", View))) })
+			{
+				bool off = true;
+				Db.Exec(DataManager.DataBaseName.MINONO, "ALTER FUNCTION " + step.Item1 + " RENAME TO " + step.Item1 + "Off");
+				try
+				{
+					// Should the failure repeat itself, the function comes back at the third message.
+					int shown = 0;
+					var messages = Ui.Run(step.Item2, (f, t) =>
+					{
+						if (t != null && ++shown == 3 && off) { Db.Exec(DataManager.DataBaseName.MINONO, "ALTER FUNCTION " + step.Item1 + "Off RENAME TO " + step.Item1); off = false; }
+						return DialogResult.OK;
+					});
+					Assert.Single(messages);
+				}
+				finally
+				{
+					if (off) Db.Exec(DataManager.DataBaseName.MINONO, "ALTER FUNCTION " + step.Item1 + "Off RENAME TO " + step.Item1);
+				}
+			}
+			Assert.Equal("&Go", Ui.Get<Button>(frm, "btnGo").Text);
+			Go();
+			Assert.Equal(3, Grid("grdSearch").Rows.Count);
+		}
+
+		[Fact]
 		public void Report_ShowsTheUsersInTheReportWindow()
 		{
 			Go();
@@ -256,6 +304,51 @@ namespace Tests
 			Assert.Equal("-", Grid("grdAccess")["Req", row].Value);
 			Assert.Empty(Ui.Run(() => Ui.Press(frm, "btnConfirm"), (f, t) => DialogResult.No));
 			Assert.Equal(1, Count("SELECT COUNT(*) FROM UserAccess WHERE UserCode = 'PISO1' AND PlantCode = 'P01' AND Code = 'CAT01' AND Apprv = 'Y' AND Req = '-'"));
+		}
+
+		[Fact]
+		public void RemovingACompany_WithoutApproval_DropsItsPendingRights()
+		{
+			Db.Exec(DataManager.DataBaseName.MINONO, "INSERT INTO UserAccess VALUES ('FALCOERP', 'JPEREZ', 'C01', 'C01', 'SEC014', 'Y', '', NULL)");
+			Db.Exec(DataManager.DataBaseName.MINONO, "INSERT INTO UserAccess VALUES ('FALCOERP', 'PISO1', 'C01', 'P01', 'CAT02', '', '+', NULL)");
+			Minono.g_strUserName = "JPEREZ";
+			mdi.Close();
+			Open();
+			ModifyAccessOf("PISO1", "P01");
+			Assert.Equal(true, Grid("grdAccess")["Selected", Ui.Row(frm, "grdAccess", "Code", "CAT02")].Value);
+			Ui.Get<TabControl>(frm, "tabAccess").SelectedIndex = 0;
+			Ui.Run(() => Ui.ClickCell(frm, "grdCompany", Ui.Row(frm, "grdCompany", "PlantCode", "P01"), "Selected"), (f, t) => DialogResult.Yes);
+			var access = DGVTools.GetTable(Grid("grdAccess")).Select("PlantCode = 'P01' AND Code IN ('CAT01', 'CAT02')", "Code");
+			Assert.Equal(new object[] { false, "-", false, "" }, new[] { access[0]["Selected"], access[0]["Req"], access[1]["Selected"], access[1]["Req"] });
+		}
+
+		[Fact]
+		public void ApplyingToTheFullRole_FindsTheRoleThatGrantsTheAccess()
+		{
+			Db.Exec(DataManager.DataBaseName.MINONO, "INSERT INTO Roles VALUES ('FALCOERP', 'AUDIT', 'Auditor', 'U', 'C', 'N')");
+			Db.Exec(DataManager.DataBaseName.MINONO, "INSERT INTO RoleAccess VALUES ('FALCOERP', 'AUDIT', 'SEC02')");
+			Db.Exec(DataManager.DataBaseName.MINONO, "INSERT INTO UserRoles VALUES ('FALCOERP', 'JPEREZ', 'C01', 'C01', 'AUDIT', '', '+', NULL)");
+			void Confirm(string code) =>
+				Assert.Single(Ui.Run(() => Ui.ClickCell(frm, "grdAccess", Ui.Row(frm, "grdAccess", "Code", code), "Selected"), (f, t) => DialogResult.Yes));
+			ModifyAccessOf("JPEREZ", "C01");
+			Confirm("SEC02");
+			Db.Exec(DataManager.DataBaseName.MINONO, "INSERT INTO UserRoles VALUES ('FALCOERP', 'JPEREZ', 'C01', 'C01', 'VIEWER', 'Y', '', NULL)");
+			ModifyAccessOf("JPEREZ", "C01");
+			Confirm("SEC02");
+			Confirm("SEC01");
+			Assert.Equal("VIEWER", Grid("grdRoles").CurrentRow.Cells["Code"].Value);
+		}
+
+		[Fact]
+		public void UntickingTheLastFunctionOfAProgram_UnticksTheProgram()
+		{
+			ModifyAccessOf("JPEREZ", "C01");
+			Ui.Get<RadioButton>(frm, "rdbAll").Checked = true;
+			Ui.ClickCell(frm, "grdAccess", Ui.Row(frm, "grdAccess", "Code", "SEC021"), "Selected");
+			Assert.Equal(true, Grid("grdAccess")["Selected", Ui.Row(frm, "grdAccess", "Code", "SEC02")].Value);
+			Ui.ClickCell(frm, "grdAccess", Ui.Row(frm, "grdAccess", "Code", "SEC021"), "Selected");
+			Assert.Equal(false, Grid("grdAccess")["Selected", Ui.Row(frm, "grdAccess", "Code", "SEC02")].Value);
+			Assert.Equal(true, Grid("grdAccess")["Selected", Ui.Row(frm, "grdAccess", "Code", "SEC01")].Value);
 		}
 
 		[Fact]
