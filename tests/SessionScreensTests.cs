@@ -37,6 +37,16 @@ namespace Tests
 			Minono.g_strUserLoggedInStatus = "NOT LOGGED IN";
 		}
 
+		/// <summary>Types a wrong PIN and presses GO three times; returns the messages shown.</summary>
+		static System.Collections.Generic.List<string> ThreeWrongPins(frmInitialScreen frm) => Ui.Run(() =>
+		{
+			for (int i = 0; i < 3; i++)
+			{
+				Ui.Get<TextBox>(frm, "txtPwd").Text = "0000";
+				Ui.Press(frm, "btnClose");
+			}
+		});
+
 		[Fact]
 		public void ChangeCandP_ChecksTheCompanyAndSavesTheChoiceAsDefaults()
 		{
@@ -97,14 +107,7 @@ namespace Tests
 				frm.Show();
 				Ui.Type(frm, "txtPlantComp", "P01");
 				Ui.Type(frm, "txtSupervisor", "1003");
-				var messages = Ui.Run(() =>
-				{
-					for (int i = 0; i < 3; i++)
-					{
-						Ui.Get<TextBox>(frm, "txtPwd").Text = "0000";
-						Ui.Press(frm, "btnClose");
-					}
-				});
+				var messages = ThreeWrongPins(frm);
 				Assert.Contains("The current PIN is incorrect.", messages);
 				Assert.Contains("The PIN has been blocked. Please contact Human Resources department.", messages);
 				Assert.Equal("BLOCKED", Ui.Get<Label>(frm, "lblPINStatus").Text);
@@ -182,15 +185,7 @@ namespace Tests
 				Ui.Type(frm, "txtCompany", "C02");
 				Ui.Type(frm, "txtPlantComp", "P03");
 				Ui.Type(frm, "txtSupervisor", "2001");
-				var messages = Ui.Run(() =>
-				{
-					for (int i = 0; i < 3; i++)
-					{
-						Ui.Get<TextBox>(frm, "txtPwd").Text = "0000";
-						Ui.Press(frm, "btnClose");
-					}
-				});
-				Assert.Contains("The PIN has been blocked. Please contact Human Resources department.", messages);
+				Assert.Contains("The PIN has been blocked. Please contact Human Resources department.", ThreeWrongPins(frm));
 			}
 			Assert.Equal("8888Y", Pin(2001, "C02"));
 		}
