@@ -12,13 +12,6 @@ namespace MINONO.Shared
 	/// </summary>
 	public partial class frmUsers : Form
 	{
-		private static string EscapeSql(string value)
-		{
-			// Doubles single quotes so the value fits inside a quoted T-SQL literal. Null becomes
-			// an empty string.
-			return value == null ? "" : value.Replace("'", "''");
-		}
-
 		#region Browse
 
 		private void grdAccess_CellClick(object sender, DataGridViewCellEventArgs e)
@@ -47,7 +40,6 @@ namespace MINONO.Shared
 
 						if (DGVTools.GetCurrentColumnName(grdAccess) == "Selected")
 						{
-							DataRow drw;
 							string strSQL;
 
 							// A row that is not directly selectable, or whose access comes from a
@@ -133,8 +125,6 @@ namespace MINONO.Shared
 							{
 								#region Variables
 
-								DataTable dtb;
-
 								string strCode;
 								string strRoleList;
 
@@ -174,20 +164,19 @@ namespace MINONO.Shared
 										strCode = drwRow["Code"].ToString();
 										strSQL = "";
 
-										foreach (DataRow r in DGVTools.GetTable(grdRoles).
+										foreach (DataRow drw in DGVTools.GetTable(grdRoles).
 											Select("Company = '" + lblCompany.Text + "' AND PlantCode = '" + lblPlant.Text + "'"))
 										{
-											drw = r;
 											if (bool.Parse(drw["Selected"].ToString()))
 											{
 												strCode = drw["Code"].ToString();
 												strSQL = " SELECT COUNT(*) " +
 													"FROM UserRoles U INNER JOIN RoleAccess R ON R.RoleCode = U.RoleCode " +
-													"WHERE (U.UserCode = '" + EscapeSql(txtCode.Text) + "') " +
-													"AND (U.Company = '" + EscapeSql(lblCompany.Text) + 
-													"') AND (U.PlantCode = '" + EscapeSql(lblPlant.Text) + 
-													"') AND (R.Code = '" + EscapeSql(drwRow["Code"].ToString()) + 
-													"') AND (R.RoleCode = '" + EscapeSql(drw["Code"].ToString()) + "')";
+													"WHERE (U.UserCode = '" + SqlQuote(txtCode.Text) + "') " +
+													"AND (U.Company = '" + SqlQuote(lblCompany.Text) + 
+													"') AND (U.PlantCode = '" + SqlQuote(lblPlant.Text) + 
+													"') AND (R.Code = '" + SqlQuote(drwRow["Code"].ToString()) + 
+													"') AND (R.RoleCode = '" + SqlQuote(drw["Code"].ToString()) + "')";
 
 												// A count of zero means the role does not grant the
 												// clicked function, so the role stays in the list
@@ -220,13 +209,12 @@ namespace MINONO.Shared
 										// Role markers are cleared before being rebuilt from the
 										// remaining roles, so access granted only by a removed
 										// role loses its "*".
-										foreach (DataRow r in dstAccess.Tables[0].
+										foreach (DataRow drw in dstAccess.Tables[0].
 											Select("Company = '" + lblCompany.Text + 
 											"' AND PlantCode = '" + lblPlant.Text + 
 											"' AND AccessBy = '" + lblAccessBy.Text + 
 											"' AND IsFromRole <> ''"))
 										{
-											drw = r;
 											drw["IsFromRole"] = "";
 										}
 
@@ -253,12 +241,11 @@ namespace MINONO.Shared
 												sqlParameters);
 
 											iRowCounter = 0;
-											foreach (DataRow r in dstAccess.Tables[0].
+											foreach (DataRow drw in dstAccess.Tables[0].
 												Select("Company = '" + lblCompany.Text + 
 												"' AND PlantCode = '" + lblPlant.Text + 
 												"' AND AccessBy = '" + lblAccessBy.Text + "'", "IDE"))
 											{
-												drw = r;
 
 												// Row i of the GetRoleAccess result is matched to
 												// row i of the access rows sorted by IDE. The
@@ -285,12 +272,11 @@ namespace MINONO.Shared
 										// A non-selectable parent row is therefore cleared when
 										// the selectable row just before it in this order is
 										// unselected.
-										foreach (DataRow r in dstAccess.Tables[0].
+										foreach (DataRow drw in dstAccess.Tables[0].
 											Select("(AllowSel = 0 OR Selected = 1) AND Company = '" + 
 											lblCompany.Text + "' AND PlantCode = '" + lblPlant.Text + 
 											"' AND AccessBy = '" + lblAccessBy.Text + "'", "IDE DESC"))
 										{
-											drw = r;
 											if (drw["AllowSel"].ToString() == true.ToString())
 											{
 												iRowCounter = 0;
@@ -336,13 +322,12 @@ namespace MINONO.Shared
 										// Targets the program-level parent row, which is the one
 										// whose Code equals its own Parent. An unticked program row
 										// is its own match and keeps the "-" set above.
-										foreach (DataRow r in DGVTools.GetTable(grdAccess).
+										foreach (DataRow drw in DGVTools.GetTable(grdAccess).
 											Select("Company = '" + lblCompany.Text + 
 											"' AND PlantCode = '" + lblPlant.Text + 
 											"' AND Parent3 = '" + strParent3 + "' AND Parent2 = '" + strParent2 + 
 											"' AND [Parent] = '" + strParent + "' AND [Parent] = Code"))
 										{
-											drw = r;
 											if (drw == drwRow) continue;
 
 											if (DGVTools.GetTable(grdAccess).
@@ -375,13 +360,12 @@ namespace MINONO.Shared
 
 										// Targets the group row of this branch, whose Parent is
 										// empty.
-										foreach (DataRow r in DGVTools.GetTable(grdAccess).
+										foreach (DataRow drw in DGVTools.GetTable(grdAccess).
 											Select("Company = '" + lblCompany.Text + 
 											"' AND PlantCode = '" + lblPlant.Text + 
 											"' AND Parent3 = '" + strParent3 + 
 											"' AND Parent2 = '" + strParent2 + "' AND [Parent] = ''"))
 										{
-											drw = r;
 
 											if (DGVTools.GetTable(grdAccess).
 												Select("Req = '.' AND Company = '" + lblCompany.Text + 
@@ -412,12 +396,11 @@ namespace MINONO.Shared
 
 										// Targets the main group row, where both Parent2 and
 										// Parent are empty.
-										foreach (DataRow r in DGVTools.GetTable(grdAccess).
+										foreach (DataRow drw in DGVTools.GetTable(grdAccess).
 											Select("Company = '" + lblCompany.Text + 
 											"' AND PlantCode = '" + lblPlant.Text + 
 											"' AND Parent3 = '" + strParent3 + "' AND Parent2 = '' AND [Parent] = ''"))
 										{
-											drw = r;
 
 											if (DGVTools.GetTable(grdAccess).
 												Select("Req = '.' AND Company = '" + lblCompany.Text + "' AND PlantCode = '" + 
@@ -472,11 +455,10 @@ namespace MINONO.Shared
 									// Selecting a child also selects every parent level. A parent
 									// that is not selectable itself gets "." to show it is on only
 									// because of a child.
-									foreach (DataRow r in DGVTools.GetTable(grdAccess).
+									foreach (DataRow drw in DGVTools.GetTable(grdAccess).
 										Select("Company = '" + lblCompany.Text + "' AND PlantCode = '" + 
 										lblPlant.Text + "' AND Parent3 = '" + strParent3 + "'"))
 									{
-										drw = r;
 										//>= PROGRAM, REPORT, PROCESS
 										if (drw["Parent3"].ToString() == strParent3 && 
 											drw["Parent2"].ToString() == strParent2 && 
@@ -615,20 +597,18 @@ namespace MINONO.Shared
 
 								if (strRoleCode != "")
 								{
-									foreach (DataRow r in DGVTools.GetTable(grdRoles).
+									foreach (DataRow drw in DGVTools.GetTable(grdRoles).
 										Select("Company = '" + lblCompany.Text + 
 										"' AND PlantCode = '" + lblPlant.Text + "' AND Code = '" + strRoleCode + "'"))
 									{
-										drw = r;
 										drw["Selected"] = blSelRoles;
 									}
 								}
 							}
 
-							foreach (DataRow r in DGVTools.GetTable(grdCompany).Select("Company = '" + 
+							foreach (DataRow drw in DGVTools.GetTable(grdCompany).Select("Company = '" + 
 								lblCompany.Text + "' AND PlantCode = '" + lblPlant.Text + "'"))
 							{
-								drw = r;
 								drw["Selected"] = blSel;
 								drw["Req"] = strReq;
 							}
@@ -637,11 +617,10 @@ namespace MINONO.Shared
 							// blSelRoles is false and this clears the IsNothing role.
 							if (strRoleCode != "")
 							{
-								foreach (DataRow r in DGVTools.GetTable(grdRoles).
+								foreach (DataRow drw in DGVTools.GetTable(grdRoles).
 									Select("Company = '" + lblCompany.Text + 
 									"' AND PlantCode = '" + lblPlant.Text + "' AND Code = '" + strRoleCode + "'"))
 								{
-									drw = r;
 									drw["Selected"] = blSelRoles;
 								}
 							}

@@ -158,7 +158,7 @@ namespace MINONO.Shared
 			this.btntlbSeparator1 = new System.Windows.Forms.ToolBarButton();
 			this.btntlbMod = new System.Windows.Forms.ToolBarButton();
 			this.btntlbSeparator2 = new System.Windows.Forms.ToolBarButton();
-			this.btntlbModify = new System.Windows.Forms.ToolBarButton();
+			this.btntlbApprove = new System.Windows.Forms.ToolBarButton();
 			this.btntlbSeparator3 = new System.Windows.Forms.ToolBarButton();
 			this.btntlbDelete = new System.Windows.Forms.ToolBarButton();
 			this.btntlbSeparator4 = new System.Windows.Forms.ToolBarButton();
@@ -174,15 +174,15 @@ namespace MINONO.Shared
 			this.mnuDelete = new System.Windows.Forms.ToolStripMenuItem();
 			this.SuspendLayout();
 			// tlbUser
-			this.tlbUser.Buttons.AddRange(new System.Windows.Forms.ToolBarButton[] { this.btntlbAdd, this.btntlbSeparator1, this.btntlbMod, this.btntlbSeparator2, this.btntlbModify, this.btntlbSeparator3, this.btntlbDelete, this.btntlbSeparator4, this.btntlbRequest, this.btntlbSeparator5, this.btntlbView, this.btntlbSeparator6, this.btntlbSimulate, this.btntlbSeparator7, this.btntlbSimulatePIN });
+			this.tlbUser.Buttons.AddRange(new System.Windows.Forms.ToolBarButton[] { this.btntlbAdd, this.btntlbSeparator1, this.btntlbMod, this.btntlbSeparator2, this.btntlbApprove, this.btntlbSeparator3, this.btntlbDelete, this.btntlbSeparator4, this.btntlbRequest, this.btntlbSeparator5, this.btntlbView, this.btntlbSeparator6, this.btntlbSimulate, this.btntlbSeparator7, this.btntlbSimulatePIN });
 			this.btntlbAdd.Text = "Add";
 			this.btntlbAdd.ToolTipText = "Add";
 			this.btntlbSeparator1.Style = System.Windows.Forms.ToolBarButtonStyle.Separator;
 			this.btntlbMod.Text = "Modify";
 			this.btntlbMod.ToolTipText = "Modify";
 			this.btntlbSeparator2.Style = System.Windows.Forms.ToolBarButtonStyle.Separator;
-			this.btntlbModify.Text = "Approve";
-			this.btntlbModify.ToolTipText = "Approve";
+			this.btntlbApprove.Text = "Approve";
+			this.btntlbApprove.ToolTipText = "Approve";
 			this.btntlbSeparator3.Style = System.Windows.Forms.ToolBarButtonStyle.Separator;
 			this.btntlbDelete.Text = "Delete";
 			this.btntlbDelete.ToolTipText = "Delete";
@@ -1182,8 +1182,8 @@ namespace MINONO.Shared
 			this.txtUserAccess.Leave += new System.EventHandler(this.txtUserAccess_Leave);
 			this.txtPlantAccess.KeyDown += new System.Windows.Forms.KeyEventHandler(this.txtPlantAccess_KeyDown);
 			this.txtPlantAccess.Leave += new System.EventHandler(this.txtPlantAccess_Leave);
-			this.txtCompanyAccess.KeyDown += new System.Windows.Forms.KeyEventHandler(this.lblCompanyAccess_KeyDown);
-			this.txtCompanyAccess.Leave += new System.EventHandler(this.lblCompanyAccess_Leave);
+			this.txtCompanyAccess.KeyDown += new System.Windows.Forms.KeyEventHandler(this.txtCompanyAccess_KeyDown);
+			this.txtCompanyAccess.Leave += new System.EventHandler(this.txtCompanyAccess_Leave);
 			this.tabAccess.SelectedIndexChanged += new System.EventHandler(this.tabAccess_SelectedIndexChanged);
 			this.tabAccess.KeyDown += new System.Windows.Forms.KeyEventHandler(this.tabAccess_KeyDown);
 			this.tbcGroups.SelectedIndexChanged += new System.EventHandler(this.tbcGroups_SelectedIndexChanged);

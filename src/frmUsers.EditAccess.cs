@@ -14,26 +14,19 @@ namespace MINONO.Shared
 	{
 		private void txtSUser_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
-			string sSQLCmd = string.Empty;
 			try
 			{
 				if(e.KeyCode == Keys.F2)
 				{
-					MethodInvoker F2Action = delegate
+					frmLookUpGridView lookUpGridView = new frmLookUpGridView(this);
+					lookUpGridView.ShowGridData(COMMON.GetInfo.GetUsers(COMMON.GetInfo.Option.GetF2, txtSUser.Text.Trim()));
+					lookUpGridView.blnViewFilter = true;
+					lookUpGridView.FieldToFind = "Name";
+					lookUpGridView.ShowDialog();
+					if (txtSUser.Text != string.Empty)
 					{
-						frmLookUpGridView lookUpGridView = new frmLookUpGridView(this);
-						lookUpGridView.ShowGridData(COMMON.GetInfo.GetUsers(COMMON.GetInfo.Option.GetF2, txtSUser.Text.Trim().ToString()));
-						lookUpGridView.blnViewFilter = true;
-						lookUpGridView.FieldToFind = "Name";
-						lookUpGridView.ShowDialog();
-						if (txtSUser.Text != string.Empty)
-						{
-							SendKeys.Send("{Tab}");
-						}
-					};
-
-					F2Action();
-					
+						SendKeys.Send("{Tab}");
+					}
 				}
 			}
 			catch(Exception Ex)
@@ -44,8 +37,6 @@ namespace MINONO.Shared
 
 		private void txtSUser_Leave(object sender, System.EventArgs e)
 		{
-			string sSQLCmd = string.Empty;
-			string sWarehouseRef = string.Empty;
 			try
 			{
 				if (txtSUser.Text != "")
@@ -71,22 +62,15 @@ namespace MINONO.Shared
 
 		private void txtSWhs_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
-			string sSQLCmd = string.Empty;
 			try
 			{
 				if(e.KeyCode == Keys.F2)
 				{
-					MethodInvoker F2Action = delegate
+					FALCOERP.ShowLookUp.ShowLookUpPlant(this, txtSWhs.Text);
+					if(Minono.blnLookUpSelected) 
 					{
-						FALCOERP.ShowLookUp.ShowLookUpPlant(this, txtSWhs.Text);
-						if(Minono.blnLookUpSelected) 
-						{
-							SendKeys.Send("{Tab}");
-						}
-					};
-
-					F2Action();
-
+						SendKeys.Send("{Tab}");
+					}
 				}
 			}
 			catch(Exception Ex)
@@ -97,7 +81,6 @@ namespace MINONO.Shared
 
 		private void txtSWhs_Leave(object sender, System.EventArgs e)
 		{
-			string sSQLCmd = string.Empty;
 			string sWarehouseRef = string.Empty;
 			try
 			{
@@ -503,7 +486,7 @@ namespace MINONO.Shared
 
 		private void btnDownAccess_Click(object sender, System.EventArgs e)
 		{
-			Object[] iArray;
+			Object[] arrValues;
 			string sUserType = "";
 			string sDeptE;
 			string sApprv;
@@ -534,14 +517,14 @@ namespace MINONO.Shared
 				if(col.ColumnName == "Descr") blnFound = true;
 			}
 
-			object dtExp;
+			object objExpire;
 			// Expiry is only set when lblExpire is hidden. While the label is visible the row gets
 			// no expiry (DBNull).
-			if (lblExpire.Visible) dtExp=System.DBNull.Value; else dtExp = dtExpire.Value.ToShortDateString();
+			if (lblExpire.Visible) objExpire=System.DBNull.Value; else objExpire = dtExpire.Value.ToShortDateString();
 
 			if(!blnFound) 
 			{
-				iArray = new object[]
+				arrValues = new object[]
 				{
 					false.ToString(),
 					txtUserAccess.Text.Trim(),
@@ -560,13 +543,13 @@ namespace MINONO.Shared
 					"",
 					lblApprovalTypeSearch.Text,
 					sReq,
-					dtExp
+					objExpire
 		
 				};
 			}
 			else
 			{
-				iArray = new object[]
+				arrValues = new object[]
 				{
 					false.ToString(),
 					txtUserAccess.Text.Trim(),
@@ -586,7 +569,7 @@ namespace MINONO.Shared
 					"",
 					lblApprovalTypeSearch.Text,
 					sReq,
-					dtExp
+					objExpire
 		
 				};
 			}
@@ -670,7 +653,7 @@ namespace MINONO.Shared
 					dtbMain.BeginLoadData();
 					// With acceptChanges false the loaded row stays Added, so btnSaveAccess picks
 					// it up as a new grant.
-					dtbMain.LoadDataRow(iArray, false);
+					dtbMain.LoadDataRow(arrValues, false);
 					dtbMain.EndLoadData();
 					lblUserNameAccess.Text = "";
 					txtCompanyAccess.Text = "";
@@ -697,26 +680,19 @@ namespace MINONO.Shared
 
 		private void txtUserAccess_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
-			string sSQLCmd = string.Empty;
 			try
 			{
 				if(e.KeyCode == Keys.F2)
 				{
-					MethodInvoker F2Action = delegate
+					frmLookUpGridView lookUpGridView = new frmLookUpGridView(this);
+					lookUpGridView.ShowGridData(COMMON.GetInfo.GetUsers(COMMON.GetInfo.Option.GetF2, txtUserAccess.Text.Trim()));
+					lookUpGridView.blnViewFilter = true;
+					lookUpGridView.FieldToFind = "Name";
+					lookUpGridView.ShowDialog();
+					if (txtUserAccess.Text != string.Empty)
 					{
-						frmLookUpGridView lookUpGridView = new frmLookUpGridView(this);
-						lookUpGridView.ShowGridData(COMMON.GetInfo.GetUsers(COMMON.GetInfo.Option.GetF2, txtUserAccess.Text.Trim().ToString()));
-						lookUpGridView.blnViewFilter = true;
-						lookUpGridView.FieldToFind = "Name";
-						lookUpGridView.ShowDialog();
-						if (txtUserAccess.Text != string.Empty)
-						{
-							SendKeys.Send("{Tab}");
-						}
-					};
-
-					F2Action();
-					
+						SendKeys.Send("{Tab}");
+					}
 				}
 			}
 			catch(Exception Ex)
@@ -727,7 +703,6 @@ namespace MINONO.Shared
 
 		private void txtUserAccess_Leave(object sender, System.EventArgs e)
 		{
-			string sSQLCmd = string.Empty;
 			try
 			{
 				lblUserNameAccess.Text = "";

@@ -95,10 +95,9 @@ namespace MINONO.Shared
 
                 if (DGVTools.GetTable(grdSearch).DefaultView.Count > 0)
                 {
-                    // Simulates a click on toolbar button index 10 so the same toolbar handling
-                    // runs before the user code is filled in; if the button order changes, a
-                    // different action runs.
-                    ToolBarButtonClickEventArgs evnt = new ToolBarButtonClickEventArgs(this.tlbUser.Buttons[10]);
+                    // Simulates a click on the View button so the same toolbar handling runs
+                    // before the user code is filled in.
+                    ToolBarButtonClickEventArgs evnt = new ToolBarButtonClickEventArgs(btntlbView);
                     tlbUser_ButtonClick(sender, evnt);
 
                     DataRow drR = DGVTools.GetCurrentRow(grdSearch);
@@ -118,8 +117,6 @@ namespace MINONO.Shared
         }
         private void GetMenu(bool boolAddMode)
         {
-            TreeNode tnPrev = new TreeNode();
-            TreeNode tn = new TreeNode();
             // Company and module are sent empty, so the procedure returns access for all of them.
             // The result tables are read by position: 0 is menu access, 1 is roles and 2 is
             // companies.
@@ -146,7 +143,7 @@ namespace MINONO.Shared
         {
             string[] strHeader, strHide;
             DGVTools.ColumnFormat[] frmt;
-            bool strSearch, strExpire;
+            bool blnSearch, blnExpire;
 
             // The grid is chosen by its control name, so renaming a grid in the designer silently
             // skips its column setup.
@@ -212,7 +209,7 @@ namespace MINONO.Shared
 
                 DGVTools.ColumnCenterAlign(frmt, "Req");
 
-                strSearch = false; strExpire = false;
+                blnSearch = false; blnExpire = false;
                 strSearchColumn = ""; strExpireColumn = "";
                 // Records whether the result has Descr and Expire columns. The search results may
                 // not always contain them, and the search and expiry column names stay empty when
@@ -220,14 +217,14 @@ namespace MINONO.Shared
                 foreach (DataColumn dcDetail in dt.Columns)
                 {
                     if (dcDetail.ColumnName == "Descr")
-                        strSearch = true;
+                        blnSearch = true;
                     else if (dcDetail.ColumnName == "Expire")
-                        strExpire = true;
+                        blnExpire = true;
                 }
 
-                if (strSearch)
+                if (blnSearch)
                     strSearchColumn = "Descr";
-                if (strExpire)
+                if (blnExpire)
                     strExpireColumn = "Expire";
 
                 DGVTools.BindToTable(grd, dt, frmt);
@@ -712,8 +709,6 @@ namespace MINONO.Shared
 
         private void txtSCompany_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
         {
-            string strCompany = string.Empty;
-
             try
             {
                 // If the F2 key is pressed, 
@@ -738,7 +733,6 @@ namespace MINONO.Shared
 
         private void txtSCompany_Leave(object sender, System.EventArgs e)
         {
-            string strPlantCode = string.Empty;
             string strCompany = string.Empty;
 
             try

@@ -14,7 +14,6 @@ namespace MINONO.Shared
         private void txtDept_KeyDown(object sender, KeyEventArgs e) {
 
             Tools.CheckNumbers(e);
-            string strSQLCmd = String.Empty;
             try
             {
                 if (e.KeyCode == Keys.F2)
@@ -27,12 +26,12 @@ namespace MINONO.Shared
                         return;
                     }
 
-                    frmLookUpGridView fo = new frmLookUpGridView(this);
-                    DataTable dt1 = FALCOERP.GetInfo.GetDept(FALCOERP.GetInfo.Option.GetF2, txtDept.Text,txtCompany.Text );
-                    fo.blnViewFilter = true;
-                    fo.FieldToFind = "Description";
-                    fo.ShowGridData(dt1);
-                    fo.ShowDialog();
+                    frmLookUpGridView lookUpGridView = new frmLookUpGridView(this);
+                    DataTable dtbDept = FALCOERP.GetInfo.GetDept(FALCOERP.GetInfo.Option.GetF2, txtDept.Text,txtCompany.Text );
+                    lookUpGridView.blnViewFilter = true;
+                    lookUpGridView.FieldToFind = "Description";
+                    lookUpGridView.ShowGridData(dtbDept);
+                    lookUpGridView.ShowDialog();
 
                     if (txtDept.Text != String.Empty)
                     {
@@ -54,8 +53,6 @@ namespace MINONO.Shared
 
         private void txtDept_Leave(object sender, EventArgs e)
         {
-            string strSQLCmd = string.Empty;
-            string strcode = string.Empty;
 
             try
             {
@@ -68,9 +65,9 @@ namespace MINONO.Shared
                         txtCompany.Focus();
                         return;
                     }
-                    DataTable result1 = FALCOERP.GetInfo.GetDept( txtDept.Text.Trim(),txtCompany.Text );
+                    DataTable dtbDept = FALCOERP.GetInfo.GetDept( txtDept.Text.Trim(),txtCompany.Text );
 
-                    if (result1.Rows.Count > 0)
+                    if (dtbDept.Rows.Count > 0)
                     {
                         //Empty
                     }
@@ -80,7 +77,7 @@ namespace MINONO.Shared
                         txtDept.Text = "";
                         txtDept.Focus();
                     }
-                    result1 = null;
+                    dtbDept = null;
                 }
             }
             catch (Exception ex1)
@@ -95,7 +92,6 @@ namespace MINONO.Shared
         {
 
             Tools.CheckNumbers(e);
-            string strSQLCmd = String.Empty;
             try
             {
                 if (e.KeyCode == Keys.F2)
@@ -107,19 +103,19 @@ namespace MINONO.Shared
                         txtSECompany.Focus();
                         return;
                     }
-                    frmLookUpGridView fo = new frmLookUpGridView(this);
-                    DataTable dt1 = FALCOERP.GetInfo.GetDept(FALCOERP.GetInfo.Option.GetF2, txtSDept.Text, txtSECompany.Text);
-                    fo.blnViewFilter = true;
-                    fo.FieldToFind = "Description";
-                    fo.ShowGridData(dt1);
-                    fo.ShowDialog();
+                    frmLookUpGridView lookUpGridView = new frmLookUpGridView(this);
+                    DataTable dtbDept = FALCOERP.GetInfo.GetDept(FALCOERP.GetInfo.Option.GetF2, txtSDept.Text, txtSECompany.Text);
+                    lookUpGridView.blnViewFilter = true;
+                    lookUpGridView.FieldToFind = "Description";
+                    lookUpGridView.ShowGridData(dtbDept);
+                    lookUpGridView.ShowDialog();
 
                     if (txtSDept.Text != String.Empty)
                     {
                         SendKeys.Send("{Tab}");
 
                     }
-                    dt1 = null;
+                    dtbDept = null;
                 }
             }
             catch (Exception ex1)
@@ -135,8 +131,6 @@ namespace MINONO.Shared
 
         private void txtSDept_Leave(object sender, EventArgs e)
         {
-            string strSQLCmd = string.Empty;
-            string strcode = string.Empty;
 
             try
             {
@@ -149,9 +143,9 @@ namespace MINONO.Shared
                         txtSECompany.Focus();
                         return;
                     }
-                    DataTable result1 = FALCOERP.GetInfo.GetDept( txtSDept.Text.Trim(),txtSECompany.Text  );
+                    DataTable dtbDept = FALCOERP.GetInfo.GetDept( txtSDept.Text.Trim(),txtSECompany.Text  );
 
-                    if (result1.Rows.Count > 0)
+                    if (dtbDept.Rows.Count > 0)
                     {
                         //Empty
                     }
@@ -161,7 +155,7 @@ namespace MINONO.Shared
                         txtSDept.Text = "";
                         txtSDept.Focus();
                     }
-                    result1 = null;
+                    dtbDept = null;
                 }
             }
             catch (Exception ex1)
@@ -187,7 +181,6 @@ namespace MINONO.Shared
         private void txtPlantAccess_KeyDown(object sender, KeyEventArgs e)
         {
             //Searching for LookUp/////////////////////////////////////////
-            string strSQLCmd = string.Empty;
             if (txtCompanyAccess.Text.Trim() == "")
             {
                 UserMsgBox.ShowMsgStop("Enter Company First.", Minono.g_SystemCode.ToString());
@@ -221,9 +214,9 @@ namespace MINONO.Shared
                 }
                 if (txtPlantAccess.Text != "")
                 {
-                    DataTable result1 = FALCOERP.GetInfo.GetWarehouse(txtPlantAccess.Text);
+                    DataTable dtbPlant = FALCOERP.GetInfo.GetWarehouse(txtPlantAccess.Text);
 
-                    if (result1.Rows.Count > 0)
+                    if (dtbPlant.Rows.Count > 0)
                     {
                         //Empty
                     }
@@ -233,7 +226,7 @@ namespace MINONO.Shared
                         txtPlantAccess.Text = "";
                         txtPlantAccess.Focus();
                     }
-                    result1 = null;
+                    dtbPlant = null;
                 }
             }
             catch (Exception ex1)
@@ -253,8 +246,8 @@ namespace MINONO.Shared
             if (e.KeyCode == Keys.Space)
             {
                 DataRow currentRow, myRow;
-                string t;
-                DataRow[] Dr;
+                string strFilter;
+                DataRow[] drwRows;
                 if (DGVTools.GetTable(grdSearch).Rows.Count > 0)
                 {
                     if (DGVTools.GetCurrentColumnName(grdSearch) == "Approve")
@@ -280,12 +273,12 @@ namespace MINONO.Shared
                                 // The filter is built by quoting raw cell values; a single quote
                                 // inside any of the four codes makes Select throw, because nothing
                                 // here escapes it.
-                                t = "Company = '" + currentRow["Company"].ToString() + "' AND PlantCode = '" + currentRow["PlantCode"].ToString()
+                                strFilter = "Company = '" + currentRow["Company"].ToString() + "' AND PlantCode = '" + currentRow["PlantCode"].ToString()
                                     + "' AND UserCode = '" + currentRow["UserCode"].ToString() + "' AND RoleCode = '" + currentRow["RoleCode"].ToString() + "'";
-                                Dr = dt.Select(t);
-                                for (int i = 0; i < Dr.Length; i++)
+                                drwRows = dt.Select(strFilter);
+                                for (int i = 0; i < drwRows.Length; i++)
                                 {
-                                    myRow = Dr[i];
+                                    myRow = drwRows[i];
 
                                     myRow["Approve"] = false;                                    
                                     myRow["Apprv"] = "N";
@@ -304,12 +297,12 @@ namespace MINONO.Shared
                                     currentRow["Apprv"] = "Y";
 
                                     DataTable dt = DGVTools.GetTable(grdSearch);
-                                    t = "Company = '" + currentRow["Company"].ToString() + "' AND PlantCode = '" + currentRow["PlantCode"].ToString()
+                                    strFilter = "Company = '" + currentRow["Company"].ToString() + "' AND PlantCode = '" + currentRow["PlantCode"].ToString()
                                         + "' AND UserCode = '" + currentRow["UserCode"].ToString() + "' AND RoleCode = '" + currentRow["RoleCode"].ToString() + "'";
-                                    Dr = dt.Select(t);
-                                    for (int i = 0; i < Dr.Length; i++)
+                                    drwRows = dt.Select(strFilter);
+                                    for (int i = 0; i < drwRows.Length; i++)
                                     {
-                                        myRow = Dr[i];
+                                        myRow = drwRows[i];
 
                                         myRow["Approve"] = true;
                                         myRow["Apprv"] = "Y";
@@ -338,13 +331,13 @@ namespace MINONO.Shared
                             if (currentRow["IsFromRole"].ToString() == "*")
                             {
                                 DataTable dt = DGVTools.GetTable(grdSearch);
-                                t = "Company = '" + currentRow["Company"].ToString() + "' AND PlantCode = '" + currentRow["PlantCode"].ToString()
+                                strFilter = "Company = '" + currentRow["Company"].ToString() + "' AND PlantCode = '" + currentRow["PlantCode"].ToString()
                                     + "' AND UserCode = '" + currentRow["UserCode"].ToString() + "' AND RoleCode = '" + currentRow["RoleCode"].ToString() + "'";
-                                Dr = dt.Select(t);
-                                for (int i = 0; i < Dr.Length; i++)
+                                drwRows = dt.Select(strFilter);
+                                for (int i = 0; i < drwRows.Length; i++)
                                 {
 
-                                    myRow = Dr[i];
+                                    myRow = drwRows[i];
 
                                     myRow["Sel"] = false;                                    
                                 }
@@ -373,12 +366,12 @@ namespace MINONO.Shared
                                 if (MessageBox.Show("Access belongs to a Role. " + (currentRow["AllowApprove"].ToString() != "Y" ? "Action vill be requested for full role" : "Full Role will be removed") + ".\r\n\r\nDo you want to continue?", Minono.g_SystemCode.ToString(), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                                 {
                                     DataTable dt = DGVTools.GetTable(grdSearch);
-                                    t = "Company = '" + currentRow["Company"].ToString() + "' AND PlantCode = '" + currentRow["PlantCode"].ToString()
+                                    strFilter = "Company = '" + currentRow["Company"].ToString() + "' AND PlantCode = '" + currentRow["PlantCode"].ToString()
                                         + "' AND UserCode = '" + currentRow["UserCode"].ToString() + "' AND RoleCode = '" + currentRow["RoleCode"].ToString() + "'";
-                                    Dr = dt.Select(t);
-                                    for (int i = 0; i < Dr.Length; i++)
+                                    drwRows = dt.Select(strFilter);
+                                    for (int i = 0; i < drwRows.Length; i++)
                                     {
-                                        myRow = Dr[i];
+                                        myRow = drwRows[i];
                                         myRow["Sel"] = true;
                                         // Approvers never leave a pending marker. For others,
                                         // selecting a row that is already approved with no request
@@ -448,7 +441,6 @@ namespace MINONO.Shared
         private void txtSECompany_KeyDown(object sender, KeyEventArgs e)
         {
 
-            string strSQLCmd = String.Empty;
             try
             {
                 if (e.KeyCode == Keys.F2)
@@ -472,18 +464,17 @@ namespace MINONO.Shared
 
         private void txtSECompany_Leave(object sender, EventArgs e)
         {
-            string strSQLCmd = string.Empty;
             string strcode = string.Empty;
 
             try
             {
                 if (txtSECompany.Text != "")
                 {
-                    DataTable result1 = FALCOERP.GetInfo.GetCompany(txtSECompany.Text);
+                    DataTable dtbCompany = FALCOERP.GetInfo.GetCompany(txtSECompany.Text);
 
-                    if (result1.Rows.Count > 0)
+                    if (dtbCompany.Rows.Count > 0)
                     {
-                        strcode = result1.Rows[0]["Company"].ToString();
+                        strcode = dtbCompany.Rows[0]["Company"].ToString();
                     }
                     // The code must match the first returned row exactly after trimming; no rows
                     // leaves strcode empty, so any non-empty entry is rejected.
@@ -499,7 +490,7 @@ namespace MINONO.Shared
                         txtSECompany.Text = "";
                         txtSECompany.Focus();
                     }
-                    result1 = null;
+                    dtbCompany = null;
                 }
             }
             catch (Exception ex1)
@@ -512,7 +503,7 @@ namespace MINONO.Shared
 
         private void txtEmp_KeyDown(object sender, KeyEventArgs e)
         {
-            DataSet ds1 = null;
+            DataSet dsEmp = null;
             if (txtCompany.Text == "")
             {
                 MessageBox.Show("Enter Company", Minono.g_SystemCode.ToString(), MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -522,16 +513,16 @@ namespace MINONO.Shared
             }
             else if (e.KeyCode == Keys.F2)
             {
-                frmLookUpGridView fo = new frmLookUpGridView(this);
-                ds1 = TMS.GetInfo.GetEmployeeHRMByCo(txtCompany.Text,"", txtEmp.Text.Trim());
-                if (ds1 != null)
+                frmLookUpGridView lookUpGridView = new frmLookUpGridView(this);
+                dsEmp = TMS.GetInfo.GetEmployeeHRMByCo(txtCompany.Text,"", txtEmp.Text.Trim());
+                if (dsEmp != null)
                 {
-                    if (ds1.Tables.Count > 0)
+                    if (dsEmp.Tables.Count > 0)
                     {
-                        fo.blnViewFilter = true;
-                        fo.FieldToFind = "Name";
-                        fo.ShowGridData(ds1.Tables[0]);
-                        fo.ShowDialog();
+                        lookUpGridView.blnViewFilter = true;
+                        lookUpGridView.FieldToFind = "Name";
+                        lookUpGridView.ShowGridData(dsEmp.Tables[0]);
+                        lookUpGridView.ShowDialog();
                     }
                 }
             }
@@ -546,7 +537,6 @@ namespace MINONO.Shared
         {
             try
             {
-                string strSQLCmd = string.Empty;
                 DataTable dt = null;
                 bool blnIsOk = true;
                 lblEmpName.Text = "";
@@ -655,12 +645,12 @@ namespace MINONO.Shared
         private void btnExpAll_Click(object sender, EventArgs e)
         {
             ArrayList companyPlant = new ArrayList();
-            ArrayList ccg = new ArrayList();
-            ArrayList ss = new ArrayList();
-            ArrayList dts = new ArrayList();
-            ArrayList cls = new ArrayList();
+            ArrayList alTitles = new ArrayList();
+            ArrayList alTables = new ArrayList();
+            ArrayList alTitle = new ArrayList();
+            ArrayList alColumns = new ArrayList();
             string prefiltro = "";
-            string s = "";
+            string strType = "";
             string no_acceso = "";
             // Export always uses the "only selected" view; the rdbAll, rdbOnlyCustom and
             // rdbOnlyFromRole branches below are only reached if setting this does not change the
@@ -688,13 +678,13 @@ namespace MINONO.Shared
                     RefreshMenu();
                     
                     if (rdbAll.Checked)
-                        s = rdbAll.Text;
+                        strType = rdbAll.Text;
                     else if (rdbOnlySel.Checked)
-                        s = rdbOnlySel.Text;
+                        strType = rdbOnlySel.Text;
                     else if (rdbOnlyCustom.Checked)
-                        s = rdbOnlyCustom.Text;
+                        strType = rdbOnlyCustom.Text;
                     else if (rdbOnlyFromRole.Checked)
-                        s = rdbOnlyFromRole.Text + ": " + cboRoles.Text;
+                        strType = rdbOnlyFromRole.Text + ": " + cboRoles.Text;
                     tabla_guardar = DGVTools.GetTable(grdAccess).Clone();
                     // DefaultView.ToTable copies only the rows that pass the current view filter
                     // and sort, so the export matches what grdAccess shows rather than the whole
@@ -704,24 +694,25 @@ namespace MINONO.Shared
                         tabla_guardar.Rows.Add(dr_row_table.ItemArray);
                     }
                     // Company/plant pairs with no visible access rows produce no sheet, which
-                    // keeps the ss, cls, ccg and companyPlant lists the same length and in step.
+                    // keeps the alTables, alColumns, alTitles and companyPlant lists the same
+                    // length and in step.
                     if (tabla_guardar.Rows.Count > 0)
                     {
                         prefiltro = "USER: " + txtCode.Text + ", Company: " + lblCompany.Text + ", Plant: " + lblPlant.Text;
                         companyPlant.Add(lblCompany.Text + "_" + lblPlant.Text);
-                        // A fresh list is made for each sheet, so every entry in ccg holds its own
-                        // header pair and not a shared one.
-                        dts = new ArrayList();
-                        dts.Add(prefiltro);
-                        dts.Add(s);
-                        ccg.Add(dts);
+                        // A fresh list is made for each sheet, so every entry in alTitles holds its
+                        // own header pair and not a shared one.
+                        alTitle = new ArrayList();
+                        alTitle.Add(prefiltro);
+                        alTitle.Add(strType);
+                        alTitles.Add(alTitle);
                         // grdAccess.Columns is the same collection every time round the loop, so
                         // every sheet gets the column layout the grid has at export time.
-                        cls.Add(grdAccess.Columns);
-                        ss.Add(tabla_guardar);
+                        alColumns.Add(grdAccess.Columns);
+                        alTables.Add(tabla_guardar);
                     }
                 }
-                DGVTools.ExportTableToExcel(ss, cls, ccg, companyPlant, true);
+                DGVTools.ExportTableToExcel(alTables, alColumns, alTitles, companyPlant, true);
             }
         }
 

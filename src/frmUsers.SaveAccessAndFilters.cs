@@ -220,7 +220,7 @@ namespace MINONO.Shared
 					"AND T2.Company = L.Company " +
 					"AND T2.PlantCode = L.PlantCode AND T2.UserCode = L.UserCode WHERE L.SystemCode = '" + Minono.g_SystemCode + "' " +
 					"AND ISNULL(R.IsNothing, 'N') = 'Y' AND (T1.UserCode IS NOT NULL OR T2.UserCode IS NOT NULL) AND L.UserCode = @UserCode; UPDATE dbo.UserName " +
-					"SET LastModifiedUser = '" + QuoteSql(Minono.g_strUserName) + "', LastModifiedDate = GETDATE() WHERE SystemCode = '" + Minono.g_SystemCode + "' AND UserCode = @UserCode";
+					"SET LastModifiedUser = '" + SqlQuote(Minono.g_strUserName) + "', LastModifiedDate = GETDATE() WHERE SystemCode = '" + Minono.g_SystemCode + "' AND UserCode = @UserCode";
 
 				cmdInsert.Connection = cnnSQL;
 				cmdInsert.Transaction = sqtTransRec;
@@ -229,15 +229,15 @@ namespace MINONO.Shared
 
 				//Manage table
 
-				System.Data.DataTable dtbUpdUserRoles = dtbUserName.GetChanges();
+				System.Data.DataTable dtbUpdUserName = dtbUserName.GetChanges();
 				// The copy is taken before Update and AcceptChanges run. The ERP loop below then
 				// still has its own table of the rows that were saved.
-				System.Data.DataTable dtbUpdUserRoles2 = (dtbUpdUserRoles != null ? dtbUpdUserRoles.Copy() : null);
+				System.Data.DataTable dtbSavedUsers = (dtbUpdUserName != null ? dtbUpdUserName.Copy() : null);
 
 
-				if (dtbUpdUserRoles != null)
+				if (dtbUpdUserName != null)
 				{
-					sqdAdapter.Update(dtbUpdUserRoles);
+					sqdAdapter.Update(dtbUpdUserName);
 					
 					dtbUserName.AcceptChanges();
 				}
@@ -245,15 +245,15 @@ namespace MINONO.Shared
 				// The customer links are only kept for the ERP system. They use the same
 				// connection and transaction, so a failure here is raised together with the saves
 				// above.
-				if (dtbUpdUserRoles2 != null && Minono.g_SystemCode == Minono.SystemCode.FALCOERP)
+				if (dtbSavedUsers != null && Minono.g_SystemCode == Minono.SystemCode.FALCOERP)
 				{
 					string strSql = "";
 
-					foreach (System.Data.DataRow dtrRow in dtbUpdUserRoles2.Rows)
+					foreach (System.Data.DataRow dtrRow in dtbSavedUsers.Rows)
 					{
 						// Quotes are doubled before the user code is pasted into the SQL. For
 						// example, O'Hara becomes O''Hara.
-						string strUserCode = QuoteSql(dtrRow["UserCode"].ToString());
+						string strUserCode = SqlQuote(dtrRow["UserCode"].ToString());
 
 						// Deletes first: links for companies where the user no longer has any
 						// access row or role row are removed. This runs before the inserts so the
@@ -301,15 +301,6 @@ namespace MINONO.Shared
 		}
 		#endregion
 
-		/// <summary>
-		/// Doubles single quotes for SQL text literals, and returns an empty string for null. For
-		/// example, A'B becomes A''B.
-		/// </summary>
-		private static string QuoteSql(string strValue)
-		{
-			return (strValue == null ? "" : strValue.Replace("'", "''"));
-		}
-
 		private void btnViewReport_Click(object sender, System.EventArgs e)
 		{
 			funPrintRec();
@@ -321,10 +312,8 @@ namespace MINONO.Shared
 
 		}
 
-		private void lblCompanyAccess_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
+		private void txtCompanyAccess_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
-			string sSQLCmd = string.Empty;
-
 			try
 			{
 				if (e.KeyCode == Keys.F2)
@@ -338,7 +327,7 @@ namespace MINONO.Shared
 			}
 			catch (Exception er)
 			{
-				System.Windows.Forms.MessageBox.Show(er.Message, (string) Minono.g_strPlantNameSelected , System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk);
+				System.Windows.Forms.MessageBox.Show(er.Message, Minono.g_strPlantNameSelected , System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk);
 			}
 
 
@@ -348,10 +337,8 @@ namespace MINONO.Shared
 		/// Validates the company typed for a new access entry. The plant box is cleared first, so a
 		/// plant from an earlier company is never kept.
 		/// </summary>
-		private void lblCompanyAccess_Leave(object sender, System.EventArgs e)
+		private void txtCompanyAccess_Leave(object sender, System.EventArgs e)
 		{
-			string sSQLCmd = string.Empty;
-
 			try
 			{
 				txtPlantAccess.Text = "";
@@ -438,7 +425,7 @@ namespace MINONO.Shared
 			}
 			catch (Exception er)
 			{
-				System.Windows.Forms.MessageBox.Show(er.Message, (string) Minono.g_strPlantNameSelected , System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk);
+				System.Windows.Forms.MessageBox.Show(er.Message, Minono.g_strPlantNameSelected , System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk);
 			}
 
 
@@ -532,13 +519,13 @@ namespace MINONO.Shared
 				"' AND Selected = " + (strSelected == true.ToString()? "1":"0") + " AND Req = '" + strReq + "'"))
 			{
 				if (strList != "") strList += ",";
-				strList += "'" + QuoteSql(dtrRow["Code"].ToString()) + "'";
+				strList += "'" + SqlQuote(dtrRow["Code"].ToString()) + "'";
 			}
 			if (strList == "")
 				return "";
 
 			strRole = "SELECT TOP 1 RoleCode FROM RoleAccess WHERE SystemCode = '" + Minono.g_SystemCode + "' " +
-				"AND RoleCode IN (" + strList + ") AND Code = '" + QuoteSql(strCode) + "'";
+				"AND RoleCode IN (" + strList + ") AND Code = '" + SqlQuote(strCode) + "'";
 
 			return Convert.ToString(DataManager.ExecuteScalar(DataManager.DataBaseName.MINONO, CommandType.Text, strRole));
 		}

@@ -425,10 +425,10 @@ namespace MINONO.Shared
             // InsertCommand, so the change set must hold only added rows. Modified or deleted rows
             // have no command to run and make Update throw.
             SqlDataAdapter da = new SqlDataAdapter();
-            SqlCommand customerInsertCmd = new SqlCommand();
+            SqlCommand cmdInsert = new SqlCommand();
             string strDelSQL;
 
-            da.InsertCommand = customerInsertCmd;
+            da.InsertCommand = cmdInsert;
 
             try
             {
@@ -442,23 +442,23 @@ namespace MINONO.Shared
                 
 
                 //Actualizar tabla
-                customerInsertCmd.CommandText = "INSERT INTO dbo.UserAccess "
+                cmdInsert.CommandText = "INSERT INTO dbo.UserAccess "
                     + "(SystemCode, UserCode, Company, PlantCode"
                     + ", Code, Apprv, Req, Expire)"
                     + " VALUES ('" + Minono.g_SystemCode.ToString()
                     + "', '" + SqlQuote(strUser) + "', @Company, @PlantCode"
                     + ", @Code, @Apprv, @Req, @Expire)";
-                customerInsertCmd.Connection = cnnSQL;
-                customerInsertCmd.Transaction = sqtTransRec;
+                cmdInsert.Connection = cnnSQL;
+                cmdInsert.Transaction = sqtTransRec;
 
                 // Each parameter's source column ties it to the DataTable column of the same name.
                 // The sizes limit company and plant to 3 characters and the access code to 6.
-                customerInsertCmd.Parameters.Add(new SqlParameter("@Company", SqlDbType.VarChar, 3, "Company"));
-                customerInsertCmd.Parameters.Add(new SqlParameter("@PlantCode", SqlDbType.VarChar, 3, "PlantCode"));
-                customerInsertCmd.Parameters.Add(new SqlParameter("@Code", SqlDbType.VarChar, 6, "Code"));
-                customerInsertCmd.Parameters.Add(new SqlParameter("@Apprv", SqlDbType.VarChar, 1, "Apprv"));
-                customerInsertCmd.Parameters.Add(new SqlParameter("@Req", SqlDbType.VarChar, 1, "Req"));
-                customerInsertCmd.Parameters.Add(new SqlParameter("@Expire", SqlDbType.DateTime, 8, "Expire"));
+                cmdInsert.Parameters.Add(new SqlParameter("@Company", SqlDbType.VarChar, 3, "Company"));
+                cmdInsert.Parameters.Add(new SqlParameter("@PlantCode", SqlDbType.VarChar, 3, "PlantCode"));
+                cmdInsert.Parameters.Add(new SqlParameter("@Code", SqlDbType.VarChar, 6, "Code"));
+                cmdInsert.Parameters.Add(new SqlParameter("@Apprv", SqlDbType.VarChar, 1, "Apprv"));
+                cmdInsert.Parameters.Add(new SqlParameter("@Req", SqlDbType.VarChar, 1, "Req"));
+                cmdInsert.Parameters.Add(new SqlParameter("@Expire", SqlDbType.DateTime, 8, "Expire"));
 
                 // GetChanges returns null when nothing changed. In that case no rows are inserted,
                 // although the delete above has already run.
@@ -487,45 +487,44 @@ namespace MINONO.Shared
         private bool UpdateUserVendors(ref SqlConnection cnnSQL, ref SqlTransaction sqtTransRec, string strUser, DataTable dtblVendorList)
         {
             SqlDataAdapter da = new SqlDataAdapter();
-            SqlCommand customerInsertCmd = new SqlCommand();
-            SqlCommand customerUpdateCmd = new SqlCommand();
-            SqlCommand customerDeleteCmd = new SqlCommand();
+            SqlCommand cmdInsert = new SqlCommand();
+            SqlCommand cmdUpdate = new SqlCommand();
+            SqlCommand cmdDelete = new SqlCommand();
             
-            da.InsertCommand = customerInsertCmd;
-            da.UpdateCommand = customerUpdateCmd;
-            da.DeleteCommand = customerDeleteCmd;
+            da.InsertCommand = cmdInsert;
+            da.UpdateCommand = cmdUpdate;
+            da.DeleteCommand = cmdDelete;
 
             try
             {
                 //
                 //Actualizar tabla
                 //
-                customerInsertCmd.CommandText = "INSERT INTO FSM.dbo.UserVendor(UserCode,VendorCode)"
+                cmdInsert.CommandText = "INSERT INTO FSM.dbo.UserVendor(UserCode,VendorCode)"
                     + " VALUES ('" + SqlQuote(strUser) + "'"
                     + ",@VendorCode)";
-                customerInsertCmd.Connection = cnnSQL;
-                customerInsertCmd.Transaction = sqtTransRec;
+                cmdInsert.Connection = cnnSQL;
+                cmdInsert.Transaction = sqtTransRec;
 
-                customerInsertCmd.Parameters.Add(new SqlParameter("@VendorCode", SqlDbType.VarChar, 6, "VendorCode"));
+                cmdInsert.Parameters.Add(new SqlParameter("@VendorCode", SqlDbType.VarChar, 6, "VendorCode"));
                 
 
                 //
                 //Actualizar tabla
                 //
-                customerUpdateCmd.CommandText = "UPDATE FSM.dbo.UserVendor"
+                cmdUpdate.CommandText = "UPDATE FSM.dbo.UserVendor"
                     + " SET VendorCode=@VendorCode"
                     + " WHERE UserCode='" + SqlQuote(strUser) + "'"
                     + " AND VendorCode=@OldVendorCode";
-                customerUpdateCmd.Connection = cnnSQL;
-                customerUpdateCmd.Transaction = sqtTransRec;
+                cmdUpdate.Connection = cnnSQL;
+                cmdUpdate.Transaction = sqtTransRec;
 
-                customerUpdateCmd.Parameters.Add(new SqlParameter("@VendorCode", SqlDbType.VarChar, 6, "VendorCode"));
+                cmdUpdate.Parameters.Add(new SqlParameter("@VendorCode", SqlDbType.VarChar, 6, "VendorCode"));
 
                 // Binding to the Original row version lets an edited vendor code still find its
                 // old database row. For example, changing V1 to V2 runs SET VendorCode='V2' WHERE
                 // VendorCode='V1'.
-                SqlParameter oldRecord =
-                    customerUpdateCmd.Parameters.Add(
+                cmdUpdate.Parameters.Add(
                     new SqlParameter("@OldVendorCode", SqlDbType.VarChar, 6, ParameterDirection.Input,
                     false, 6, 0,
                     "VendorCode", DataRowVersion.Original, null));
@@ -534,16 +533,15 @@ namespace MINONO.Shared
                 //
                 //Borrar campos
                 //
-                customerDeleteCmd.CommandText = "DELETE FROM FSM.dbo.UserVendor"
+                cmdDelete.CommandText = "DELETE FROM FSM.dbo.UserVendor"
                     + " WHERE UserCode='" + SqlQuote(strUser) + "'"
                     + " AND VendorCode=@OldVendorCode";
-                customerDeleteCmd.Connection = cnnSQL;
-                customerDeleteCmd.Transaction = sqtTransRec;
+                cmdDelete.Connection = cnnSQL;
+                cmdDelete.Transaction = sqtTransRec;
 
                 // A deleted row keeps only its original values, so the delete key must also come
                 // from the Original version.
-                SqlParameter oldRecord1 =
-                    customerDeleteCmd.Parameters.Add(
+                cmdDelete.Parameters.Add(
                     new SqlParameter("@OldVendorCode", SqlDbType.VarChar, 6, ParameterDirection.Input,
                     false, 6, 0,
                     "VendorCode", DataRowVersion.Original, null));
@@ -574,10 +572,10 @@ namespace MINONO.Shared
         private bool UpdateUserRoles(ref SqlConnection cnnSQL, ref SqlTransaction sqtTransRec, string strUser, DataTable dtbUserRoles)
         {
             SqlDataAdapter da = new SqlDataAdapter();
-            SqlCommand customerInsertCmd = new SqlCommand();
+            SqlCommand cmdInsert = new SqlCommand();
             string strDelSQL;
 
-            da.InsertCommand = customerInsertCmd;
+            da.InsertCommand = cmdInsert;
             try
             {
                 //Borra registros de el usuario en el systema
@@ -591,21 +589,21 @@ namespace MINONO.Shared
                 //
                 //Actualizar tabla
                 //
-                customerInsertCmd.CommandText = "INSERT INTO dbo.UserRoles "
+                cmdInsert.CommandText = "INSERT INTO dbo.UserRoles "
                     + "(SystemCode, UserCode, Company, PlantCode"
                     + ", RoleCode, Apprv, Req, Expire)"
                     + " VALUES ('" + Minono.g_SystemCode.ToString()
                     + "', '" + SqlQuote(strUser) + "', @Company, @PlantCode"
                     + ", @Code, @Apprv, @Req, @Expire)";
-                customerInsertCmd.Connection = cnnSQL;
-                customerInsertCmd.Transaction = sqtTransRec;
+                cmdInsert.Connection = cnnSQL;
+                cmdInsert.Transaction = sqtTransRec;
 
-                customerInsertCmd.Parameters.Add(new SqlParameter("@Company", SqlDbType.VarChar, 3, "Company"));
-                customerInsertCmd.Parameters.Add(new SqlParameter("@PlantCode", SqlDbType.VarChar, 3, "PlantCode"));
-                customerInsertCmd.Parameters.Add(new SqlParameter("@Code", SqlDbType.VarChar, 8, "Code"));
-                customerInsertCmd.Parameters.Add(new SqlParameter("@Apprv", SqlDbType.VarChar, 1, "Apprv"));
-                customerInsertCmd.Parameters.Add(new SqlParameter("@Req", SqlDbType.VarChar, 1, "Req"));
-                customerInsertCmd.Parameters.Add(new SqlParameter("@Expire", SqlDbType.DateTime, 8, "Expire"));
+                cmdInsert.Parameters.Add(new SqlParameter("@Company", SqlDbType.VarChar, 3, "Company"));
+                cmdInsert.Parameters.Add(new SqlParameter("@PlantCode", SqlDbType.VarChar, 3, "PlantCode"));
+                cmdInsert.Parameters.Add(new SqlParameter("@Code", SqlDbType.VarChar, 8, "Code"));
+                cmdInsert.Parameters.Add(new SqlParameter("@Apprv", SqlDbType.VarChar, 1, "Apprv"));
+                cmdInsert.Parameters.Add(new SqlParameter("@Req", SqlDbType.VarChar, 1, "Req"));
+                cmdInsert.Parameters.Add(new SqlParameter("@Expire", SqlDbType.DateTime, 8, "Expire"));
 
                 DataTable changes = dtbUserRoles.GetChanges();
                 
@@ -678,8 +676,6 @@ namespace MINONO.Shared
 
         private void txtCompany_KeyDown(object sender, KeyEventArgs e)
         {
-            String strFilter = string.Empty;
-
             try
             {
                 if (e.KeyCode == Keys.F2)
@@ -720,19 +716,18 @@ namespace MINONO.Shared
         {
             if (tabAccess.SelectedTab.Name == tpgAccess.Name)
             {
-                DataRow
-                    dtsSelected = DGVTools.GetCurrentRow(grdCompany);
+                DataRow drwSelected = DGVTools.GetCurrentRow(grdCompany);
                 if (DGVTools.GetTable(grdCompany).Rows.Count > 0)
                 {
                     // Viewing needs at least one of options 5, 2 or 4 for the selected company.
                     // Modifying needs 2 or 4. Without them the first tab is shown again.
                     if (((m_strOperation == "V")
-                        && (!User.CheckUserAccessOpt(dtsSelected["Company"].ToString(), this.Name, "5"))
-                        && (!User.CheckUserAccessOpt(dtsSelected["Company"].ToString(), this.Name, "2"))
-                        && (!User.CheckUserAccessOpt(dtsSelected["Company"].ToString(), this.Name, "4")))
+                        && (!User.CheckUserAccessOpt(drwSelected["Company"].ToString(), this.Name, "5"))
+                        && (!User.CheckUserAccessOpt(drwSelected["Company"].ToString(), this.Name, "2"))
+                        && (!User.CheckUserAccessOpt(drwSelected["Company"].ToString(), this.Name, "4")))
                         || ((m_strOperation == "M")
-                        && (!User.CheckUserAccessOpt(dtsSelected["Company"].ToString(), this.Name, "2"))
-                        && (!User.CheckUserAccessOpt(dtsSelected["Company"].ToString(), this.Name, "4")))
+                        && (!User.CheckUserAccessOpt(drwSelected["Company"].ToString(), this.Name, "2"))
+                        && (!User.CheckUserAccessOpt(drwSelected["Company"].ToString(), this.Name, "4")))
                         )
                     {
                         tabAccess.SelectedIndex = 0;
@@ -741,13 +736,13 @@ namespace MINONO.Shared
                     }
                     else
                     {
-                        lblCompany.Text = dtsSelected["Company"].ToString();
-                        lblPlant.Text = dtsSelected["PlantCode"].ToString();
-                        lblAccessBy.Text = dtsSelected["AccessBy"].ToString();
+                        lblCompany.Text = drwSelected["Company"].ToString();
+                        lblPlant.Text = drwSelected["PlantCode"].ToString();
+                        lblAccessBy.Text = drwSelected["AccessBy"].ToString();
 
                         // The company equal to g_SYSCode is shown as system-level access, with the
                         // plant labels hidden.
-                        if (dtsSelected["Company"].ToString() != Minono.g_SYSCode)
+                        if (drwSelected["Company"].ToString() != Minono.g_SYSCode)
                         {
                             lblCompany.Visible = true;
                             lblPlant.Visible = true;
@@ -770,7 +765,7 @@ namespace MINONO.Shared
                         RefreshMenu();
                     }
                 }
-                dtsSelected = null;
+                drwSelected = null;
             }
         }
 

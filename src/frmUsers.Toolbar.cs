@@ -27,25 +27,25 @@ namespace MINONO.Shared
 		{
 			try
 			{
-				tlbUser.Buttons[0].Enabled=false;
-				tlbUser.Buttons[2].Enabled=false;
-				tlbUser.Buttons[4].Enabled=false;
-				tlbUser.Buttons[6].Enabled=false;
-				tlbUser.Buttons[8].Enabled=false;
-				tlbUser.Buttons[10].Enabled=false;
-				tlbUser.Buttons[12].Enabled=false;
+				btntlbAdd.Enabled=false;
+				btntlbMod.Enabled=false;
+				btntlbApprove.Enabled=false;
+				btntlbDelete.Enabled=false;
+				btntlbRequest.Enabled=false;
+				btntlbView.Enabled=false;
+				btntlbSimulate.Enabled=false;
 
 				if (Tools.GetSystemLocation().Equals("MX1"))
 				{
 					Tools.EnableFrmToolBar(this.Name,tlbUser);
-					// Modify also opens when button 4 or button 8 is enabled, so those rights
+					// Modify also opens when Approve or Request is enabled, so those rights
 					// still reach the edit screen.
-					tlbUser.Buttons[2].Enabled=(tlbUser.Buttons[4].Enabled || tlbUser.Buttons[8].Enabled);
+					btntlbMod.Enabled=(btntlbApprove.Enabled || btntlbRequest.Enabled);
 				}
 
 				// The access editor follows the Modify button. The "IGNORE" tag marks it for other
 				// code that reads control tags.
-				this.btnEditAccess.Enabled=tlbUser.Buttons[2].Enabled;
+				this.btnEditAccess.Enabled=btntlbMod.Enabled;
 				this.btnEditAccess.Tag="IGNORE";
 
 				DataTable dtbTemp = COMMON.GetInfo.GetCompany(COMMON.GetInfo.Option.GetF2,"");
@@ -85,7 +85,7 @@ namespace MINONO.Shared
 				FillCombo();
 				InitializeDefaultValues();
 
-				obj = new ToolBarButtonClickEventArgs(tlbUser.Buttons[10]);
+				obj = new ToolBarButtonClickEventArgs(btntlbView);
 				tlbUser_ButtonClick(this.tlbUser,obj);
 				
 				// Set after the View click, because every toolbar click switches to the details
@@ -186,7 +186,6 @@ namespace MINONO.Shared
 			int intSelIndex=0;
 			string strCompany="";
 			string strPlant="";
-			DataRow drwCompany=null;
 			try
 			{
 				//Save Current Data
@@ -300,9 +299,8 @@ namespace MINONO.Shared
 							if (intSelIndex==1)
 							{
 								int i=0;
-								foreach(DataRow var in DGVTools.GetTable(this.grdCompany).Rows)
+								foreach(DataRow drwCompany in DGVTools.GetTable(this.grdCompany).Rows)
 								{
-									drwCompany=(DataRow)var;
 									if (drwCompany["Company"].ToString()==strCompany && drwCompany["PlantCode"].ToString()==strPlant)
 									{
 										// The current column is kept and only the row moves to the
@@ -367,9 +365,8 @@ namespace MINONO.Shared
 							if (intSelIndex==1)
 							{
 								int i=0;
-								foreach(DataRow var in DGVTools.GetTable(this.grdCompany).Rows)
+								foreach(DataRow drwCompany in DGVTools.GetTable(this.grdCompany).Rows)
 								{
-									drwCompany=(DataRow)var;
 									if (drwCompany["Company"].ToString()==strCompany && drwCompany["PlantCode"].ToString()==strPlant)
 									{
 										grdCompany.CurrentCell = grdCompany[grdCompany.CurrentCell.ColumnIndex,i];
@@ -432,9 +429,8 @@ namespace MINONO.Shared
 							if (intSelIndex==1)
 							{
 								int i=0;
-								foreach(DataRow var in DGVTools.GetTable(this.grdCompany).Rows)
+								foreach(DataRow drwCompany in DGVTools.GetTable(this.grdCompany).Rows)
 								{
-									drwCompany=(DataRow)var;
 									if (drwCompany["Company"].ToString()==strCompany && drwCompany["PlantCode"].ToString()==strPlant)
 									{
 										grdCompany.CurrentCell = grdCompany[grdCompany.CurrentCell.ColumnIndex,i];
@@ -457,7 +453,7 @@ namespace MINONO.Shared
 				// After any failure the screen falls back to View through Cancel, unless View itself
 				// failed, which Cancel would only repeat.
 				Tools.ShowErrorMessage("ToolbarClick",err.Message,"tlbUser_ButtonClick",this.Name);
-				if (e.Button != tlbUser.Buttons[10])
+				if (e.Button != btntlbView)
 					btnCancel_Click(sender,e);
 			}
 		}
@@ -473,7 +469,7 @@ namespace MINONO.Shared
 			{
 				// Cancel does not restore field values. It repeats the View click, which reloads
 				// the current user when the details tab is open.
-				ToolBarButtonClickEventArgs obj=new ToolBarButtonClickEventArgs(tlbUser.Buttons[10]);
+				ToolBarButtonClickEventArgs obj=new ToolBarButtonClickEventArgs(btntlbView);
 				tlbUser_ButtonClick(this.tlbUser,obj);
 			}
 			catch(Exception er)
@@ -489,8 +485,6 @@ namespace MINONO.Shared
 
 		private void txtCode_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
-			string strFieldReturn = string.Empty;
-
 			try
 			{
 				// F2 opens the user lookup, filtered by what is already typed. When a code comes
@@ -498,12 +492,12 @@ namespace MINONO.Shared
 				if (e.KeyCode == Keys.F2)
 				{
 					
-					frmLookUpGridView fmrLookUpGridView = new frmLookUpGridView(this);
-					fmrLookUpGridView.ShowGridData(COMMON.GetInfo.GetUsers(COMMON.GetInfo.Option.GetF2, this.txtCode.Text.Trim().ToString()));
-					fmrLookUpGridView.blnViewFilter = true;
-					fmrLookUpGridView.FieldToFind = "Name";
+					frmLookUpGridView lookUpGridView = new frmLookUpGridView(this);
+					lookUpGridView.ShowGridData(COMMON.GetInfo.GetUsers(COMMON.GetInfo.Option.GetF2, this.txtCode.Text.Trim()));
+					lookUpGridView.blnViewFilter = true;
+					lookUpGridView.FieldToFind = "Name";
 					
-					fmrLookUpGridView.ShowDialog();
+					lookUpGridView.ShowDialog();
 					if(txtCode.Text != string.Empty)
 					{
 						SendKeys.Send("{Tab}");
@@ -628,7 +622,7 @@ namespace MINONO.Shared
 									
 									// Add or Modify while View is disabled locks the details, so a
 									// user without view rights cannot edit after loading.
-									if (!tlbUser.Buttons[10].Enabled)
+									if (!btntlbView.Enabled)
 										Tools.LockCtrl(this.grbUserDetails);
 								}
 								else
@@ -774,7 +768,7 @@ namespace MINONO.Shared
 		{
 			bool bolAllAccess = false;
 			ToolBarButtonClickEventArgs obj;
-			string arlComList="";
+			string strComList="";
             
 			try
 			{
@@ -811,7 +805,7 @@ namespace MINONO.Shared
 							foreach(DataRow drw in DGVTools.GetTable(this.grdAccess).Select("(Apprv = 'Y' OR Req <> '') AND IsFromRole <> '*' AND AllowSel = 1 AND Company = '" + drwcom["Company"].ToString() + "' AND PlantCode = '" + drwcom["PlantCode"].ToString() + "' AND AccessBy = '" + drwcom["AccessBy"].ToString()  + "'"))
 								dtbGrdAccess.Rows.Add(drw.ItemArray);
 
-							foreach(DataRow drw in DGVTools.GetTable(this.grdRoles).Select( "(Apprv='Y' OR Req<>'') AND Company='" + drwcom["Company"].ToString() + "' AND PlantCode='" + drwcom["PlantCode"].ToString() + "' AND AccessBy = '" + drwcom["AccessBy"].ToString()  + "' AND Code<>'" + arlComList + "'"))
+							foreach(DataRow drw in DGVTools.GetTable(this.grdRoles).Select( "(Apprv='Y' OR Req<>'') AND Company='" + drwcom["Company"].ToString() + "' AND PlantCode='" + drwcom["PlantCode"].ToString() + "' AND AccessBy = '" + drwcom["AccessBy"].ToString()  + "' AND Code<>'" + strComList + "'"))
 								dtbGrdRoles.Rows.Add(drw.ItemArray);
 						}
 					}
@@ -902,7 +896,7 @@ namespace MINONO.Shared
 
 
 					//Visualizar registro en modo consulta
-					obj=new ToolBarButtonClickEventArgs(tlbUser.Buttons[10]);
+					obj=new ToolBarButtonClickEventArgs(btntlbView);
 					// Ends in View mode. After Add or Modify the operation differs from "V", so
 					// the saved user is reloaded for display.
 					tlbUser_ButtonClick(this.tlbUser,obj);

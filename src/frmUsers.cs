@@ -138,7 +138,7 @@ namespace MINONO.Shared
 		private Label lblWCO;
 		private Button btnExpAll;
 		private ToolBarButton btntlbSeparator5;
-		private ToolBarButton btntlbModify;
+		private ToolBarButton btntlbApprove;
 		private RadioButton rdbOnlyReq;
 		private RadioButton rdbRoleOnlyReq;
 		private RadioButton rdbRoleOnlySel;

@@ -153,7 +153,7 @@ namespace Tests
 				Ui.Press(frm, "btnEditAccess");
 				Assert.True(Ui.Get<TextBox>(frm, "txtPlantAccess").Visible);
 				Ui.Type(frm, "txtUserAccess", user);
-				Ui.Type(frm, "txtCompanyAccess", company, "lblCompanyAccess_Leave");
+				Ui.Type(frm, "txtCompanyAccess", company);
 				Ui.Type(frm, "txtPlantAccess", plant);
 				Ui.Press(frm, "btnDownAccess");
 				Ui.Press(frm, "btnSaveAccess");
