@@ -517,11 +517,11 @@ namespace MINONO.Shared
 		{
 			string strNodes="";
 			string strCode;
-			foreach(DataRow think in ((DataTable) grdAccess.DataSource).Rows)
+			foreach(DataRow drw in ((DataTable) grdAccess.DataSource).Rows)
 			{
-				if(bool.Parse(think["Selected"].ToString()) && bool.Parse(think["AllowSel"].ToString()))
+				if(bool.Parse(drw["Selected"].ToString()) && bool.Parse(drw["AllowSel"].ToString()))
 				{
-					strCode = think["Code"].ToString();
+					strCode = drw["Code"].ToString();
 					// Each code is padded to six characters so the result is fixed-width; for
 					// example codes "AB" and "CDEF01" give "AB    CDEF01".
 					strCode = strCode.PadRight(6,' ');
@@ -537,14 +537,12 @@ namespace MINONO.Shared
 			{
 				if (FormValidation() == true)
 				{	
-					char chrRoleType = ' ';
 					string strNodes = GetNodes();
 					DataTable dtbRoleAccess ;
 					// Clone copies the schema only, so the table starts empty and every row added
 					// below counts as new for the adapter.
 					dtbRoleAccess = ((DataTable) grdAccess.DataSource).Clone();
 					((DataTable) grdAccess.DataSource).AcceptChanges();
-					DataRow roledata;
 					if(m_strOperation == "A" || m_strOperation == "M")
 					{
 						// Only rows the role may hold and that are ticked go into the copy; rows
@@ -553,8 +551,7 @@ namespace MINONO.Shared
 						DataRow[] rows  = ((DataTable) grdAccess.DataSource).Select("AllowSel = 1 AND Selected = 1");
 						for(int i = 0; i < rows.Length; i++)
 						{
-							 roledata = rows[i];
-							 dtbRoleAccess.Rows.Add(roledata.ItemArray);
+							 dtbRoleAccess.Rows.Add(rows[i].ItemArray);
 						}
 					}
 					SqlParameter[] sqpRoles = new SqlParameter[5];
@@ -608,10 +605,9 @@ namespace MINONO.Shared
 							break;
 					}
 					
-					// Index 6 is the View button, so after any save the screen returns to view
-					// mode for the same role, and boolReload makes the Search tab reload its list
-					// next time it is shown.
-					ToolBarButtonClickEventArgs arg = new ToolBarButtonClickEventArgs(tlbRole.Buttons[6]);
+					// After any save the screen returns to view mode for the same role, and
+					// boolReload makes the Search tab reload its list next time it is shown.
+					ToolBarButtonClickEventArgs arg = new ToolBarButtonClickEventArgs(btntlbView);
 					tlbRole_ButtonClick(tlbRole,arg);
 					boolReload = true;
 				}
@@ -735,13 +731,12 @@ namespace MINONO.Shared
 				// @Code is bound to the "Code" column of each row; the other two parameters carry
 				// fixed values for the whole batch.
 				cmdRoleAccess.Parameters.Add(new SqlParameter("@Code", SqlDbType.VarChar, 6, "Code"));
-				DataTable dtbXXX ;
-				dtbXXX = dtbRoleAccess.GetChanges();
+				DataTable dtbUpdRoleAccess = dtbRoleAccess.GetChanges();
 				// GetChanges returns null when no rows are new, for example when deleting or when
 				// nothing is ticked; the old rows are still removed by the delete above.
-				if(dtbXXX!= null)
+				if(dtbUpdRoleAccess!= null)
 				{
-					dataAdapter.Update(dtbXXX);
+					dataAdapter.Update(dtbUpdRoleAccess);
 					dtbRoleAccess.AcceptChanges();
 				}
 				return true;
@@ -760,7 +755,7 @@ namespace MINONO.Shared
 			try
 			{
 				
-				ToolBarButtonClickEventArgs arg = new ToolBarButtonClickEventArgs(tlbRole.Buttons[6]);
+				ToolBarButtonClickEventArgs arg = new ToolBarButtonClickEventArgs(btntlbView);
 				tlbRole_ButtonClick(tlbRole,arg);
 			}
 			catch (Exception ex)
@@ -777,8 +772,6 @@ namespace MINONO.Shared
 
 		private void GetMenu()
 		{
-			TreeNode node = new TreeNode();
-			TreeNode newNode = new TreeNode();
 			SqlParameter[] sqpRoles = new SqlParameter[4];
 			// An empty role code still returns the full menu list, which is how Add shows every
 			// function unticked.
@@ -886,9 +879,9 @@ namespace MINONO.Shared
 		{
 			try
 			{
-				tlbRole.Buttons[0].Enabled=false;
-				tlbRole.Buttons[2].Enabled=false;
-				tlbRole.Buttons[4].Enabled=false;
+				btntlbAdd.Enabled=false;
+				btntlbModify.Enabled=false;
+				btntlbDelete.Enabled=false;
 				// Add, Modify and Delete start disabled; only at location "MX1" are the toolbar
 				// buttons re-enabled by the form's permission settings.
 				if (Tools.GetSystemLocation() == "MX1" )
@@ -914,7 +907,7 @@ namespace MINONO.Shared
 
 				// The form opens in View mode with the Details tab reset, then switches back to
 				// the Search tab.
-				ToolBarButtonClickEventArgs arg = new ToolBarButtonClickEventArgs(tlbRole.Buttons[6]);
+				ToolBarButtonClickEventArgs arg = new ToolBarButtonClickEventArgs(btntlbView);
 				tlbRole_ButtonClick(tlbRole,arg);
 				tbcGroups.SelectedIndex=0;
 				RefreshDataGrid("","","","");
@@ -1410,7 +1403,7 @@ namespace MINONO.Shared
 				{
 					foreach(DataRow drw in ((DataTable) grdAccess.DataSource).Rows)
 					{
-						drw["Selected"] = (bool) true;
+						drw["Selected"] = true;
 					}
 				
 				}
@@ -1440,7 +1433,7 @@ namespace MINONO.Shared
 				// mode.
 				if(grdRole.CurrentRowIndex != -1)
 				{
-					ToolBarButtonClickEventArgs arg = new ToolBarButtonClickEventArgs(tlbRole.Buttons[6]);
+					ToolBarButtonClickEventArgs arg = new ToolBarButtonClickEventArgs(btntlbView);
 					tlbRole_ButtonClick(sender,arg);
 					txtCode.Text=grdRole[grdRole.CurrentRowIndex,DGTools.GetIdx(grdRole,"RoleCode")].ToString();
 					// Pending UI messages are processed before the role is loaded so the tab
@@ -1505,14 +1498,14 @@ namespace MINONO.Shared
 							// parsed value, so the click changes nothing visible.
 							if(grdAccess[grdAccess.CurrentRowIndex,DGTools.GetIdx(grdAccess, "AllowSel")].ToString() != true.ToString())
 							{
-								grdAccess[grdAccess.CurrentCell]=(bool) bool.Parse(grdAccess[grdAccess.CurrentCell].ToString());
+								grdAccess[grdAccess.CurrentCell]=bool.Parse(grdAccess[grdAccess.CurrentCell].ToString());
 							}
 							else
 							{
 							
 								if(grdAccess[grdAccess.CurrentCell].ToString().ToUpper() =="TRUE")
 								{
-									grdAccess[grdAccess.CurrentCell]=(bool) false;
+									grdAccess[grdAccess.CurrentCell]=false;
 								
 									string strParent3 = grdAccess[grdAccess.CurrentRowIndex,DGTools.GetIdx(grdAccess, "Parent3")].ToString();
 									string strParent2 = grdAccess[grdAccess.CurrentRowIndex,DGTools.GetIdx(grdAccess, "Parent2")].ToString();
@@ -1522,31 +1515,31 @@ namespace MINONO.Shared
 									// with no Parent or with Parent equal to its own Code.
 									if(strParent == "" || strParent == grdAccess[grdAccess.CurrentRowIndex,DGTools.GetIdx(grdAccess, "Code")].ToString())
 									{
-										foreach(DataRow think in ((DataTable) grdAccess.DataSource).Rows)
+										foreach(DataRow drw in ((DataTable) grdAccess.DataSource).Rows)
 										{
-											if(think["Parent3"].ToString() == strParent3 && strParent2 == "" && strParent == "") think["Selected"]=(bool) false;
-											if(think["Parent3"].ToString() == strParent3 && think["Parent2"].ToString() == strParent2 && strParent == "") think["Selected"]=(bool) false;
-											if(think["Parent3"].ToString() == strParent3 && think["Parent2"].ToString() == strParent2 && think["Parent"].ToString() == strParent) think["Selected"]=(bool) false;
+											if(drw["Parent3"].ToString() == strParent3 && strParent2 == "" && strParent == "") drw["Selected"]=false;
+											if(drw["Parent3"].ToString() == strParent3 && drw["Parent2"].ToString() == strParent2 && strParent == "") drw["Selected"]=false;
+											if(drw["Parent3"].ToString() == strParent3 && drw["Parent2"].ToString() == strParent2 && drw["Parent"].ToString() == strParent) drw["Selected"]=false;
 										}
 									}
 								}
 								else
 								{
-									grdAccess[grdAccess.CurrentCell]=(bool) true;
+									grdAccess[grdAccess.CurrentCell]=true;
 
 									// If the user wants access to a procedure then access to procedures parent is also given
 									string strParent3 = grdAccess[grdAccess.CurrentRowIndex,DGTools.GetIdx(grdAccess, "Parent3")].ToString();
 									string strParent2 = grdAccess[grdAccess.CurrentRowIndex,DGTools.GetIdx(grdAccess, "Parent2")].ToString();
 									string strParent  = grdAccess[grdAccess.CurrentRowIndex,DGTools.GetIdx(grdAccess, "Parent")].ToString();
 
-									foreach(DataRow think in ((DataTable) grdAccess.DataSource).Rows)
+									foreach(DataRow drw in ((DataTable) grdAccess.DataSource).Rows)
 									{
 										// Ticks the header row of the entry's own group, the
 										// Parent2-level row above it and the Parent3-level row at
 										// the top.
-										if(think["Parent3"].ToString() == strParent3 && think["Parent2"].ToString() == strParent2 && think["Parent"].ToString() == strParent && think["Code"].ToString() == strParent) think["Selected"]=(bool) true;
-										if(think["Parent3"].ToString() == strParent3 && think["Parent2"].ToString() == strParent2 && think["Parent"].ToString() == "") think["Selected"]=(bool) true;
-										if(think["Parent3"].ToString() == strParent3 && think["Parent2"].ToString() == "" && think["Parent"].ToString() == "") think["Selected"]=(bool) true;
+										if(drw["Parent3"].ToString() == strParent3 && drw["Parent2"].ToString() == strParent2 && drw["Parent"].ToString() == strParent && drw["Code"].ToString() == strParent) drw["Selected"]=true;
+										if(drw["Parent3"].ToString() == strParent3 && drw["Parent2"].ToString() == strParent2 && drw["Parent"].ToString() == "") drw["Selected"]=true;
+										if(drw["Parent3"].ToString() == strParent3 && drw["Parent2"].ToString() == "" && drw["Parent"].ToString() == "") drw["Selected"]=true;
 										
 
 									}
@@ -1607,14 +1600,14 @@ namespace MINONO.Shared
 						{
 							if(grdAccess[grdAccess.CurrentRowIndex,DGTools.GetIdx(grdAccess, "AllowSel")].ToString() != true.ToString())
 							{
-								grdAccess[grdAccess.CurrentCell]=(bool) bool.Parse(grdAccess[grdAccess.CurrentCell].ToString());
+								grdAccess[grdAccess.CurrentCell]=bool.Parse(grdAccess[grdAccess.CurrentCell].ToString());
 							}
 							else
 							{
 							
 								if(grdAccess[grdAccess.CurrentCell].ToString().ToUpper() =="TRUE")
 								{
-									grdAccess[grdAccess.CurrentCell]=(bool) false;
+									grdAccess[grdAccess.CurrentCell]=false;
 								
 									string strParent3 = grdAccess[grdAccess.CurrentRowIndex,DGTools.GetIdx(grdAccess, "Parent3")].ToString();
 									string strParent2 = grdAccess[grdAccess.CurrentRowIndex,DGTools.GetIdx(grdAccess, "Parent2")].ToString();
@@ -1622,28 +1615,28 @@ namespace MINONO.Shared
 									
 									if(strParent == "" || strParent == grdAccess[grdAccess.CurrentRowIndex,DGTools.GetIdx(grdAccess, "Code")].ToString())
 									{
-										foreach(DataRow think in ((DataTable) grdAccess.DataSource).Rows)
+										foreach(DataRow drw in ((DataTable) grdAccess.DataSource).Rows)
 										{
-											if(think["Parent3"].ToString() == strParent3 && strParent2 == "" && strParent == "") think["Selected"]=(bool) false;
-											if(think["Parent3"].ToString() == strParent3 && think["Parent2"].ToString() == strParent2 && strParent == "") think["Selected"]=(bool) false;
-											if(think["Parent3"].ToString() == strParent3 && think["Parent2"].ToString() == strParent2 && think["Parent"].ToString() == strParent) think["Selected"]=(bool) false;
+											if(drw["Parent3"].ToString() == strParent3 && strParent2 == "" && strParent == "") drw["Selected"]=false;
+											if(drw["Parent3"].ToString() == strParent3 && drw["Parent2"].ToString() == strParent2 && strParent == "") drw["Selected"]=false;
+											if(drw["Parent3"].ToString() == strParent3 && drw["Parent2"].ToString() == strParent2 && drw["Parent"].ToString() == strParent) drw["Selected"]=false;
 										}
 									}
 								}
 								else
 								{
-									grdAccess[grdAccess.CurrentCell]=(bool) true;
+									grdAccess[grdAccess.CurrentCell]=true;
 
 									// If the user wants access to a procedure then access to procedures parent is also given
 									string strParent3 = grdAccess[grdAccess.CurrentRowIndex,DGTools.GetIdx(grdAccess, "Parent3")].ToString();
 									string strParent2 = grdAccess[grdAccess.CurrentRowIndex,DGTools.GetIdx(grdAccess, "Parent2")].ToString();
 									string strParent  = grdAccess[grdAccess.CurrentRowIndex,DGTools.GetIdx(grdAccess, "Parent")].ToString();
 								
-									foreach(DataRow think in ((DataTable) grdAccess.DataSource).Rows)
+									foreach(DataRow drw in ((DataTable) grdAccess.DataSource).Rows)
 									{
-										if(think["Parent3"].ToString() == strParent3 && think["Parent2"].ToString() == strParent2 && think["Parent"].ToString() == strParent && think["Code"].ToString() == strParent) think["Selected"]=(bool) true;
-										if(think["Parent3"].ToString() == strParent3 && think["Parent2"].ToString() == strParent2 && think["Parent"].ToString() == "") think["Selected"]=(bool) true;
-										if(think["Parent3"].ToString() == strParent3 && think["Parent2"].ToString() == "" && think["Parent"].ToString() == "") think["Selected"]=(bool) true;
+										if(drw["Parent3"].ToString() == strParent3 && drw["Parent2"].ToString() == strParent2 && drw["Parent"].ToString() == strParent && drw["Code"].ToString() == strParent) drw["Selected"]=true;
+										if(drw["Parent3"].ToString() == strParent3 && drw["Parent2"].ToString() == strParent2 && drw["Parent"].ToString() == "") drw["Selected"]=true;
+										if(drw["Parent3"].ToString() == strParent3 && drw["Parent2"].ToString() == "" && drw["Parent"].ToString() == "") drw["Selected"]=true;
 
 									}
 
