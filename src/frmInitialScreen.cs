@@ -14,7 +14,7 @@ namespace MINONO.Shared
 		private System.Windows.Forms.Label label19;
 		private System.Windows.Forms.TextBox txtPlantComp;
 		private System.Windows.Forms.Label lblPlantComp;
-		private System.Windows.Forms.TextBox lblUser;
+		private System.Windows.Forms.TextBox txtUser;
 		private System.ComponentModel.IContainer components;
 		private System.Windows.Forms.Label lblDesc;
 		private System.Windows.Forms.TextBox txtCompany;
@@ -45,7 +45,7 @@ namespace MINONO.Shared
 			set { Minono.g_dicPinTries[lblSupervisorCom.Text.Trim() + "|" + txtSupervisor.Text.Trim()] = value; }
 		}
 		private string strShowMsg = "Y";
-        private System.Windows.Forms.Label txtLogUser;
+        private System.Windows.Forms.Label lblLogUser;
         private System.Windows.Forms.Label label3;
 
         #region "Initialization"
@@ -83,7 +83,7 @@ namespace MINONO.Shared
         {
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(frmInitialScreen));
-            this.lblUser = new System.Windows.Forms.TextBox();
+            this.txtUser = new System.Windows.Forms.TextBox();
             this.label19 = new System.Windows.Forms.Label();
             this.txtPlantComp = new System.Windows.Forms.TextBox();
             this.lblPlantComp = new System.Windows.Forms.Label();
@@ -108,22 +108,22 @@ namespace MINONO.Shared
             this.lblSupervisorCom = new System.Windows.Forms.Label();
             this.btnCurrentLogIns = new System.Windows.Forms.Button();
             this.lblAttemps = new System.Windows.Forms.Label();
-            this.txtLogUser = new System.Windows.Forms.Label();
+            this.lblLogUser = new System.Windows.Forms.Label();
             this.label3 = new System.Windows.Forms.Label();
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).BeginInit();
             this.SuspendLayout();
             // 
-            // lblUser
+            // txtUser
             // 
-            this.lblUser.CharacterCasing = System.Windows.Forms.CharacterCasing.Upper;
-            this.lblUser.Enabled = false;
-            this.lblUser.Location = new System.Drawing.Point(135, 72);
-            this.lblUser.MaxLength = 15;
-            this.lblUser.Name = "lblUser";
-            this.lblUser.Size = new System.Drawing.Size(120, 20);
-            this.lblUser.TabIndex = 25;
-            this.lblUser.KeyDown += new System.Windows.Forms.KeyEventHandler(this.lblUser_KeyDown);
-            this.lblUser.Leave += new System.EventHandler(this.lblUser_Leave);
+            this.txtUser.CharacterCasing = System.Windows.Forms.CharacterCasing.Upper;
+            this.txtUser.Enabled = false;
+            this.txtUser.Location = new System.Drawing.Point(135, 72);
+            this.txtUser.MaxLength = 15;
+            this.txtUser.Name = "txtUser";
+            this.txtUser.Size = new System.Drawing.Size(120, 20);
+            this.txtUser.TabIndex = 25;
+            this.txtUser.KeyDown += new System.Windows.Forms.KeyEventHandler(this.txtUser_KeyDown);
+            this.txtUser.Leave += new System.EventHandler(this.txtUser_Leave);
             // 
             // label19
             // 
@@ -389,14 +389,14 @@ namespace MINONO.Shared
             this.lblAttemps.TabIndex = 20;
             this.lblAttemps.TextAlign = System.Drawing.ContentAlignment.TopRight;
             // 
-            // txtLogUser
+            // lblLogUser
             // 
-            this.txtLogUser.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.txtLogUser.Font = new System.Drawing.Font("Arial", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.txtLogUser.Location = new System.Drawing.Point(135, 176);
-            this.txtLogUser.Name = "txtLogUser";
-            this.txtLogUser.Size = new System.Drawing.Size(120, 20);
-            this.txtLogUser.TabIndex = 7;
+            this.lblLogUser.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
+            this.lblLogUser.Font = new System.Drawing.Font("Arial", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.lblLogUser.Location = new System.Drawing.Point(135, 176);
+            this.lblLogUser.Name = "lblLogUser";
+            this.lblLogUser.Size = new System.Drawing.Size(120, 20);
+            this.lblLogUser.TabIndex = 7;
             // 
             // label3
             // 
@@ -415,7 +415,7 @@ namespace MINONO.Shared
             this.BackColor = System.Drawing.SystemColors.ControlLightLight;
             this.ClientSize = new System.Drawing.Size(419, 418);
             this.Controls.Add(this.label3);
-            this.Controls.Add(this.txtLogUser);
+            this.Controls.Add(this.lblLogUser);
             this.Controls.Add(this.lblAttemps);
             this.Controls.Add(this.btnCurrentLogIns);
             this.Controls.Add(this.lblSupervisorCom);
@@ -439,7 +439,7 @@ namespace MINONO.Shared
             this.Controls.Add(this.txtCompany);
             this.Controls.Add(this.lblDesc);
             this.Controls.Add(this.txtPlantComp);
-            this.Controls.Add(this.lblUser);
+            this.Controls.Add(this.txtUser);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.MaximizeBox = false;
@@ -462,11 +462,11 @@ namespace MINONO.Shared
 		{
 			try
 			{
-                lblUser.Text = Minono.g_strUserName;
+                txtUser.Text = Minono.g_strUserName;
                 if (User.CheckUserAccessOpt(Minono.g_strCompanyCodeSelected, "frmUsers", "6", Minono.g_strOriginalUserName) || 
                     User.CheckUserAccessOpt(Minono.g_strCompanyCodeSelected, "frmUsers", "7", Minono.g_strOriginalUserName))
                 {
-                    Tools.UnLockCtrl(lblUser);
+                    Tools.UnLockCtrl(txtUser);
                     if (Minono.g_strOriginalUserName != Minono.g_strUserName)
                         btnReset.Visible = true;
                     else
@@ -474,7 +474,7 @@ namespace MINONO.Shared
                 }
                 else
                 {
-                    Tools.LockCtrl(lblUser);
+                    Tools.LockCtrl(txtUser);
                     btnReset.Visible = false;
                 }
 
@@ -499,9 +499,9 @@ namespace MINONO.Shared
                     txtSupervisor_Leave(txtSupervisor, e);
                     strShowMsg = "Y";
                     if (Minono.g_strDefaultLogUser == "")
-                        txtLogUser.Text = Minono.g_strUserName;
+                        lblLogUser.Text = Minono.g_strUserName;
                     else
-                        txtLogUser.Text = Minono.g_strDefaultLogUser;
+                        lblLogUser.Text = Minono.g_strDefaultLogUser;
                     if (Minono.g_strUserType != "G")
                     {
                         txtSupervisor.Enabled = false;
@@ -592,7 +592,7 @@ namespace MINONO.Shared
 			string strQuery = string.Empty;
 
 			strQuery = "select distinct WarehouseCode as 'Plant Code', [Name] from Warehouse where IsPlant='Y' and isactive='Y' and WarehouseCode like '" + SqlText(txtPlantComp.Text.Trim()) +
-                "%' \tAND WAREHOUSECODE IN ( SELECT PLANT FROM GETUSERPLANTS('" + SqlText(lblUser.Text) + "')) AND COMPANYCODE = '" +
+                "%' \tAND WAREHOUSECODE IN ( SELECT PLANT FROM GETUSERPLANTS('" + SqlText(txtUser.Text) + "')) AND COMPANYCODE = '" +
                 SqlText(txtCompany.Text.Trim()) +"' ";
 
 			try 
@@ -642,7 +642,7 @@ namespace MINONO.Shared
 
             strQuery = "select distinct CompanyCode as 'Company Code', [Name] from Company where CompanyCode like '" + SqlText(txtCompany.Text.Trim()) +
                 "%' AND ISNULL(IsActive, 'Y') = 'Y'" + 
-                " AND COMPANYCODE IN ( SELECT COMPANY FROM GETUSERCOMPANYS('" + SqlText(lblUser.Text) + "')) ";
+                " AND COMPANYCODE IN ( SELECT COMPANY FROM GETUSERCOMPANYS('" + SqlText(txtUser.Text) + "')) ";
 
 			try 
 			{
@@ -744,7 +744,7 @@ namespace MINONO.Shared
 				}
 				else
 				{
-                    if (Minono.g_strUserName != lblUser.Text.ToUpper().Trim())
+                    if (Minono.g_strUserName != txtUser.Text.ToUpper().Trim())
                     {
                         if (!User.CheckUserAccessOpt(txtCompany.Text, "frmUsers", "6", Minono.g_strOriginalUserName) && 
                             !User.CheckUserAccessOpt(txtCompany.Text, "frmUsers", "7", Minono.g_strOriginalUserName))
@@ -800,7 +800,7 @@ namespace MINONO.Shared
                     strSQL = "select distinct S.SupervisorCode AS Code, E.Nombre AS Name from FALCOERP..supervisor S " +
                         "INNER JOIN vw_TMS_Emp E ON S.SupervisorCode=E.Emp AND S.CveCia = E.CveCia " +
                         "INNER JOIN UserName U ON U.UserCode = S.UserCode " + 
-                        " where U.UserType = 'G' AND S.PlantCode='" + SqlText(txtPlantComp.Text.Trim()) + "' AND S.UserCode = '" + SqlText(lblUser.Text.Trim()) + "' " + 
+                        " where U.UserType = 'G' AND S.PlantCode='" + SqlText(txtPlantComp.Text.Trim()) + "' AND S.UserCode = '" + SqlText(txtUser.Text.Trim()) + "' " + 
                         "and S.SupervisorCode like '" + SqlText(txtSupervisor.Text.Trim()) + "'+'%' " + 
                         "order by S.SupervisorCode ";
                 else
@@ -835,11 +835,11 @@ namespace MINONO.Shared
 
 		private void btnClose_Click(object sender, System.EventArgs e)
         {
-            if (lblUser.Text == string.Empty)
+            if (txtUser.Text == string.Empty)
             {
                 MessageBox.Show("Enter User", Minono.g_strApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                if (lblUser.Enabled)
-                    lblUser.Focus();
+                if (txtUser.Enabled)
+                    txtUser.Focus();
             }
             else
                 if (txtCompany.Text == string.Empty)
@@ -866,7 +866,7 @@ namespace MINONO.Shared
             else 
             {
                 bool blnAcept = false;
-                if (lblUser.Text == Minono.g_strOriginalUserName)
+                if (txtUser.Text == Minono.g_strOriginalUserName)
                 {
                     blnAcept = true;
                 }
@@ -875,7 +875,7 @@ namespace MINONO.Shared
                     // VALIDA QUE EL USUARIO REALMENTE TENGA ACCESO DE SIMULACION 
                     if (User.CheckUserAccessOpt(txtCompany.Text.Trim(), "frmUsers", "7", Minono.g_strOriginalUserName))
                     {
-                        DataTable dtbl = MINONO.Shared.COMMON.GetInfo.GetUsers(lblUser.Text.Trim());
+                        DataTable dtbl = MINONO.Shared.COMMON.GetInfo.GetUsers(txtUser.Text.Trim());
                         if (dtbl.Rows.Count > 0 )
                         {
                             if (dtbl.Rows[0]["Emp"].ToString() == "")
@@ -901,8 +901,8 @@ namespace MINONO.Shared
                 if (blnAcept)
                 {
                     bool blnContinue = true;
-                    if (txtLogUser.Text != "")
-                        Minono.g_strDefaultLogUser = txtLogUser.Text.Trim();
+                    if (lblLogUser.Text != "")
+                        Minono.g_strDefaultLogUser = lblLogUser.Text.Trim();
                     if (Minono.g_strUserType == "G" && Minono.g_strSupervisor != "" && Minono.g_strSupervisorCom != "" && 
                         txtSupervisor.Enabled && Minono.g_strUserLoggedInStatus == "LOGGED IN")
                     {
@@ -916,8 +916,8 @@ namespace MINONO.Shared
                     }
                     if (blnContinue)
                     {
-                        if (lblUser.Text != Minono.g_strUserName)
-                            Minono.g_strUserName = lblUser.Text.Trim().ToUpper();
+                        if (txtUser.Text != Minono.g_strUserName)
+                            Minono.g_strUserName = txtUser.Text.Trim().ToUpper();
                         // UPDATE USER DEFAULTS
                         Tools.UpdateUserDefaults();
 					
@@ -944,16 +944,15 @@ namespace MINONO.Shared
 		private void txtWh_Leave(object sender, System.EventArgs e)
 		{
 			string strComp = string.Empty;
-			string strWh = string.Empty;
 			
 			try
 			{
 				if (txtWh.Text != "")
 				{
-					DataTable ds = MINONO.Shared.FALCOERP.GetInfo.GetWarehouse(txtWh.Text);
-					if (ds.Rows.Count > 0)
+					DataTable dtbl = MINONO.Shared.FALCOERP.GetInfo.GetWarehouse(txtWh.Text);
+					if (dtbl.Rows.Count > 0)
 					{
-						strComp =   ds.Rows[0]["Warehouse"].ToString();
+						strComp =   dtbl.Rows[0]["Warehouse"].ToString();
 					}
 					else
 					{
@@ -961,12 +960,12 @@ namespace MINONO.Shared
 						txtWh.Text = "";
 						txtWh.Focus();		
 					}
-					ds = null;
+					dtbl = null;
 				}
 			}
 			catch(Exception exc)
 			{
-                MessageBox.Show("Plant not found" + exc.Message.ToString(), Minono.g_SystemCode.ToString(), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                MessageBox.Show("Plant not found" + exc.Message, Minono.g_SystemCode.ToString(), MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				txtWh.Text = "";
 				txtWh.Focus();					
 			}
@@ -978,7 +977,7 @@ namespace MINONO.Shared
 			{
 			    DataSet dsx = DataManager.ExecuteDataset(DataManager.DataBaseName.FALCOERP,CommandType.Text, "select distinct WarehouseCode as 'Plant Code' from FALCOERP..Warehouse where IsPlant='Y' and isactive='Y'" + 
 					" and WarehouseCode like '" + SqlText(txtPlantComp.Text.Trim()) + 
-					"' \tAND WAREHOUSECODE IN ( SELECT PLANT FROM dbo.GETUSERPLANTS('" + Minono.g_SystemCode + "', '" + SqlText(lblUser.Text) + "')) AND COMPANYCODE = '" +
+					"' \tAND WAREHOUSECODE IN ( SELECT PLANT FROM dbo.GETUSERPLANTS('" + Minono.g_SystemCode + "', '" + SqlText(txtUser.Text) + "')) AND COMPANYCODE = '" +
 					SqlText(txtCompany.Text.Trim()) +"' ");
 				if (! (dsx.Tables[0].Rows.Count > 0))
 				{
@@ -1045,7 +1044,7 @@ namespace MINONO.Shared
                             "INNER JOIN vw_TMS_Emp E ON S.SupervisorCode=E.Emp AND S.CveCia = E.CveCia " +
                             "INNER JOIN UserName U ON U.UserCode = S.UserCode " + 
                             " WHERE U.UserType = 'G' AND S.PlantCode = '" + SqlText(txtPlantComp.Text.Trim()) + "' " +
-                            "AND S.UserCode = '" + SqlText(lblUser.Text.Trim()) + "' " +
+                            "AND S.UserCode = '" + SqlText(txtUser.Text.Trim()) + "' " +
                             "AND SupervisorCode = '" + SqlText(txtSupervisor.Text.Trim()) + "' ";
                     else if ( Minono.g_strSupervisor != "" && Minono.g_strSupervisorCom != "" )
                         strSQL = "SELECT E.Emp AS SupervisorCode, E.Nombre AS Name, E.BlkPwd, E.Pwd FROM vw_TMS_Emp E " +
@@ -1125,20 +1124,20 @@ namespace MINONO.Shared
         {
         }
 
-        private void lblUser_Leave(object sender, System.EventArgs e)
+        private void txtUser_Leave(object sender, System.EventArgs e)
         {
             string strSQL = string.Empty;
 
             try
             {
-                if (lblUser.Text != "")
+                if (txtUser.Text != "")
                 {
-                    DataTable ds = MINONO.Shared.COMMON.GetInfo.GetUsers(lblUser.Text.Trim());
-                    if (ds.Rows.Count > 0)
+                    DataTable dtbl = MINONO.Shared.COMMON.GetInfo.GetUsers(txtUser.Text.Trim());
+                    if (dtbl.Rows.Count > 0)
                     {
                         // PARA VALIDAR SIMULACION
                         // SI EL USUARIO ES EL MISMO DEL CHANGE SYSTEM NO LO VALIDA
-                        if (Minono.g_strUserName != lblUser.Text.ToUpper().Trim())
+                        if (Minono.g_strUserName != txtUser.Text.ToUpper().Trim())
                         {
                             // VALIDA QUE TENGA ACCESO
                             strSQL = "SELECT COUNT(*) FROM [dbo].[GetCompanyListOpt] ( '" + Minono.g_SystemCode + "', '" + SqlText(Minono.g_strOriginalUserName) + "', 'frmUsers', 6 ) WHERE Company = '" + SqlText(txtCompany.Text) + "'"; 
@@ -1155,35 +1154,33 @@ namespace MINONO.Shared
                     else
                     {
                         MessageBox.Show("User Code does not exist", Minono.g_SystemCode.ToString(), MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                        lblUser.Text = Minono.g_strUserName;
-                        lblUser.Focus();
+                        txtUser.Text = Minono.g_strUserName;
+                        txtUser.Focus();
                     }
-                    ds = null;
+                    dtbl = null;
                 }
             }
             catch (Exception exc)
             {
-                MessageBox.Show("User not found" + exc.Message.ToString(), Minono.g_SystemCode.ToString(), MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                lblUser.Text = "";
-                lblUser.Focus();
+                MessageBox.Show("User not found" + exc.Message, Minono.g_SystemCode.ToString(), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                txtUser.Text = "";
+                txtUser.Focus();
             }		
         }
 
-        private void lblUser_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
+        private void txtUser_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
         {
-            string strSQL = string.Empty;
-
             // LookUp
             try
             {
                 if (e.KeyCode == Keys.F2)
                 {
                     frmLookUpGridView flook = new frmLookUpGridView(this);
-                    flook.ShowGridData(MINONO.Shared.COMMON.GetInfo.GetUsers(MINONO.Shared.COMMON.GetInfo.Option.GetF2, lblUser.Text.Trim().ToString()));
+                    flook.ShowGridData(MINONO.Shared.COMMON.GetInfo.GetUsers(MINONO.Shared.COMMON.GetInfo.Option.GetF2, txtUser.Text.Trim()));
                     flook.blnViewFilter = true;
                     flook.FieldToFind = "Name";
                     flook.ShowDialog();
-                    if (lblUser.Text != string.Empty)
+                    if (txtUser.Text != string.Empty)
                     {
                         System.Windows.Forms.SendKeys.Send("{Tab}");
                     }
@@ -1198,7 +1195,7 @@ namespace MINONO.Shared
 
         private void btnReset_Click(object sender, System.EventArgs e)
         {
-            lblUser.Text = Minono.g_strOriginalUserName;
+            txtUser.Text = Minono.g_strOriginalUserName;
             if (!CheckCompanyCode(txtCompany.Text.Trim()))
             {
                 txtCompany.Text = "";

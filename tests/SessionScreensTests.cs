@@ -219,8 +219,8 @@ namespace Tests
 			using (var frm = new frmInitialScreen())
 			{
 				frm.Show();
-				Assert.True(Ui.Get<TextBox>(frm, "lblUser").Enabled && !Ui.Get<TextBox>(frm, "lblUser").ReadOnly);
-				Ui.Type(frm, "lblUser", "JPEREZ");
+				Assert.True(Ui.Get<TextBox>(frm, "txtUser").Enabled && !Ui.Get<TextBox>(frm, "txtUser").ReadOnly);
+				Ui.Type(frm, "txtUser", "JPEREZ");
 				Ui.Run(() => Ui.Press(frm, "btnClose"), (f, text) =>
 				{
 					if (!(f is frmEnterPwd)) return DialogResult.OK;
