@@ -97,7 +97,7 @@ namespace MINONO.Shared
 
         public static DateTime GetUTCDate(string strTable,string strIdValue,string strIdField,bool blnFieldIsComposite)
         {
-            DateTime utcDate					= (DateTime)System.DateTime.MinValue;
+            DateTime utcDate					= System.DateTime.MinValue;
             try
             {
                 string strSQLString				= STRQUERY_UTCDATES +
@@ -117,7 +117,6 @@ namespace MINONO.Shared
             StatusRecord Status					= StatusRecord.mNotChanged;
             string strQuery;
             string strTmpList					= "";
-            string strTable						= "";
             string strHeaderTbl					= "";
             string strUTCDateTbl				= "";
             string strPlant						= "";

@@ -40,12 +40,12 @@ namespace MINONO.Shared
 
         public static void AttachChangesManagementToControls(Control ctlContainer,ControlsDataChanged function,List<string> lstExceptions,List<string> lstLabelsIncluded)
         {
-            TextBox txbSource							= (TextBox)null;
-            CheckBox cbxSource							= (CheckBox)null;
-            ComboBox cmbSource							= (ComboBox)null;
-            DateTimePicker dtpSource					= (DateTimePicker)null;
-            RadioButton rbnSource						= (RadioButton)null;
-            Label lblSource								= (Label)null;
+            TextBox txbSource							= null;
+            CheckBox cbxSource							= null;
+            ComboBox cmbSource							= null;
+            DateTimePicker dtpSource					= null;
+            RadioButton rbnSource						= null;
+            Label lblSource								= null;
 
             if(!ctlContainer.HasChildren)
                 return;

@@ -201,12 +201,12 @@ namespace MINONO.Shared
                 // Only this exact message is turned into "Database Connection Failed". Any other
                 // failure is rethrown as a plain Exception carrying the same message, and the
                 // original type and stack are dropped.
-                if (Ex.Message.ToString() == "Server does not exist or access denied.")
+                if (Ex.Message == "Server does not exist or access denied.")
                 {
                     throw new Exception("Database Connection Failed");
                 }
                 else
-                    throw new Exception(Ex.Message.ToString());
+                    throw new Exception(Ex.Message);
             }
         }
 
@@ -229,12 +229,12 @@ namespace MINONO.Shared
             }
             catch (Exception Ex)
             {
-                if (Ex.Message.ToString() == "Server does not exist or access denied.")
+                if (Ex.Message == "Server does not exist or access denied.")
                 {
                     throw new Exception("Database Connection Failed");
                 }
                 else
-                    throw new Exception(Ex.Message.ToString());
+                    throw new Exception(Ex.Message);
             }
         }
         /// <summary>
@@ -254,12 +254,12 @@ namespace MINONO.Shared
             }
             catch (Exception Ex)
             {
-                if (Ex.Message.ToString() == "Servoer does not exist or access denied.")
+                if (Ex.Message == "Servoer does not exist or access denied.")
                 {
                     throw new Exception("Database Connection Failed");
                 }
                 else
-                    throw new Exception(Ex.Message.ToString());
+                    throw new Exception(Ex.Message);
             }
         }
         public static int ExecuteNonQueryWithTrans(ref SqlConnection SQLCon, ref SqlTransaction SQlTrans, CommandType commandType, string commandText)
@@ -278,12 +278,12 @@ namespace MINONO.Shared
             }
             catch (Exception Ex)
             {
-                if (Ex.Message.ToString() == "Server does not exist or access denied.")
+                if (Ex.Message == "Server does not exist or access denied.")
                 {
                     throw new Exception("Database Connection Failed");
                 }
                 else
-                    throw new Exception(Ex.Message.ToString());
+                    throw new Exception(Ex.Message);
             }
         }
 
@@ -296,12 +296,12 @@ namespace MINONO.Shared
             }
             catch (Exception Ex)
             {
-                if (Ex.Message.ToString() == "Server does not exist or access denied.")
+                if (Ex.Message == "Server does not exist or access denied.")
                 {
                     throw new Exception("Database Connection Failed");
                 }
                 else
-                    throw new Exception(Ex.Message.ToString());
+                    throw new Exception(Ex.Message);
             }
         }
 
@@ -318,7 +318,7 @@ namespace MINONO.Shared
             }
             catch (Exception Ex)
             {
-                if (Ex.Message.ToString() == "Server does not exist or access denied.")
+                if (Ex.Message == "Server does not exist or access denied.")
                 {
                     throw new Exception("Database Connection Failed");
                 }
@@ -357,12 +357,12 @@ namespace MINONO.Shared
             }
             catch (Exception Ex)
             {
-                if (Ex.Message.ToString() == "Server does not exist or access denied.")
+                if (Ex.Message == "Server does not exist or access denied.")
                 {
                     throw new Exception("Database Connection Failed");
                 }
                 else
-                    throw new Exception(Ex.Message.ToString());
+                    throw new Exception(Ex.Message);
             }
             return ExecuteNonQuery(SQLConnection, commandType, commandText, commandParameters);
         }
@@ -393,7 +393,7 @@ namespace MINONO.Shared
             catch (Exception ex)
             {
                 connection.Close();
-                if (ex.Message.ToString() == "Server does not exist or access denied.")
+                if (ex.Message == "Server does not exist or access denied.")
                 {
                     throw new Exception("Database Connection Failed");
                 }
@@ -425,7 +425,7 @@ namespace MINONO.Shared
             }
             catch (Exception ex)
             {
-                if (ex.Message.ToString() == "Server does not exist or access denied.")
+                if (ex.Message == "Server does not exist or access denied.")
                 {
                     throw new Exception("Database Connection Failed");
                 }
@@ -480,7 +480,7 @@ namespace MINONO.Shared
             }
             catch (Exception ex)
             {
-                if (ex.Message.ToString() == "Server does not exist or access denied.")
+                if (ex.Message == "Server does not exist or access denied.")
                 {
                     throw new Exception("Database Connection Failed");
                 }
@@ -536,12 +536,12 @@ namespace MINONO.Shared
             }
             catch (Exception Ex)
             {
-                if (Ex.Message.ToString() == "Server does not exist or access denied.")
+                if (Ex.Message == "Server does not exist or access denied.")
                 {
                     throw new Exception("Database Connection Failed");
                 }
                 else
-                    throw new Exception(Ex.Message.ToString());
+                    throw new Exception(Ex.Message);
             }
             return ExecuteDataset(SQLConnection, commandType, commandText, commandParameters);
         }
@@ -577,12 +577,12 @@ namespace MINONO.Shared
             catch (Exception ex)
             {
                 connection.Close();
-                if (ex.Message.ToString() == "Server does not exist or access denied.")
+                if (ex.Message == "Server does not exist or access denied.")
                 {
                     throw new Exception("Database Connection Failed");
                 }
                 else
-                    throw new Exception(ex.Message.ToString());
+                    throw new Exception(ex.Message);
             }
 
 
@@ -637,12 +637,12 @@ namespace MINONO.Shared
             }
             catch (Exception ex)
             {
-                if (ex.Message.ToString() == "Server does not exist or access denied.")
+                if (ex.Message == "Server does not exist or access denied.")
                 {
                     throw new Exception("Database Connection Failed");
                 }
                 else
-                    throw new Exception(ex.Message.ToString());
+                    throw new Exception(ex.Message);
             }
 
         }
@@ -683,12 +683,12 @@ namespace MINONO.Shared
             }
             catch (Exception ex)
             {
-                if (ex.Message.ToString() == "Server does not exist or access denied.")
+                if (ex.Message == "Server does not exist or access denied.")
                 {
                     throw new Exception("Database Connection Failed");
                 }
                 else
-                    throw new Exception(ex.Message.ToString());
+                    throw new Exception(ex.Message);
             }
         }
         #endregion WithTran
@@ -750,13 +750,9 @@ namespace MINONO.Shared
         /// <param name="DBName"></param>
         public static void ReadDatabaseConfigSetting(DataBaseName DBName)
         {
-            bool defaultFlag = true;
             string realDatabase = "";
             try
             {
-                string idString = System.Security.Principal.WindowsIdentity.GetCurrent().Name.ToString();
-                string wsid = idString.Substring(idString.IndexOf('\\') + 1);
-
                 //This part is used for Hardcoding settings for MX1, CN1, and IN1
                 if (DBName == DataBaseName.Current)
                 {
@@ -846,11 +842,10 @@ namespace MINONO.Shared
                    + "; persist security info = False; user id = " + Minono.g_strUID + "; pwd = " + Minono.g_strPwd + ";"
                    + "workstation id = " + Minono.g_strUserName + "; max pool size = 200; min pool size = 10; pooling = yes; packet size = 4096; Enlist = false;";
                 }
-                // defaultFlag is never cleared in this method, so every successful build records
-                // DBName as the last database. A failure throws before this line, so dbLastDBName
-                // keeps its old value and the next call tries to build again.
-                if (defaultFlag)
-                    dbLastDBName = DBName;
+                // Every successful build records DBName as the last database. A failure throws
+                // before this line, so dbLastDBName keeps its old value and the next call tries
+                // to build again.
+                dbLastDBName = DBName;
             }
             catch
             {
@@ -904,7 +899,7 @@ namespace MINONO.Shared
         {
             try
             {
-                string idString = System.Security.Principal.WindowsIdentity.GetCurrent().Name.ToString();
+                string idString = System.Security.Principal.WindowsIdentity.GetCurrent().Name;
                 string wsid = idString.Substring(idString.IndexOf('\\') + 1);
 
                 // This string is built from the app.config keys initialCatalog, uid and pwd rather
@@ -930,7 +925,7 @@ namespace MINONO.Shared
         {
             try
             {
-                string idString = System.Security.Principal.WindowsIdentity.GetCurrent().Name.ToString();
+                string idString = System.Security.Principal.WindowsIdentity.GetCurrent().Name;
                 string wsid = idString.Substring(idString.IndexOf('\\') + 1);
 
                 strConnectionStringCN1 = "application name=FALCOERPMIG;connection lifetime=900;data source=" + System.Configuration.ConfigurationManager.AppSettings.Get("serverCN1") + ";server=" + System.Configuration.ConfigurationManager.AppSettings.Get("serverCN1") + ";initial catalog="
@@ -956,7 +951,7 @@ namespace MINONO.Shared
         {
             try
             {
-                string idString = System.Security.Principal.WindowsIdentity.GetCurrent().Name.ToString();
+                string idString = System.Security.Principal.WindowsIdentity.GetCurrent().Name;
                 string wsid = idString.Substring(idString.IndexOf('\\') + 1);
 
                 strConnectionStringIN1 = "application name=FALCOERPMIG;connection lifetime=900;data source=" + System.Configuration.ConfigurationManager.AppSettings.Get("serverIN1") + ";server=" + System.Configuration.ConfigurationManager.AppSettings.Get("serverIN1") + ";initial catalog="

@@ -468,7 +468,7 @@ namespace MINONO.Shared
                                 }
                                 catch (Exception excDelete)
                                 {
-                                    strErrorMsg = "Error during delete routes process. Contact IT department. (" + excDelete.Message.ToString() + ")";
+                                    strErrorMsg = "Error during delete routes process. Contact IT department. (" + excDelete.Message + ")";
                                     iSucces = false;
                                     break;
                                 }

@@ -280,11 +280,6 @@ namespace MINONO.Shared
         /// </summary>   
         public static DataGridView GridSourceLog_RowLoaded(DataGridView dgvSL)
         {
-            // dtblRow is not used below.
-            DataTable dtblRow = DGVTools.GetTable(dgvSL);
-
-          
-
             foreach (DataGridViewRow drwRow in dgvSL.Rows)
             {
                 if (drwRow.Cells["VendorCode"].Value.ToString() == "FSNGRP")

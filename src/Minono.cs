@@ -111,14 +111,14 @@ namespace MINONO.Shared
                 g_strInitialCatalog = strInitialCatalog;
                 g_strUID = strUID;
                 g_strPwd = strPwd;
-                ApplicationPath = Environment.CurrentDirectory.ToString();
+                ApplicationPath = Environment.CurrentDirectory;
                 g_InitialDirectory = Environment.CurrentDirectory;
 
 
 
 
                 // Current Windows Logged User Name
-                string aux = System.Security.Principal.WindowsIdentity.GetCurrent().Name.ToString();
+                string aux = System.Security.Principal.WindowsIdentity.GetCurrent().Name;
                 g_strUserName = aux.Substring(aux.IndexOf('\\') + 1).ToUpper();
                 // Kept separately so later code can tell the Windows user apart from any user
                 // switched to afterwards.

@@ -1008,7 +1008,7 @@ namespace MINONO.Shared
                 y = y + grbSearch.Height + 2;
                 intFormHeight = intFormHeight + grbSearch.Height + 2;
                 grbSearch.Visible = true;
-                lblSearchDisplay.Text = FieldToFind.Replace("[","").Replace("]","").ToString() + ": ";
+                lblSearchDisplay.Text = FieldToFind.Replace("[","").Replace("]","") + ": ";
                 lblSearchDisplay.AutoSize = true;
                 txtDesc.Left = lblSearchDisplay.Left + lblSearchDisplay.Width + 3;
                 grbY = grbY + grbSearch.Height + 2;
@@ -1044,7 +1044,7 @@ namespace MINONO.Shared
                 grbDates.Visible = true;
                 dtFrom.Value = dtfromDate;
                 dtTo.Value = dttoDate;
-                lblSearchDates.Text = DatesToFind.Replace("[","").Replace("]","").ToString() + ": ";
+                lblSearchDates.Text = DatesToFind.Replace("[","").Replace("]","") + ": ";
                 grbY = grbY + grbDates.Height + 2;
 
                 if (intMinWidth < grbDates.Width)
@@ -1057,7 +1057,7 @@ namespace MINONO.Shared
                 intFormHeight = intFormHeight + grbIncludeDate.Height + 2;
                 grbIncludeDate.Visible = true;
                 dtFrom2.Value = dtIncludefromDate;
-                lblIncludeDates.Text = IncludeDatesToFind.Replace("[","").Replace("]","").ToString() + ": ";
+                lblIncludeDates.Text = IncludeDatesToFind.Replace("[","").Replace("]","") + ": ";
                 grbY = grbY + grbIncludeDate.Height + 2;
 
                 if (intMinWidth < grbIncludeDate.Width)

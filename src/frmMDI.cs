@@ -436,7 +436,6 @@ namespace MINONO.Shared
 
 			StringFormat sFormat = new StringFormat();
 			sFormat.LineAlignment = StringAlignment.Center;
-			Rectangle textbounds = e.Bounds;
 
 			if (e.State != DrawItemState.None && mitem.Tag != null)
 			{

@@ -650,7 +650,6 @@ namespace MINONO.Shared
             {
                 string[] strArrColumns = new string[] { "" };
                 bool blnHasSel = false;
-                bool blnHasIdKey = false;
 
                 int i = 0;
                 // The array is sized one element larger than the column count, so its last element
@@ -660,7 +659,6 @@ namespace MINONO.Shared
                 {
                     strArrColumns[i] = dtData.Columns[i].ColumnName;
                     if (dtData.Columns[i].ColumnName == "SEL") blnHasSel = true;
-                    if (dtData.Columns[i].ColumnName == "IdKey") blnHasIdKey = true;
                 }
 
                 gcfCols = DGVTools.ColumnFormatFromString(strArrColumns);

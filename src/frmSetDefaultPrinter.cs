@@ -337,8 +337,6 @@ namespace MINONO.Shared
 
         private void btnDefault_Click(object sender, System.EventArgs e)
         {
-            string strPrinterName = cboPrinters.Text;
-
             blnPrinterChanged = true;
             // Each key ends with the session type, so different session types on the same computer
             // keep separate settings. The label printer and label source are written even when
