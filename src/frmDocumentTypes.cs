@@ -842,7 +842,7 @@ namespace MINONO.Shared
         } //End of txtCode_KeyPress
      
         //Downloads
-        private void btnDown_Click(object sender, System.EventArgs e)
+        private void btnDownDoc_Click(object sender, System.EventArgs e)
         {
             bool blnValidData;
             Button btn = (Button)sender;
@@ -856,7 +856,7 @@ namespace MINONO.Shared
                 ChangesNotSaved = true;
                 btn.BackColor = AppConstants.ColorDefault;
             }
-        } //End of btnDown_Click
+        } //End of btnDownDoc_Click
         
         //Detail Additional Document
         private void txtDocDesc_Leave(object sender, EventArgs e)
@@ -889,7 +889,7 @@ namespace MINONO.Shared
             Tools.CheckKeyPress(e);
         }
 
-        private void btnAdd_Click(object sender, EventArgs e)
+        private void btnAddDoc_Click(object sender, EventArgs e)
         {
             Button btn = (Button)sender;
 
@@ -1347,7 +1347,7 @@ namespace MINONO.Shared
             this.btnAddDoc.Name = "btnAddDoc";
             this.btnAddDoc.Size = new System.Drawing.Size(26, 24);
             this.btnAddDoc.TabIndex = 0;
-            this.btnAddDoc.Click += new System.EventHandler(this.btnAdd_Click);
+            this.btnAddDoc.Click += new System.EventHandler(this.btnAddDoc_Click);
             // 
             // btnDownDoc
             // 
@@ -1360,7 +1360,7 @@ namespace MINONO.Shared
             this.btnDownDoc.Name = "btnDownDoc";
             this.btnDownDoc.Size = new System.Drawing.Size(26, 24);
             this.btnDownDoc.TabIndex = 3;
-            this.btnDownDoc.Click += new System.EventHandler(this.btnDown_Click);
+            this.btnDownDoc.Click += new System.EventHandler(this.btnDownDoc_Click);
             // 
             // txtDocDesc
             // 

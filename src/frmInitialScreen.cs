@@ -345,7 +345,7 @@ namespace MINONO.Shared
             this.lblPINStatus.Name = "lblPINStatus";
             this.lblPINStatus.Size = new System.Drawing.Size(66, 20);
             this.lblPINStatus.TabIndex = 14;
-            this.lblPINStatus.Click += new System.EventHandler(this.label3_Click);
+            this.lblPINStatus.Click += new System.EventHandler(this.lblPINStatus_Click);
             // 
             // lblLogged
             // 
@@ -1230,7 +1230,7 @@ namespace MINONO.Shared
             }
 		}
 
-		private void label3_Click(object sender, System.EventArgs e)
+		private void lblPINStatus_Click(object sender, System.EventArgs e)
 		{
 		
 		}

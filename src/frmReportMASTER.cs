@@ -164,13 +164,13 @@ namespace MINONO.Shared
 			this.Name = "frmReportMASTER";
 			this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
 			this.Text = "Report";
-			this.Load += new System.EventHandler(this.frmReport_Load);
+			this.Load += new System.EventHandler(this.frmReportMASTER_Load);
 			this.ResumeLayout(false);
 
 		}
 		#endregion
 
-		private void frmReport_Load(object sender, System.EventArgs e)
+		private void frmReportMASTER_Load(object sender, System.EventArgs e)
 		{
 			// The export label is shown only when the form was built with the flag set, the same
 			// flag that selects the word-processor route for PDF export.

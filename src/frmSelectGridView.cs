@@ -213,7 +213,7 @@ namespace MINONO.Shared
             this.btnCancel.TabIndex = 7;
             this.btnCancel.Text = "Cancel";
             this.btnCancel.UseVisualStyleBackColor = true;
-            this.btnCancel.Click += new System.EventHandler(this.btnClose_Click);
+            this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
             //
             // btnOK
             //
@@ -441,9 +441,9 @@ namespace MINONO.Shared
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "frmLookUpGridView";
-            this.Load += new System.EventHandler(this.frmLookUpGridView_Load);
-            this.KeyUp += new System.Windows.Forms.KeyEventHandler(this.frmLookUpGridView_KeyUp);
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.frmLookUpGridView_FormClosing);
+            this.Load += new System.EventHandler(this.frmSelectGridView_Load);
+            this.KeyUp += new System.Windows.Forms.KeyEventHandler(this.frmSelectGridView_KeyUp);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.frmSelectGridView_FormClosing);
             ((System.ComponentModel.ISupportInitialize)(this.grdvLookUp)).EndInit();
             this.grbSearch.ResumeLayout(false);
             this.grbSearch.PerformLayout();
@@ -729,7 +729,7 @@ namespace MINONO.Shared
 
         #region Events
 
-        private void frmLookUpGridView_Load(object sender, EventArgs e)
+        private void frmSelectGridView_Load(object sender, EventArgs e)
         {
             this.Text = formTitle;
 
@@ -744,14 +744,14 @@ namespace MINONO.Shared
         }
 
 
-        private void frmLookUpGridView_KeyUp(object sender, KeyEventArgs e)
+        private void frmSelectGridView_KeyUp(object sender, KeyEventArgs e)
         {
-            // Enter (13) confirms nothing here; it only closes the form when selection is
-            // disabled. Esc (27) always closes. KeyPreview is on, so these keys are caught even
+            // Enter confirms nothing here; it only closes the form when selection is
+            // disabled. Esc always closes. KeyPreview is on, so these keys are caught even
             // while the grid has focus.
-            if (e.KeyValue == 13 && blnSelectionEnabled) grdvLookUp_DoubleClick(grdvLookUp, new EventArgs());
-            else if (e.KeyValue == 13 && !blnSelectionEnabled) Close();
-            else if (e.KeyValue == 27) //Cierre del form usando Esc
+            if (e.KeyValue == (int)Keys.Return && blnSelectionEnabled) grdvLookUp_DoubleClick(grdvLookUp, new EventArgs());
+            else if (e.KeyValue == (int)Keys.Return && !blnSelectionEnabled) Close();
+            else if (e.KeyValue == (int)Keys.Escape) //Cierre del form usando Esc
             {
                 Close();
             }
@@ -761,7 +761,7 @@ namespace MINONO.Shared
         {
         }
 
-        private void frmLookUpGridView_FormClosing(object sender, FormClosingEventArgs e)
+        private void frmSelectGridView_FormClosing(object sender, FormClosingEventArgs e)
         {
             Minono.g_blnF2 = false;
         }
@@ -838,7 +838,7 @@ namespace MINONO.Shared
         {
         }
 
-        private void btnClose_Click(object sender, EventArgs e)
+        private void btnCancel_Click(object sender, EventArgs e)
         {
             Close();
         }

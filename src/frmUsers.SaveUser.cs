@@ -649,12 +649,12 @@ namespace MINONO.Shared
                         DataTable tbl = GetInfo.GetCompany(txtCompany.Text);
                         if (tbl.Rows.Count > 0)
                         {
-                            // strCompany1 is set only when the lookup finds a row, and it must
+                            // strCompanyFound is set only when the lookup finds a row, and it must
                             // match the typed text exactly. Otherwise the code is rejected and the
                             // box cleared.
-                            strCompany1 = tbl.Rows[0]["Company"].ToString();
+                            strCompanyFound = tbl.Rows[0]["Company"].ToString();
                         }
-                        if (txtCompany.Text != strCompany1)
+                        if (txtCompany.Text != strCompanyFound)
                         {
                             MessageBox.Show("Company Code does not exist", Minono.g_SystemCode.ToString(), MessageBoxButtons.OK, MessageBoxIcon.Warning);
                             txtCompany.Text = string.Empty;

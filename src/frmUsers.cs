@@ -31,7 +31,7 @@ namespace MINONO.Shared
 		/// Starts as null, unlike the string fields below that start empty, so any code reading it
 		/// before it is set must allow for null.
 		/// </summary>
-		private string strCompany1 = null;
+		private string strCompanyFound = null;
 		private System.Data.SqlClient.SqlTransaction sqtTransRec = null;
 		private System.Data.SqlClient.SqlConnection cnnSQL = null;
 		private System.ComponentModel.IContainer components;
