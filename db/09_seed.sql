@@ -1,4 +1,4 @@
--- Seed rows so that every job can run. psql variable sysmgr: the OS user (upper case) who loads the
+-- Seed rows for every screen and helper. psql variable sysmgr: the OS user (upper case) who loads the
 -- database, made system manager of FALCOERP and FSM.
 
 SET search_path = minono, public;
