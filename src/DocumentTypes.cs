@@ -146,7 +146,7 @@ namespace MINONO.Shared
         private bool SaveDetails(DataTable dtblDetails)
         {
             DataTable dtbCopy;
-            bool iSucces = true;
+            bool blnSuccess = true;
             SqlDataAdapter sqdAdapter;
             SqlCommand sqlInsCommand, sqlUpdCommand, sqlDelCommand;
             SqlParameter[] sqpData;
@@ -225,19 +225,19 @@ namespace MINONO.Shared
                         // table must carry a PrevIdDocType column holding the document type before
                         // the edit.
                         sqdAdapter.Update(dtbCopy);
-                        iSucces = true;
+                        blnSuccess = true;
                     }
                 }
                 catch (Exception ex)
                 {
-                    iSucces = false;
+                    blnSuccess = false;
                     strErrorMsg = ex.ToString();
                 }
 
                 // ----------------------------------------- CONTINGENCIA
 
                 //  ------------ CONSTRUCCION DE RUTAS EN SERVIDORES
-                if (iSucces)
+                if (blnSuccess)
                 {
                     String[] arrSystemCode = new String[3];
                     String[] arrRUTFTP = new String[3];
@@ -340,9 +340,9 @@ namespace MINONO.Shared
                                 catch (Exception)
                                 {
                                     strErrorMsg = "Error during Save Routes process. Contact IT department.";
-                                    iSucces = false;
+                                    blnSuccess = false;
                                     // The break leaves only the site loop; the outer row loop
-                                    // carries on, but iSucces stays false so the deletes are
+                                    // carries on, but blnSuccess stays false so the deletes are
                                     // skipped and Save rolls back.
                                     break;
                                 }
@@ -430,7 +430,7 @@ namespace MINONO.Shared
                                 catch (Exception)
                                 {
                                     strErrorMsg = "Error during Save Routes process. Contact IT department.";
-                                    iSucces = false;
+                                    blnSuccess = false;
                                     break;
                                 }
                             }
@@ -439,7 +439,7 @@ namespace MINONO.Shared
 
 
                     // Route deletes run only after every insert and update step has succeeded.
-                    if (iSucces) //  ----------------------- DELETES
+                    if (blnSuccess) //  ----------------------- DELETES
                     {
                         sqpData = new SqlParameter[3];
 
@@ -469,15 +469,15 @@ namespace MINONO.Shared
                                 catch (Exception excDelete)
                                 {
                                     strErrorMsg = "Error during delete routes process. Contact IT department. (" + excDelete.Message + ")";
-                                    iSucces = false;
+                                    blnSuccess = false;
                                     break;
                                 }
                             }//  --- validacion row delete
                         }
                     }
-                }//  -------------------------- end iSucces
+                }//  -------------------------- end blnSuccess
             }//  --------------------------------- end dataset nulo
-            return iSucces;
+            return blnSuccess;
         }
         #endregion
 
@@ -489,18 +489,18 @@ namespace MINONO.Shared
         public DataSet GetDetails()
         {
             DataSet dtsResult = new DataSet();
-            SqlParameter[] sqpProductId = new SqlParameter[2];
+            SqlParameter[] sqpDetails = new SqlParameter[2];
 
             if (strCode != "")
             {
-                sqpProductId[0] = new SqlParameter("@vchSearchType", SqlDbType.VarChar, 100);
-                sqpProductId[0].Value = AppConstants.SearchOption.Details;
+                sqpDetails[0] = new SqlParameter("@vchSearchType", SqlDbType.VarChar, 100);
+                sqpDetails[0].Value = AppConstants.SearchOption.Details;
 
-                sqpProductId[1] = new SqlParameter("@vchCode", SqlDbType.VarChar, 6);
-                sqpProductId[1].Value = strCode;
+                sqpDetails[1] = new SqlParameter("@vchCode", SqlDbType.VarChar, 6);
+                sqpDetails[1].Value = strCode;
                 try
                 {
-                    dtsResult = DataManager.ExecuteDataset(CommandType.StoredProcedure, "DocumentTypes_Get", sqpProductId);
+                    dtsResult = DataManager.ExecuteDataset(CommandType.StoredProcedure, "DocumentTypes_Get", sqpDetails);
                 }
                 catch (Exception excErrorObj)
                 {
